@@ -1,0 +1,8 @@
+/// <summary>
+/// ANNOTATION_NONE is 0, so it is the value of an unset field.
+/// </summary>
+public enum AN_PlusBtnAnnotation {
+	ANNOTATION_NONE,
+	ANNOTATION_BUBBLE,
+	ANNOTATION_INLINE
+}

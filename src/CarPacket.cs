@@ -1,0 +1,13 @@
+/// <summary>
+/// Either a key toward unlocking a vehicle or a level upgrade, chosen by PacketCode.
+/// </summary>
+public class CarPacket : Packet
+{
+    public override Enums.PacketType PacketType
+    {
+        get { return Enums.PacketType.Car; }
+    }
+
+    public Enums.Vehicle VehicleCode { get; set; }
+    public Enums.CarPacketType PacketCode { get; set; }
+}

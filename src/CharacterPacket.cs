@@ -1,0 +1,13 @@
+/// <summary>
+/// Unlocks the character part matching both type and index.
+/// </summary>
+public class CharacterPacket : Packet
+{
+    public override Enums.PacketType PacketType
+    {
+        get { return Enums.PacketType.Character; }
+    }
+
+    public int Index { get; set; }
+    public Enums.CharacterPartType CharacterPartType { get; set; }
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+
+/// <summary>
+/// Displays the average frame rate over each updateInterval; it disables itself without a GUIText.
+/// </summary>
+public class HUDFPS : MonoBehaviour
+{
+    public float updateInterval = 0.5f;
+
+    private float accum;
+    private int frames;
+    private float timeleft;
+
+    void Start()
+    {
+        if (!GetComponent<GUIText>())
+        {
+            enabled = false;
+            return;
+        }
+
+        timeleft = updateInterval;
+    }
+
+    void Update()
+    {
+        timeleft -= Time.deltaTime;
+        // Summing per-frame rates and dividing by frames gives the mean instantaneous FPS, scaled
+        // by timeScale.
+        accum += Time.timeScale / Time.deltaTime;
+        ++frames;
+
+        // Interval ended - update GUI text and start new interval
+        if (timeleft <= 0.0)
+        {
+            float fps = accum / frames;
+            string format = string.Format("FPS {0:F0}", fps);
+            GetComponent<GUIText>().text = format;
+
+            timeleft = updateInterval;
+            accum = 0.0f;
+            frames = 0;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class NotificationBox : MonoBehaviour
+{
+    public TextMesh Header;
+    public TextMesh Description;
+    private Transform myTransform;
+    private float value = -13f;
+
+    // Use this for initialization
+    void Start()
+    {
+        myTransform = this.transform;
+    }
+
+    public void ShowNotification(string headerText, string descriptionText)
+    {
+        if (!gameObject.activeSelf)
+        {
+            gameObject.SetActive(true);
+        }
+        // Hides the box three seconds after this call.
+        Invoke("HideNotification", 3f);
+        Header.text = headerText;
+        Description.text = descriptionText;
+    }
+
+    private void HideNotification()
+    {
+        gameObject.SetActive(false);
+    }
+
+    void LateUpdate()
+    {
+        // Runs after Update, so this fixed depth wins over any z set this frame; x and y are kept.
+        Vector3 tmpPos = new Vector3(myTransform.position.x, myTransform.position.y, value);
+        myTransform.position = tmpPos;
+    }
+}

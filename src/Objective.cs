@@ -1,0 +1,7 @@
+/// <summary>
+/// Base for objectives; Done marks completion.
+/// </summary>
+public abstract class Objective
+{
+    public bool Done { get; set; }
+}

@@ -1,0 +1,137 @@
+using System;
+using UnityEngine;
+
+public class ParticleManager : MonoBehaviour {
+    #region Prefabs
+    [Header("PREFABS, DRAG THESE")]
+    public GameObject Smoke;
+    public GameObject Gravel;
+    public GameObject BrakeGravel;
+    public GameObject Boost;
+    public GameObject HitSparkles;
+    public GameObject Glass;
+    public GameObject Boom;
+    public GameObject Fire;
+    #endregion
+    #region Required Objects
+    [Header("TRANSFORMS, DRAG THESE")]
+    public Transform OilSmokeSpot;
+    public Transform OilFireSpot;
+    #endregion
+    #region Effects
+    //Particles for this car. They are children of the car
+    [Header("ACTUAL EFFECTS")]
+    public GameObject SmokeParticles;
+    public GameObject GravelParticles;
+    public GameObject BrakeGravelParticles;
+    public GameObject BoostParticles;
+    public GameObject HitSparklesParticles;
+    public GameObject GlassParticless;
+    public GameObject BoomParticles;
+    public GameObject FireParticles;
+
+    //Oil effects
+    public GameObject OilSmokeParticles;
+    public GameObject OilFireParticles;
+
+    #endregion
+    #region OTHER VARIABLES
+    [Header("CHANGE THESE IF YOU WANT TO")]
+    public float BoostStartSize = 5f;
+    #endregion 
+
+    /// <summary>
+    /// Each effect prefab is instantiated at the child transform of the same name and parented to
+    /// it, so it moves with the car. A missing child throws here.
+    /// </summary>
+    void Awake () {
+        //Smoke, gravel, brakegravel, boost, boost start size
+        SmokeParticles = Instantiate(Smoke, base.transform.FindChild("Smoke").transform.position, base.transform.FindChild("Smoke").transform.rotation) as GameObject;
+        SmokeParticles.transform.parent = base.transform.FindChild("Smoke").transform;
+        
+        GravelParticles = Instantiate(Gravel, base.transform.FindChild("Gravel").transform.position, base.transform.FindChild("Gravel").transform.rotation) as GameObject;
+        GravelParticles.transform.parent = base.transform.FindChild("Gravel").transform;
+
+        BrakeGravelParticles = Instantiate(BrakeGravel, base.transform.FindChild("Brake Gravel").transform.position, base.transform.FindChild("Brake Gravel").transform.rotation) as GameObject;
+        BrakeGravelParticles.transform.parent = base.transform.FindChild("Brake Gravel").transform;
+
+        BoostParticles = Instantiate(Boost, base.transform.FindChild("Boost").transform.position, base.transform.FindChild("Boost").transform.rotation) as GameObject;
+        BoostParticles.transform.parent = base.transform.FindChild("Boost").transform;
+        // Boost size is set once at spawn. Changing BoostStartSize later has no effect on this
+        // car.
+        BoostParticles.GetComponent<ParticleSystem>().startSize = BoostStartSize;
+
+        HitSparklesParticles = Instantiate(HitSparkles, base.transform.FindChild("Hit-Sparkles").transform.position, base.transform.FindChild("Hit-Sparkles").transform.rotation) as GameObject;
+        HitSparklesParticles.transform.parent = base.transform.FindChild("Hit-Sparkles").transform;
+
+        BoomParticles = Instantiate(Boom, base.transform.FindChild("Boom").transform.position, base.transform.FindChild("Boom").transform.rotation) as GameObject;
+        BoomParticles.transform.parent = base.transform.FindChild("Boom").transform;
+
+        // Oil smoke and fire are created only when the grandparent is not tagged AiCarContainer.
+        // For traffic cars PlayOilSmoke and PlayOilFire find no objects.
+        if (!base.gameObject.transform.parent.parent.gameObject.tag.Equals("AiCarContainer")) {
+            OilSmokeParticles = Instantiate(Smoke, OilSmokeSpot.transform.position, OilSmokeSpot.transform.rotation) as GameObject;
+            OilSmokeParticles.transform.parent = OilSmokeSpot.transform;
+
+            OilFireParticles = Instantiate(Fire, OilFireSpot.transform.position, OilFireSpot.transform.rotation) as GameObject;
+            OilFireParticles.transform.parent = OilFireSpot.transform;
+        }
+
+        // Smoke starts playing as soon as the car is created.
+        PlaySmoke();
+    }
+
+    void Update () {
+    }
+
+    #region Play Functions
+    public void  PlaySmoke(){
+        SmokeParticles.GetComponent<ParticleSystem>().Play();
+    }
+
+    public void  PlayGravel(){
+        GravelParticles.GetComponent<ParticleSystem>().Play();
+    }
+
+    public void  PlayBrakeGravel(){
+        BrakeGravelParticles.GetComponent<ParticleSystem>().Play();
+    }
+
+    public void PlayBoost (bool play) {
+        if (play == false) {
+            BoostParticles.GetComponent<ParticleSystem>().Stop();
+        } else {
+            BoostParticles.GetComponent<ParticleSystem>().Play();
+        }
+    }
+
+    public void PlayHitSparkles() {
+        HitSparklesParticles.GetComponent<ParticleSystem>().Play();
+    }
+
+    public void  PlayGlass(){
+        // GlassParticless is never instantiated in Awake, so this needs an inspector assignment.
+        GlassParticless.GetComponent<ParticleSystem>().Play();
+    }
+
+    public void PlayBoom(){
+        BoomParticles.GetComponent<ParticleSystem>().Play();
+    }
+
+    public void PlayOilSmoke(bool play) {
+        if (play == false) {
+            OilSmokeParticles.GetComponent<ParticleSystem>().Stop();
+        } else {
+            OilSmokeParticles.GetComponent<ParticleSystem>().Play();
+        }
+    }
+
+    public void PlayOilFire(bool play) {
+        if (play == false) {
+            OilFireParticles.GetComponent<ParticleSystem>().Stop();
+        } else {
+            OilFireParticles.GetComponent<ParticleSystem>().Play();
+        }
+    }
+    #endregion
+}

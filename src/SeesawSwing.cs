@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class SeesawSwing : MonoBehaviour {
+
+    void Start()
+    {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

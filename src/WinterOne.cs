@@ -1,0 +1,58 @@
+using System.Linq;
+
+/// <summary>
+/// Unlocked by purchase or by collecting enough episode packets; until then reward packs can draw
+/// it.
+/// </summary>
+public class WinterOne : Episode
+{
+    public override Enums.Episode Code
+    {
+        get { return Enums.Episode.WinterOne; }
+    }
+    public override string Name { get { return "Winter"; } }
+    
+    public override bool Available
+    {
+        get
+        {
+            // A purchase unlocks the landscape whatever its packet count is.
+            if (Bought)
+            {
+                return true;
+            }
+            // Reads the count from the progression entry, not from this instance; a missing entry
+            // yields 0 packets.
+            var packetCount = PlayerProgression.Episodes.Where(x => x.Code == Enums.Episode.WinterOne).Select(x => x.PacketCount).FirstOrDefault();
+            if (packetCount >= PacketsNeeded)
+            {
+                return true;
+            }
+            return false;
+        }
+    }
+    public override float FirstLevelTargetDistance
+    {
+        get { return 700f; }
+    }
+    public override float TargetDistancePercentualIncrease
+    {
+        get { return 10f; }
+    }
+    public override float TargetDistanceDivider
+    {
+        get { return 42f; }
+    }
+    public override string LevelFolder
+    {
+        get { return "Episodes/WinterOne/Levels"; }
+    }
+    public override string TireEffectPath
+    {
+        get { return "Sounds/FX/suti_gravel"; }
+    }
+    public override string BrakeEffectPath
+    {
+        get { return "Sounds/FX/jarrutus_gravel"; }
+    }
+}
