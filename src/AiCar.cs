@@ -63,6 +63,7 @@ public class AiCar : MonoBehaviour
         motorFront = wheelJoints[0].motor;
         motorBack = wheelJoints[1].motor;
         motorBack.motorSpeed = 100f;
+        wheelJoints[1].motor = motorBack;
         AiParticleManager = GetComponentInChildren<ParticleManager>();
 
         InvokeRepeating("ControlUpdate", 0.1f, 0.1f);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BELLARIA.GlobalStructs;
 using UnityEngine.UI;
 
 public class Car : MonoBehaviour {

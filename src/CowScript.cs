@@ -86,6 +86,6 @@ public class CowScript : MonoBehaviour
 
 	public void OnDisable(){
 		CancelInvoke ("pomputa");
-		rb.centerOfMass = Vector2.zero;
+		GetComponent<Rigidbody2D> ().centerOfMass = Vector2.zero;
 	}
 }

@@ -9,7 +9,7 @@ public class EnvironmentSettings
     }
 
     /// <summary>
-    /// Fixed at compile time; every build reports production.
+    /// Read from the environment variable GAME_ENVIRONMENT (LOCAL, DEVELOPMENT, STAGING); production when unset.
     /// </summary>
-    public static ClientEnvironment Environment => ClientEnvironment.PRODUCTION;
+    public static ClientEnvironment Environment => System.Enum.TryParse(System.Environment.GetEnvironmentVariable("GAME_ENVIRONMENT"), true, out ClientEnvironment e) ? e : ClientEnvironment.PRODUCTION;
 }

@@ -90,7 +90,7 @@ public class EventObstacleDispenser : MonoBehaviour {
 			for (int i = 0; i < ObstacleVariations.Length; i++)
 			{
 				// Only variations whose distanceLimit has been reached are eligible; if none are,
-				// mylist is empty and indexing it below throws.
+				// nothing is spawned.
 				if (ObstacleVariations[i].distanceLimit <= CarInfo.metersTravelled)
 				{
 					mylist.Add(ObstacleVariations[i]);
@@ -103,7 +103,7 @@ public class EventObstacleDispenser : MonoBehaviour {
 			// runs.
 			obstacleGO = ObstaclePool.nextThing;
 
-			if (obstacleGO != null)
+			if (obstacleGO != null && mylist.Count > 0)
 			{
 				
 				obstacleGO.GetComponentInChildren<SpriteRenderer>().sprite = mylist[selectedVariationIndex].sprite;

@@ -210,9 +210,8 @@ public static class GameInfo
 
             return _eventAmount;
         }
-        // Not a plain store: any negative value takes exactly one off the saved count (not below
-        // 0), and a non-negative value is added to it, capped at 3. With 2 saved, setting 2 stores
-        // 3 and setting -5 stores 1.
+        // Any negative value takes exactly one off the saved count (not below 0); a non-negative
+        // value is stored, capped at 3.
         set
         {
             int currentEventAmount = PlayerPrefs.GetInt("EVENTAMOUNT", 0);
@@ -225,8 +224,7 @@ public static class GameInfo
             }
             else
             {
-                currentEventAmount = PlayerPrefs.GetInt("EVENTAMOUNT", 0);
-                currentEventAmount += value;
+                currentEventAmount = value;
                 if (currentEventAmount > 3)
                     currentEventAmount = 3;
             }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using SimpleJSON;
 using Bellaria;
 using System.Linq;
 
@@ -78,7 +77,7 @@ public class GameInit : MonoBehaviour
     {
         if (GameInfo.EventGoingOn)
         {
-            GameEvents.instance.StartCoroutine("EventCountDownTimer", 1);
+            GameEvents.instance.StartCoroutine("EventCountDownTimer", 1f);
         }
 
         if (LEVEL_DEBUG == false)

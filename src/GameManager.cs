@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Linq;
-using GoogleMobileAdsPlugin.Example;
 
 /// <summary>
 /// Persistent session state, kept across scenes with DontDestroyOnLoad. Most values are static and
@@ -423,8 +422,7 @@ public class GameManager : MonoBehaviour
         get
         {
             // Unlike the other customisations, specials have no random case, and -1 maps to the
-            // Interceptor key. There is no case 5, so index 5 reuses whichever special key was
-            // used last.
+            // Interceptor key.
             switch (GameManager.instance.SecondaryVehicleIndex)
             {
                 case -1:
@@ -444,6 +442,9 @@ public class GameManager : MonoBehaviour
                     break;
                 case 4:
                     SELECTED_SPECIAL_INDEX = SELECTED_SPECIAL_INDEX_BUGGY;
+                    break;
+                case 5:
+                    SELECTED_SPECIAL_INDEX = SELECTED_SPECIAL_INDEX_TRIFORCE;
                     break;
                 default:
                     break;
@@ -482,6 +483,9 @@ public class GameManager : MonoBehaviour
                     break;
                 case 4:
                     SELECTED_SPECIAL_INDEX = SELECTED_SPECIAL_INDEX_BUGGY;
+                    break;
+                case 5:
+                    SELECTED_SPECIAL_INDEX = SELECTED_SPECIAL_INDEX_TRIFORCE;
                     break;
                 default:
                     break;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using cakeslice;
 using UnityEngine.UI;
 
 /// <summary>

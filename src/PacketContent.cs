@@ -94,6 +94,9 @@ public class PacketContent : MonoBehaviour
                         case Enums.Episode.SuzhouOne:
                             PlayerProgression.Statsit.UnlockSuzhou = true;
                             break;
+                        case Enums.Episode.AfricaOne:
+                            PlayerProgression.Statsit.UnlockAfrica = true;
+                            break;
                         default:
                             break;
                     }
@@ -114,7 +117,7 @@ public class PacketContent : MonoBehaviour
 
                 float level;
                 float maxLevel;
-                if (packet.PacketCode == CarPacketType.Level)
+                if (packet.PacketCode == CarPacketType.CarUpdate)
                 {
                     level = PlayerProgression.Vehicles.Where(x => x.GetID() == packet.VehicleCode).FirstOrDefault().UILevel;
                     // Level rewards are measured against a fixed cap of 99 instead of
@@ -136,7 +139,7 @@ public class PacketContent : MonoBehaviour
 
                 // Level rewards show the enabled sprite with no lock. Key rewards keep the
                 // disabled sprite until the last key.
-                if (packet.PacketCode == CarPacketType.Level)
+                if (packet.PacketCode == CarPacketType.CarUpdate)
                 {
                     lockIcon.enabled = false;
                     icon.sprite = temp.enabledSprite;

@@ -106,9 +106,8 @@ public class PacketManager
                 }
                 else
                 {
-                    // Uniform over car packet kinds; a kind other than upgrade or key leaves
-                    // newCarPacket null and returns null.
-                    carPacketType = (Enums.CarPacketType)UnityEngine.Random.Range(0, System.Enum.GetNames(typeof(Enums.CarPacketType)).Length);
+                    // Uniform over the two kinds a box can give: a key or an upgrade.
+                    carPacketType = UnityEngine.Random.Range(0, 2) == 0 ? Enums.CarPacketType.CarKey : Enums.CarPacketType.CarUpdate;
                 }
                 CarPacket newCarPacket = null;
                 if (carPacketType == Enums.CarPacketType.CarUpdate)

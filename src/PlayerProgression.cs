@@ -326,35 +326,31 @@ public class PlayerProgression
     public static Vehicle GetRandomVehicle()
     {
         List<Vehicle> vehicles = Vehicles.Where(x => x.Available).ToList();
-        // SecondaryVehicleIndex stores the position within the available-only list, not within
-        // Vehicles.
         var randomIndex = UnityEngine.Random.Range(0, vehicles.Count);
-        GameManager.instance.SecondaryVehicleIndex = randomIndex;
+        GameManager.instance.SecondaryVehicleIndex = (int)vehicles[randomIndex].GetID();
         return vehicles[randomIndex];
     }
 
     // Returns a random HUBCAP part index
     public static int GetRandomHubcap()
     {
-        // The result is a position among owned hubcaps, not a part Index. With owned indices 0, 1,
-        // 2 and 5, a result of 3 stands for part 5.
         List<HubcapPart> parts = HubcapParts.Where(x => x.Owned).ToList();
         var r = UnityEngine.Random.Range(0, parts.Count);
-        return r;
+        return parts[r].Index;
     }
     // Returns a random COLOR part index
     public static int GetRandomColor()
     {
         List<ColorPart> parts = ColorParts.Where(x => x.Owned).ToList();
         var r = UnityEngine.Random.Range(0, parts.Count);
-        return r;
+        return parts[r].Index;
     }
     // Returns a random STICKER part index
     public static int GetRandomSticker()
     {
         List<StickerPart> parts = StickerParts.Where(x => x.Owned).ToList();
         var r = UnityEngine.Random.Range(0, parts.Count);
-        return r;
+        return parts[r].Index;
     }
     #endregion
 

@@ -52,7 +52,7 @@ public class ReusableItem : MonoBehaviour {
 			{
 				// Colliders under this object's own root are ignored so the item does not block
 				// itself.
-				if (item.CompareTag(tagsToCompare[i]) && item.transform.root.GetInstanceID() != transform.GetInstanceID())
+				if (item.CompareTag(tagsToCompare[i]) && item.transform.root.GetInstanceID() != transform.root.GetInstanceID())
 				{
 					retVal = true;
 					return retVal;

@@ -57,7 +57,7 @@ public class ReusableNPCCart : ReusableItem
 
         if (sprites == null)
         {
-            sprites = GetComponentsInChildren<SpriteRenderer>().Where(x => !x.gameObject.tag.Equals(("ColorablePart")) || !x.gameObject.tag.Equals(("AiHubcapRear")) || !x.gameObject.tag.Equals(("AiHubcapFront"))).ToArray();
+            sprites = GetComponentsInChildren<SpriteRenderer>().Where(x => !x.gameObject.tag.Equals(("ColorablePart")) && !x.gameObject.tag.Equals(("AiHubcapRear")) && !x.gameObject.tag.Equals(("AiHubcapFront"))).ToArray();
         }
         if (rb == null)
         {

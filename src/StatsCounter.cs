@@ -325,7 +325,7 @@ public class StatsCounter : MonoBehaviour
         {
             CustomAnalyticEvents.SendCustomData("GameEvent", "car_unlock", "Triforce");
             PlayerProgression.Statsit.UnlockTriforceAchCompleted = true;
-            BellariaGameService.Instance.OpenAchievement(AchieventType.Buggy, 1);
+            BellariaGameService.Instance.OpenAchievement(AchieventType.Triforce, 1);
 
         }
     }

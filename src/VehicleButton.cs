@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Linq;
 using UnityEngine.UI;
 using Bellaria.Localization;
-using Stores;
 
 // this script is placed on the button which is located in the vehicle panel
 public class VehicleButton : SelectButton

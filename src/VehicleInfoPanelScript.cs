@@ -105,11 +105,12 @@ public class VehicleInfoPanelScript : MonoBehaviour
     public Image Special;
 
     /// <summary>
-    /// Only the first price is shown, so the list must not be empty.
+    /// Shows the selected vehicle's price: the car products start from the second vehicle, so
+    /// the list must not be empty.
     /// </summary>
     public void ChangePricesCar(List<string> prices)
     {
-        BuyVehicleText.text = prices[0].ToString();
+        BuyVehicleText.text = prices[Mathf.Clamp(GameManager.SelectedVehicleIndex - 1, 0, prices.Count - 1)].ToString();
     }
 
     /// <summary>

@@ -225,8 +225,8 @@ namespace Bellaria.GameServices
             }
             if (PlayerProgression.Statsit.OpenedPackets >= 100)
             {
-                PlayerProgression.Statsit.MetersTravelledAchCompleted = true;
-                Instance.OpenAchievement(AchieventType.Drive10000Meters, 1);
+                PlayerProgression.Statsit.OpenedPacketsAchCompleted = true;
+                Instance.OpenAchievement(AchieventType.Open100Boxes, 1);
             }
             if (PlayerProgression.Statsit.UnlockCanyon)
             {

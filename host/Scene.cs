@@ -1,0 +1,363 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Bellaria.AdsSystem;
+using Bellaria.Backend;
+using Bellaria.Facebook;
+using Bellaria.GameServices;
+using Bellaria.IAP;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// What Unity's scene 0 and prefab files would hold, built in code: the GameInit scene, the GameManager prefab with
+/// the managers and the UI, a level prefab for each episode's LevelFolder + "/1" and a vehicle prefab for each
+/// Vehicle.Path, registered with the engine's Resources and SceneManager. Null engine-type fields are left to the
+/// engine's placeholder fill; arrays and the game's own component references are wired here.
+/// </summary>
+public static class Scene
+{
+    /// <summary>
+    /// Starts the highscore server stand-in when the environment is LOCAL (the host's default), registers
+    /// everything and loads scene 0.
+    /// </summary>
+    public static void Boot()
+    {
+        if (Environment.GetEnvironmentVariable("GAME_ENVIRONMENT") == null)
+            Environment.SetEnvironmentVariable("GAME_ENVIRONMENT", "LOCAL");
+        if (EnvironmentSettings.Environment == EnvironmentSettings.ClientEnvironment.LOCAL && !HighscoreServer.IsRunning)
+            HighscoreServer.Start();
+        Build();
+        Engine.LoadFirstScene();
+    }
+
+    /// <summary>
+    /// Registers the prefabs and scene 0; tests call this after Engine.Reset.
+    /// </summary>
+    public static void Build()
+    {
+        GameObject particle = Asset("Particle", typeof(ParticleSystem));
+        GameObject[] vehicleUI = new GameObject[PlayerProgression.CreateBaseVehicles().Count];
+        for (int i = 0; i < vehicleUI.Length; i++)
+            vehicleUI[i] = VehicleModel(i);
+
+        foreach (Vehicle vehicle in PlayerProgression.CreateBaseVehicles())
+            Resources.Register(vehicle.Path, VehiclePrefab(vehicle, particle));
+        GameObject obstacle = Obstacle();
+        foreach (Episode episode in PlayerProgression.CreateBaseEpisodes().Concat(new Episode[] { new CandyOne() }))
+            Resources.Register(episode.LevelFolder + "/1", Level(episode, obstacle));
+
+        GameObject gameManager = GameManagerPrefab(vehicleUI);
+        GameObject init = Asset("GameInit", typeof(GameInit), typeof(TutorialManager));
+        init.GetComponent<GameInit>().GameManagerGO = gameManager;
+        init.GetComponent<TutorialManager>().enabled = false;
+        GameObject pools = Pools();
+
+        SceneManager.Register(0, "Game", () =>
+        {
+            // A scene load creates its objects, then wakes them, as Instantiate of an asset does.
+            foreach (GameObject root in new[] { init, pools })
+                UnityEngine.Object.Instantiate(root).name = root.name;
+        });
+    }
+
+    /// <summary>
+    /// A new object under parent (an asset root or a child of one) with the given components.
+    /// </summary>
+    public static GameObject Make(string name, Transform parent, params Type[] components)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        foreach (Type type in components)
+            go.AddComponent(type);
+        return go;
+    }
+
+    /// <summary>
+    /// A UI object: a RectTransform with the given components.
+    /// </summary>
+    static GameObject UI(string name, Transform parent, params Type[] components)
+    {
+        return Make(name, parent, new[] { typeof(RectTransform) }.Concat(components).ToArray());
+    }
+
+    static GameObject Asset(string name, params Type[] components)
+    {
+        GameObject go = GameObject.CreateAsset(name);
+        foreach (Type type in components)
+            go.AddComponent(type);
+        return go;
+    }
+
+    /// <summary>
+    /// The chain of children "a/b/c" below root (made where missing); the last gets the components.
+    /// </summary>
+    static GameObject Path(Transform root, string path, params Type[] components)
+    {
+        Transform at = root;
+        foreach (string name in path.Split('/'))
+            at = at.FindChild(name) ?? UI(name, at).transform;
+        foreach (Type type in components)
+            at.gameObject.AddComponent(type);
+        return at.gameObject;
+    }
+
+    static T[] Children<T>(Transform parent, string name, int count, params Type[] components) where T : Component
+    {
+        T[] result = new T[count];
+        for (int i = 0; i < count; i++)
+            result[i] = UI(name + " " + i, parent, components).GetComponent<T>();
+        return result;
+    }
+
+    // ---------------------------------------------------------------- GameManager prefab
+
+    static GameObject GameManagerPrefab(GameObject[] vehicleUI)
+    {
+        GameObject root = Asset("GameManager",
+            typeof(GameManager), typeof(UIManagerGame), typeof(GameEvents), typeof(AnimationManager), typeof(MenuEvents),
+            typeof(Purchaser), typeof(IAPStoreFormatter), typeof(BellariaGameService), typeof(FacebookUtil), typeof(BellariaHTTPManager),
+            typeof(BobSoundManager), typeof(SoundManager), typeof(AdsSystem), typeof(CustomizationManager), typeof(VehicleCustomization),
+            typeof(TimeManager), typeof(BobEventManager), typeof(EventSystem));
+        Transform t = root.transform;
+
+        GameObject camera = Make("Main Camera", t, typeof(Camera), typeof(CameraSetup), typeof(SmoothCamera2D));
+        camera.tag = "MainCamera";
+        Path(t, "Player Character/Animator", typeof(Animator));
+        Path(t, "Player Character", typeof(CharacterSettings));
+
+        Transform canvas = UI("Canvas", t).transform;
+        UIManagerGame ui = root.GetComponent<UIManagerGame>();
+        AnimationManager anim = root.GetComponent<AnimationManager>();
+        MenuEvents menu = root.GetComponent<MenuEvents>();
+
+        ui.playButton = UI("Play Button", canvas, typeof(Button), typeof(GetFocus)).GetComponent<Button>();
+        menu.PlayButton = ui.playButton.gameObject;
+        menu.ContinueButton = UI("Continue Button", canvas, typeof(Button), typeof(GetFocus));
+        menu.ResumeButton = UI("Resume Button", canvas, typeof(Button), typeof(GetFocus));
+        menu.TapToContinueButton = UI("Tap To Continue Button", canvas, typeof(Button), typeof(GetFocus));
+        menu.ValintaPlayButton = UI("Valinta Play Button", canvas, typeof(Button), typeof(GetFocus));
+        UI("Menu Button", canvas, typeof(Button));
+        ui.vehiclesPanel = ScrollMenu("Vehicles Panel", "VehiclePanel", canvas, Enums.SelectedScrollMenu.Vehicle, PlayerProgression.CreateBaseVehicles().Count,
+            (go, i) => go.AddComponent<VehicleButton>().VehicleCode = PlayerProgression.CreateBaseVehicles()[i].GetID());
+        ui.episodesPanel = ScrollMenu("Episodes Panel", "EpisodePanel", canvas, Enums.SelectedScrollMenu.Episode, PlayerProgression.CreateBaseEpisodes().Count,
+            (go, i) => go.AddComponent<EpisodeButton>().EpisodeCode = PlayerProgression.CreateBaseEpisodes()[i].Code);
+
+        // Settings: tabs 0 Store, 1 Character, 2 Settings, 3 Stats, 4 Help, 5 Credits, 6 Sounds.
+        ui.settingsPanel = UI("Settings Panel", canvas, typeof(SettinsPanelScript));
+        ui.tabs = new GameObject[7];
+        string[] tabNames = { "Store", "Character", "Settings", "Stats", "Help", "Credits", "Sounds" };
+        for (int i = 0; i < tabNames.Length; i++)
+            ui.tabs[i] = UI(tabNames[i] + " Tab", ui.settingsPanel.transform);
+        ui.tabs[3].AddComponent<StatsPanel>();
+        ui.helpPages = Children<RectTransform>(ui.tabs[4].transform, "Help Page", 5);
+        ui.LanguagePanel = UI("Language Panel", ui.tabs[2].transform, typeof(LanguageSelector));
+        ui.LanguageButton = Path(ui.tabs[2].transform, "Language Button/Icon", typeof(Image)).transform.parent as RectTransform;
+        ui.Flags = Enum.GetNames(typeof(Enums.LanguageFlags)).Select(n => Resources.Load<Sprite>("Flags/" + n)).ToArray();
+        ui.SFXSwitch = Switch("SFX Switch", ui.tabs[6].transform);
+        ui.MusicSwitch = Switch("Music Switch", ui.tabs[6].transform);
+        ui.ValintaSwitch = Switch("Valinta Switch", ui.tabs[6].transform);
+        ui.RandomizerSwitch = Switch("Randomizer Switch", ui.tabs[1].transform);
+        ui.GooglePlayGameServicesPanel = UI("Google Play Game Services", ui.tabs[3].transform, typeof(PlayGamePanel));
+        ui.settingsPanel.SetActive(false);
+
+        ui.resultPanel = UI("Result Panel", canvas, typeof(ResultPanel));
+        HallOfFamePanel hallOfFame = UI("Hall Of Fame Panel", canvas, typeof(HallOfFamePanel)).GetComponent<HallOfFamePanel>();
+        hallOfFame.ScoreRows = Children<Text>(hallOfFame.transform, "Score Row", 10, typeof(Text));
+        UI("Game Over Panel", canvas, typeof(GameOverPanelScript));
+        UI("Event Result Panel", canvas, typeof(EventResultPanel));
+        UI("Slot Machine", canvas, typeof(SlotMachine));
+        UI("Game Progress Panel", canvas, typeof(GameProgressPanel));
+        UI("Level Panel", canvas, typeof(LevelPanel));
+        UI("Attention Panel", canvas, typeof(AttentionPanel));
+        EkkuPanel ekku = UI("Ekku Panel", canvas, typeof(EkkuPanel)).GetComponent<EkkuPanel>();
+        ekku.EkkuSprites = Enumerable.Range(0, 6).Select(i => Resources.Load<Sprite>("Ekku/" + i)).ToArray();
+        ekku.StateObjects = Enum.GetNames(typeof(EkkuPanel.States)).Select(n => UI(n, ekku.transform)).ToArray();
+        UI("Speedometer", canvas, typeof(SpeedoMeter));
+        UI("Meter Trip", canvas, typeof(MeterTrip));
+
+        VehicleInfoPanelScript info = UI("Vehicle Info Panel", canvas, typeof(VehicleInfoPanelScript)).GetComponent<VehicleInfoPanelScript>();
+        info.VehiclePrefabs = vehicleUI.ToList();
+        info.HubcapImage = new Image[2];
+
+        // Gift boxes: the packet button (opened by the packets button) and the card prefab it deals.
+        ui.packetButton = UI("Packet Button", canvas, typeof(Button), typeof(PacketButton));
+        ui.packetButton.SetActive(false);
+        ui.packetContentPrefab = (RectTransform)UIAsset("Packet Content", typeof(PacketContent), typeof(Animator)).transform;
+        ui.boosterPrefab = (RectTransform)UIAsset("Booster", typeof(Animator)).transform;
+        UI("Icon", ui.boosterPrefab, typeof(Image));
+        ui.BoxRewardButton = UI("Box Reward Button", canvas, typeof(Button)).GetComponent<Button>();
+        UI("Icon", ui.BoxRewardButton.transform, typeof(Image));
+        ui.BoxRewardButtonGraphics = new List<Sprite> { Resources.Load<Sprite>("BoxRewardInterstitial"), Resources.Load<Sprite>("BoxRewardVideo") };
+        ui.IAMask = UI("In App Mask", canvas, typeof(InAppMask));
+        ui.IAMask.SetActive(false);
+        ui.IANotification = UI("In App Notification", canvas, typeof(InAppNotification));
+        ui.IANotification.GetComponent<InAppNotification>().items = new[] { "Error", "BuyChest", "SupportDevs", "ResetTimer", "DoubleBoxes", "Dashboard", "CharacterParts" }
+            .Select(n => (RectTransform)UIAsset("Item " + n, n == "DoubleBoxes" ? new[] { typeof(ItemDoubleBoxes) } : new Type[0]).transform).ToArray();
+        ui.IANotification.SetActive(false);
+
+        // The feedback animators with the texts AnimationManager looks up by path.
+        anim.animFeedbackLeft = Path(canvas, "Feedbacks Panel/Left/Animator", typeof(Animator)).GetComponent<Animator>();
+        Path(canvas, "Feedbacks Panel/Left/Animator/Giftbox Feedback/Giftbox Count Text", typeof(Text));
+        anim.animFeedbackRight = Path(canvas, "Feedbacks Panel/Right/Animator", typeof(Animator)).GetComponent<Animator>();
+        Path(canvas, "Feedbacks Panel/Right/Animator/Flipbonus Feedback/Content/Flipbonus Count Text", typeof(Text));
+
+        Tutorials tutorials = UI("Tutorials", canvas, typeof(Tutorials)).GetComponent<Tutorials>();
+        tutorials.tutorials = Children<RectTransform>(tutorials.transform, "Tutorial", 3).Select(r => r.gameObject).ToArray();
+        tutorials.easterEggs = new GameObject[0];
+        tutorials.eventTutorials = new GameObject[0];
+        return root;
+    }
+
+    static GameObject UIAsset(string name, params Type[] components)
+    {
+        GameObject go = Asset(name, typeof(RectTransform));
+        foreach (Type type in components)
+            go.AddComponent(type);
+        return go;
+    }
+
+    static RectTransform Switch(string name, Transform parent)
+    {
+        GameObject go = UI(name, parent, typeof(Button));
+        UI("Switch On", go.transform, typeof(Image));
+        return (RectTransform)go.transform;
+    }
+
+    /// <summary>
+    /// A looping selection menu: partition 0 is "random", partition i + 1 the button of item i.
+    /// </summary>
+    static GameObject ScrollMenu(string name, string tag, Transform parent, Enums.SelectedScrollMenu type, int items, Action<GameObject, int> button)
+    {
+        GameObject go = UI(name, parent, typeof(Button), typeof(GetFocus), typeof(SwipeScrollSnapMenu));
+        go.tag = tag;
+        SwipeScrollSnapMenu menu = go.GetComponent<SwipeScrollSnapMenu>();
+        menu.menuType = type;
+        menu.content = (RectTransform)UI("Content", go.transform).transform;
+        menu.partitions = new RectTransform[items + 1];
+        for (int i = 0; i <= items; i++)
+        {
+            GameObject part = UI(i == 0 ? "Random" : "Item " + i, menu.content, typeof(Button));
+            foreach (string child in new[] { "Image", "Lock Icon", "Progress Bar Add", "Progress Bar", "Progress Bar Text", "Level Count Text" })
+                UI(child, part.transform, child.EndsWith("Text") ? new[] { typeof(Text) } : child.Contains("Bar") ? new Type[0] : new[] { typeof(Image) });
+            if (i > 0)
+                button(part, i - 1);
+            menu.partitions[i] = (RectTransform)part.transform;
+            menu.partitions[i].anchoredPosition = new Vector2(0, -i);
+        }
+        return go;
+    }
+
+    /// <summary>
+    /// The vehicle shown in the vehicle info panel, with the images the panel colours.
+    /// </summary>
+    static GameObject VehicleModel(int index)
+    {
+        GameObject go = UIAsset("Vehicle Model " + index, typeof(Image));
+        foreach (string child in new[] { "Hubcap Rear", "Hubcap Front", "Color", "Details", "Sticker" })
+            UI(child, go.transform, typeof(Image));
+        return go;
+    }
+
+    // ---------------------------------------------------------------- vehicle prefab
+
+    /// <summary>
+    /// Body on the tires' wheel joints: root (tagged Player) holding the car body and the front and rear tires.
+    /// </summary>
+    static GameObject VehiclePrefab(Vehicle vehicle, GameObject particle)
+    {
+        GameObject root = Asset(vehicle.PrefabName, typeof(CarHealth), typeof(CarInput));
+        root.tag = "Car Container";
+        root.transform.position = new Vector3(5f, 600.5f, 0f);
+        GameObject rear = Tire("Rear Tire", "rear_tire", root.transform, new Vector2(-1.5f, 0f));
+        GameObject front = Tire("Front Tire", "front_tire", root.transform, new Vector2(1.5f, 0f));
+
+        GameObject body = Make("Car", root.transform, typeof(Rigidbody2D), typeof(Car), typeof(CarInfo), typeof(StatsCounter),
+            typeof(BoosterHandler), typeof(MotorBreaker), typeof(OilLeaker));
+        body.tag = "Player";
+        body.transform.localPosition = new Vector3(0f, 0.5f, 0f);
+        body.GetComponent<Rigidbody2D>().mass = 10f;
+        Car car = body.GetComponent<Car>();
+        car.CarNumber = vehicle.GetID();
+        car.propellerPrefab = Asset("Propeller", typeof(Animator));
+        foreach (GameObject tire in new[] { front, rear })
+        {
+            WheelJoint2D joint = body.AddComponent<WheelJoint2D>();
+            joint.connectedBody = tire.GetComponent<Rigidbody2D>();
+            joint.useMotor = true;
+        }
+        body.AddComponent<JointBreaker>();
+        GameObject shell = Make("Body", body.transform, typeof(BoxCollider2D), typeof(CarBody));
+        shell.GetComponent<Collider2D>().sharedMaterial = new PhysicsMaterial2D();
+        Make("Propeller", body.transform);
+
+        ParticleManager particles = Make("Particles", body.transform, typeof(ParticleManager)).GetComponent<ParticleManager>();
+        foreach (string spot in new[] { "Smoke", "Gravel", "Brake Gravel", "Boost", "Hit-Sparkles", "Boom" })
+            Make(spot, particles.transform);
+        particles.Smoke = particles.Gravel = particles.BrakeGravel = particles.Boost = particles.HitSparkles = particle;
+        particles.Glass = particles.Boom = particles.Fire = particle;
+        return root;
+    }
+
+    static GameObject Tire(string name, string tag, Transform parent, Vector2 position)
+    {
+        GameObject tire = Make(name, parent, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(Tire));
+        tire.tag = tag;
+        tire.transform.localPosition = position;
+        tire.GetComponent<CircleCollider2D>().radius = 0.5f;
+        tire.GetComponent<Collider2D>().sharedMaterial = new PhysicsMaterial2D();
+        return tire;
+    }
+
+    // ---------------------------------------------------------------- level prefab
+
+    /// <summary>
+    /// A level: the road generator from the start point at (0, 600), a hill block and the endless block, with the
+    /// pickup, wind and obstacle settings beside it.
+    /// </summary>
+    static GameObject Level(Episode episode, GameObject obstacle)
+    {
+        GameObject root = Asset(episode.Name + " Level 1", typeof(RalvarexGenerator), typeof(EccuGenerator), typeof(windgenerator),
+            typeof(EndlessManager), typeof(DynamicPool), typeof(FlyingObstaclesDispenser));
+        root.transform.position = new Vector3(0f, 600f, 0f);
+        root.GetComponent<DynamicPool>().Prefab = obstacle;
+        Make("Startpoint", root.transform, typeof(StartpointBlock));
+        HillGenerator2000 hills = Make("Hills", root.transform, typeof(HillGenerator2000)).GetComponent<HillGenerator2000>();
+        hills.Length = 300;
+        hills.Height = 0.5f;
+        hills.Scale = 20f;
+        EndlessGeneratorMaster endless = Make("Endless", root.transform, typeof(EndlessGeneratorMaster)).GetComponent<EndlessGeneratorMaster>();
+        endless.Amplitude = 1f;
+        endless.ChildsInParallel = false;
+        Make("EndlessChild", endless.transform, typeof(EndlessGeneratorChild));
+        Make("EndlessChild", endless.transform, typeof(EndlessGeneratorChild)).GetComponent<EndlessGeneratorChild>().Amplitude = 10f;
+        return root;
+    }
+
+    static GameObject Obstacle()
+    {
+        GameObject go = Asset("Obstacle", typeof(FlyingObstacle), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(BoxCollider2D));
+        go.tag = "obstacle";
+        Make("Sprite", go.transform, typeof(SpriteRenderer));
+        return go;
+    }
+
+    /// <summary>
+    /// The pools that car parts and oil leaks draw from, found by name.
+    /// </summary>
+    static GameObject Pools()
+    {
+        GameObject pools = Asset("Pools");
+        GameObject wreckage = Asset("Wreckage Part", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(WreckagePart));
+        GameObject carPart = Asset("Car Part", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(ScaleInDuringFlying));
+        GameObject oil = Asset("Oil Leak", typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(OilSplashAndFire));
+        Path(oil.transform, "Fire/Smoke", typeof(ParticleSystem));
+        oil.transform.FindChild("Fire").gameObject.AddComponent<ParticleSystem>();
+        Make("FlyingWreckagePartsPool", pools.transform, typeof(DynamicPool)).GetComponent<DynamicPool>().Prefab = wreckage;
+        Make("FlyingCarPartsPool", pools.transform, typeof(DynamicPool)).GetComponent<DynamicPool>().Prefab = carPart;
+        Make("OilLeakPool", pools.transform, typeof(DynamicPool)).GetComponent<DynamicPool>().Prefab = oil;
+        return pools;
+    }
+}

@@ -1,0 +1,79 @@
+using UnityEngine;
+
+/// <summary>
+/// New-player tutorial, enabled by GameInit: shows the TutorialNumbers of Tutorials one after the
+/// other, each after its delay; Tutorials pauses the game for it and a pedal press goes on.
+/// </summary>
+public class TutorialManager : MonoBehaviour
+{
+    private static TutorialManager _instance;
+
+    public static TutorialManager instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<TutorialManager>();
+            }
+            return _instance;
+        }
+    }
+
+    public bool TutorialPaused;
+    public int[] TutorialNumbers = { 0, 1 };
+    public float[] TutorialDelays = { 2f, 4f };
+
+    private int step;
+    private float lastDirection;
+
+    void Start()
+    {
+        ShowStep();
+    }
+
+    void ShowStep()
+    {
+        Tutorials.instance.showNewPlayerTutorial(TutorialNumbers[step], TutorialDelays[step]);
+    }
+
+    void Update()
+    {
+        if (!TutorialPaused)
+        {
+            lastDirection = Car.instance.Direction;
+            return;
+        }
+
+        // A new press of either pedal, not one held from before the pause.
+        float direction = Car.instance.Direction;
+        if (direction != 0f && direction != lastDirection)
+        {
+            Continue();
+        }
+        lastDirection = direction;
+    }
+
+    void Continue()
+    {
+        TutorialPaused = false;
+        foreach (Transform tutorial in Tutorials.instance.spot)
+        {
+            Destroy(tutorial.gameObject);
+        }
+        BobSoundManager.instance.TogglePause(false);
+        GameEvents.instance.ExternalPauseResume();
+
+        step++;
+        if (step < TutorialNumbers.Length)
+        {
+            ShowStep();
+        }
+        else
+        {
+            PlayerProgression.NewPlayerTutorialPlayed = true;
+            BellariaUtils.SaveBOBPlayerData(null);
+            enabled = false;
+        }
+    }
+}

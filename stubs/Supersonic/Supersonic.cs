@@ -1,0 +1,113 @@
+// Stand-in for the Supersonic ads SDK (Supersonic.Agent): an ad is always there; showing one finishes it at once and raises the SDK's events.
+using System.Collections.Generic;
+
+public interface SupersonicIAgent
+{
+    void start(string appKey);
+
+    void initRewardedVideo(string appKey, string userId);
+    bool isRewardedVideoAvailable();
+    bool isRewardedVideoPlacementCapped(string placementName);
+    void showRewardedVideo(string placementName);
+
+    void initInterstitial(string appKey, string userId);
+    void loadInterstitial();
+    bool isInterstitialReady();
+    bool isInterstitialPlacementCapped(string placementName);
+    void showInterstitial(string placementName);
+}
+
+public class Supersonic : SupersonicIAgent
+{
+    private static Supersonic agent;
+
+    // Test hooks: AdsAvailable false answers as a device with no ad to show; the lists keep the placements shown.
+    public static bool AdsAvailable = true;
+    public static readonly List<string> ShownRewardedVideos = new List<string>();
+    public static readonly List<string> ShownInterstitials = new List<string>();
+
+    public static SupersonicIAgent Agent
+    {
+        get
+        {
+            if (agent == null)
+            {
+                agent = new Supersonic();
+            }
+            return agent;
+        }
+    }
+
+    public void start(string appKey)
+    {
+    }
+
+    public void initRewardedVideo(string appKey, string userId)
+    {
+    }
+
+    public bool isRewardedVideoAvailable()
+    {
+        return AdsAvailable;
+    }
+
+    public bool isRewardedVideoPlacementCapped(string placementName)
+    {
+        return false;
+    }
+
+    // The video plays to its end at once and the player is rewarded.
+    public void showRewardedVideo(string placementName)
+    {
+        if (!AdsAvailable)
+        {
+            return;
+        }
+        ShownRewardedVideos.Add(placementName);
+        SupersonicEvents.RaiseRewardedVideoAdRewarded(new SupersonicPlacement(placementName));
+    }
+
+    public void initInterstitial(string appKey, string userId)
+    {
+    }
+
+    public void loadInterstitial()
+    {
+    }
+
+    public bool isInterstitialReady()
+    {
+        return AdsAvailable;
+    }
+
+    public bool isInterstitialPlacementCapped(string placementName)
+    {
+        return false;
+    }
+
+    // The interstitial is shown and closed at once.
+    public void showInterstitial(string placementName)
+    {
+        if (!AdsAvailable)
+        {
+            return;
+        }
+        ShownInterstitials.Add(placementName);
+        SupersonicEvents.RaiseInterstitialClose();
+    }
+}
+
+public class SupersonicPlacement
+{
+    private readonly string placementName;
+
+    public SupersonicPlacement(string placementName)
+    {
+        this.placementName = placementName;
+    }
+
+    public string getPlacementName()
+    {
+        return placementName;
+    }
+}

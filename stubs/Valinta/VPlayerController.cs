@@ -1,0 +1,39 @@
+// Stand-in for the Valinta music player SDK: a player that plays nothing; Stop and playlist names only.
+using UnityEngine;
+
+namespace Valinta
+{
+    public class VPlaylist
+    {
+        public string Name;
+    }
+
+    public class VPlayerController : MonoBehaviour
+    {
+        private static VPlayerController instance;
+
+        public static VPlayerController Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = FindObjectOfType<VPlayerController>();
+                    if (instance == null)
+                    {
+                        instance = new GameObject("VPlayerController").AddComponent<VPlayerController>();
+                        DontDestroyOnLoad(instance.gameObject);
+                    }
+                }
+                return instance;
+            }
+        }
+
+        public bool IsPlaying { get; private set; }
+
+        public void Stop()
+        {
+            IsPlaying = false;
+        }
+    }
+}
