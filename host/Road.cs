@@ -60,7 +60,7 @@ public static class Road
 
         foreach (Collider2D part in root.GetComponentsInChildren<Collider2D>())
         {
-            bool down = ground != null && y <= road && part.enabled && part.bounds.min.y <= Height(part.bounds.center.x, out EdgeCollider2D u) + 0.1f;
+            bool down = ground != null && y <= road && part.enabled && !part.isTrigger && part.bounds.min.y <= Height(part.bounds.center.x, out EdgeCollider2D u) + 0.1f;
             if (down && touching.Add(part))
                 part.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(ground, part, new Vector2(0f, vy)), SendMessageOptions.DontRequireReceiver);
             else if (!down)

@@ -28,7 +28,10 @@ public static class Scene
         if (Environment.GetEnvironmentVariable("GAME_ENVIRONMENT") == null)
             Environment.SetEnvironmentVariable("GAME_ENVIRONMENT", "LOCAL");
         if (EnvironmentSettings.Environment == EnvironmentSettings.ClientEnvironment.LOCAL && !HighscoreServer.IsRunning)
-            HighscoreServer.Start();
+        {
+            try { HighscoreServer.Start(); }
+            catch (System.Net.Sockets.SocketException e) { Console.WriteLine("Highscore server not started (" + e.Message + "); using the one on the port"); }
+        }
         Build();
         Engine.LoadFirstScene();
     }
@@ -119,14 +122,13 @@ public static class Scene
         GameObject root = Asset("GameManager",
             typeof(GameManager), typeof(UIManagerGame), typeof(GameEvents), typeof(AnimationManager), typeof(MenuEvents),
             typeof(Purchaser), typeof(IAPStoreFormatter), typeof(BellariaGameService), typeof(FacebookUtil), typeof(BellariaHTTPManager),
-            typeof(BobSoundManager), typeof(SoundManager), typeof(AdsSystem), typeof(CustomizationManager), typeof(VehicleCustomization),
+            typeof(BobSoundManager), typeof(AdsSystem), typeof(CustomizationManager), typeof(VehicleCustomization),
             typeof(TimeManager), typeof(BobEventManager), typeof(EventSystem));
         Transform t = root.transform;
 
         GameObject camera = Make("Main Camera", t, typeof(Camera), typeof(CameraSetup), typeof(SmoothCamera2D));
         camera.tag = "MainCamera";
-        Path(t, "Player Character/Animator", typeof(Animator));
-        Path(t, "Player Character", typeof(CharacterSettings));
+        Character(t);
 
         Transform canvas = UI("Canvas", t).transform;
         UIManagerGame ui = root.GetComponent<UIManagerGame>();
@@ -205,10 +207,37 @@ public static class Scene
         Path(canvas, "Feedbacks Panel/Right/Animator/Flipbonus Feedback/Content/Flipbonus Count Text", typeof(Text));
 
         Tutorials tutorials = UI("Tutorials", canvas, typeof(Tutorials)).GetComponent<Tutorials>();
-        tutorials.tutorials = Children<RectTransform>(tutorials.transform, "Tutorial", 3).Select(r => r.gameObject).ToArray();
-        tutorials.easterEggs = new GameObject[0];
-        tutorials.eventTutorials = new GameObject[0];
+        tutorials.tutorials = Enumerable.Range(0, 12).Select(i => UIAsset("Tutorial " + i, typeof(Animator))).ToArray();
+        tutorials.easterEggs = new[] { UIAsset("Easter Egg", typeof(Animator)) };
+        tutorials.eventTutorials = new[] { UIAsset("Event Tutorial", typeof(Animator)) };
         return root;
+    }
+
+    /// <summary>
+    /// The player character of the menu and the character settings; it wakes before the canvas, as the progression
+    /// load waits for its sprite catalogues and the menu's select buttons read the progression.
+    /// </summary>
+    static GameObject Character(Transform parent)
+    {
+        GameObject go = Make("Player Character", parent, typeof(CharacterSettings));
+        Make("Animator", go.transform, typeof(Animator));
+        CharacterSettings settings = go.GetComponent<CharacterSettings>();
+        Func<string, int, Sprite[]> sprites = (part, count) => Enumerable.Range(0, count).Select(i => Resources.Load<Sprite>("Character/" + part + i)).ToArray();
+        settings.BodySprites = sprites("Body", 6);
+        settings.HandSprites = sprites("Hand", 6);
+        settings.LegSprites = sprites("Leg", 6);
+        settings.DecorationSprites = sprites("Decoration", 6);
+        settings.HairSprites = sprites("Hair", 6);
+        settings.ClothesSprites = sprites("Clothes", 6);
+        settings.ShoeSprites = sprites("Shoe", 6);
+        settings.GlovesSprites = sprites("Gloves", 6);
+        settings.HatSprites = sprites("Hat", 6);
+        settings.camera = Make("Character Camera", go.transform, typeof(Camera)).GetComponent<Camera>();
+        CustomizationManager customization = parent.GetComponent<CustomizationManager>();
+        customization.MyColors = Enumerable.Range(0, 8).Select(i => new Color32((byte)(i * 32), (byte)(255 - i * 32), 128, 255)).ToList();
+        customization.Stickers = Enumerable.Range(0, 8).Select(i => Resources.Load<Sprite>("Stickers/" + i)).ToList();
+        customization.HubCaps = Enumerable.Range(0, 8).Select(i => Resources.Load<Sprite>("Hubcaps/" + i)).ToList();
+        return go;
     }
 
     static GameObject UIAsset(string name, params Type[] components)
@@ -271,11 +300,15 @@ public static class Scene
         GameObject root = Asset(vehicle.PrefabName, typeof(CarHealth), typeof(CarInput));
         root.tag = "Car Container";
         root.transform.position = new Vector3(5f, 600.5f, 0f);
-        GameObject rear = Tire("Rear Tire", "rear_tire", root.transform, new Vector2(-1.5f, 0f));
-        GameObject front = Tire("Front Tire", "front_tire", root.transform, new Vector2(1.5f, 0f));
+        GameObject rear = Tire("Rear Tire", "rear_tire", root.transform, new Vector2(-1.5f, 0f), particle);
+        GameObject front = Tire("Front Tire", "front_tire", root.transform, new Vector2(1.5f, 0f), particle);
 
         GameObject body = Make("Car", root.transform, typeof(Rigidbody2D), typeof(Car), typeof(CarInfo), typeof(StatsCounter),
-            typeof(BoosterHandler), typeof(MotorBreaker), typeof(OilLeaker));
+            typeof(MotorBreaker), typeof(OilLeaker));
+        GameObject magnet = Make("Prize Magnet", body.transform, typeof(CircleCollider2D), typeof(BoosterHandler));
+        magnet.layer = 2;
+        magnet.GetComponent<CircleCollider2D>().isTrigger = true;
+        magnet.GetComponent<CircleCollider2D>().radius = 5f;
         body.tag = "Player";
         body.transform.localPosition = new Vector3(0f, 0.5f, 0f);
         body.GetComponent<Rigidbody2D>().mass = 10f;
@@ -301,9 +334,11 @@ public static class Scene
         return root;
     }
 
-    static GameObject Tire(string name, string tag, Transform parent, Vector2 position)
+    static GameObject Tire(string name, string tag, Transform parent, Vector2 position, GameObject particle)
     {
         GameObject tire = Make(name, parent, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(Tire));
+        Make("Hubcap", tire.transform, typeof(SpriteRenderer));
+        tire.GetComponent<Tire>().FireParticle = particle;
         tire.tag = tag;
         tire.transform.localPosition = position;
         tire.GetComponent<CircleCollider2D>().radius = 0.5f;

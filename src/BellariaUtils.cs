@@ -14,12 +14,24 @@ public static class BellariaUtils
     const string PLAYER_DATA = "BOB_PLAYER_DATA";
     const string CURRENT_LANGUAGE = "CURRENT_LANGUAGE_V2";
 
+    static bool initPending;
+
     /// <summary>
     /// Loads the saved game, or starts a new one when there is none. The base lists are built from
-    /// CharacterSettings and CustomizationManager, so both must be awake.
+    /// CharacterSettings and CustomizationManager, so when either is not awake yet, their Awake
+    /// finishes the job.
     /// </summary>
     public static void InitBOBGame()
     {
+        initPending = true;
+        InitWhenReady();
+    }
+
+    public static void InitWhenReady()
+    {
+        if (!initPending || CharacterSettings.instance == null || CustomizationManager.instance == null)
+            return;
+        initPending = false;
         string json = PlayerPrefs.GetString(PLAYER_DATA, string.Empty);
         PlayerProgression.Init(json == string.Empty ? null : JsonConvert.DeserializeObject<SerializablePlayerData>(json));
     }

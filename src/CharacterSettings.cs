@@ -34,6 +34,7 @@ public class CharacterSettings : MonoBehaviour
     void Awake()
     {
         instance = this;
+        BellariaUtils.InitWhenReady();
     }
 
     void Start()

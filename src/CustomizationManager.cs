@@ -23,6 +23,7 @@ public class CustomizationManager : MonoBehaviour
     void Awake()
     {
         instance = this;
+        BellariaUtils.InitWhenReady();
     }
 
     public void HandleAllCustomizations()

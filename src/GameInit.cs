@@ -44,6 +44,8 @@ public class GameInit : MonoBehaviour
         if (!GameStarted)
         {
             GameStarted = true;
+            // The menu's select buttons read the progression in their Awake, so it is loaded before the prefab wakes.
+            if (!LEVEL_DEBUG && !PlayerProgression.Initialized) BellariaUtils.InitBOBGame();
             Instantiate(GameManagerGO);
             AnimationManager.instance.PlayIntro();
         }

@@ -91,7 +91,7 @@ namespace UnityEngine
 
         public static void UnloadAsset(Object assetToUnload) { }
 
-        // Text files under <repo>/Resources (the repository root holds Resources/), or env GAME_RESOURCES_PATH.
+        // Text files under <repo>/Resources (the first folder holding Resources/ above the program or the working directory), or env GAME_RESOURCES_PATH.
         static TextAsset LoadText(string path)
         {
             string dir = ResourcesRoot();
@@ -114,10 +114,13 @@ namespace UnityEngine
             if (root != null) return root;
             string env = Environment.GetEnvironmentVariable("GAME_RESOURCES_PATH");
             if (!string.IsNullOrEmpty(env)) return root = env;
-            for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+            foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
             {
-                string candidate = Path.Combine(d.FullName, "Resources");
-                if (Directory.Exists(candidate)) return root = candidate;
+                for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+                {
+                    string candidate = Path.Combine(d.FullName, "Resources");
+                    if (Directory.Exists(candidate)) return root = candidate;
+                }
             }
             return null;
         }
