@@ -62,14 +62,17 @@ public static class Program
     }
 
     /// <summary>
-    /// A button's persistent onClick listener: the public method on the live component of that type.
+    /// A button's persistent onClick listener: the public method on the live component of that type
+    /// (TAG:COMPONENT.METHOD: on the live object with that tag, where several objects hold that component).
     /// </summary>
     public static void Click(string target, string arg)
     {
-        int dot = target.LastIndexOf('.');
-        string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
+        int colon = target.IndexOf(':'), dot = target.LastIndexOf('.');
+        string tag = colon < 0 ? null : target.Substring(0, colon);
+        string typeName = target.Substring(colon + 1, dot - colon - 1), methodName = target.Substring(dot + 1);
         Type type = typeof(GameManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName || t.FullName == typeName);
-        Component component = type == null ? null : UnityEngine.Object.FindObjectOfType(type) as Component;
+        Component component = type == null ? null : tag == null ? UnityEngine.Object.FindObjectOfType(type) as Component
+            : GameObject.FindGameObjectWithTag(tag)?.GetComponent(type);
         if (component == null)
         {
             Console.WriteLine("no live " + typeName);
@@ -83,7 +86,14 @@ public static class Program
             return;
         }
         object[] values = arg == null ? new object[0] : new[] { Convert(arg, method.GetParameters()[0].ParameterType) };
-        method.Invoke(component, values);
+        try
+        {
+            method.Invoke(component, values);
+        }
+        catch (TargetInvocationException e)
+        {
+            Debug.LogException(e.InnerException);
+        }
     }
 
     static object Convert(string arg, Type type)

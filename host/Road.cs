@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The physics solver's part for the player's car, which the engine stand-in leaves out: after each frame the car
+/// The physics solver's part for the player's car, which the engine stand-in leaves out: at each physics step the car
 /// rolls along the road at the speed its motor-driven wheels give (coasting when no motor drives), keeps to the
 /// road's height and slope, and its tires and body get OnCollisionEnter2D when they touch the road.
 /// </summary>
@@ -13,11 +13,22 @@ public static class Road
     public static void Step(float seconds)
     {
         int frames = seconds > 0f ? Mathf.Max(1, Mathf.RoundToInt(seconds / 0.02f)) : 0;
-        for (int i = 0; i < frames && !Engine.QuitRequested; i++)
+        // Rolls at the engine's physics step (after FixedUpdate, before Update), as Unity's solver does.
+        Engine.OnPhysicsStep += Physics;
+        try
         {
-            Engine.Frame();
-            Roll(0.02f * Time.timeScale);
+            for (int i = 0; i < frames && !Engine.QuitRequested; i++)
+                Engine.Frame();
         }
+        finally
+        {
+            Engine.OnPhysicsStep -= Physics;
+        }
+    }
+
+    static void Physics()
+    {
+        Roll(0.02f * Time.timeScale);
     }
 
     static void Roll(float dt)

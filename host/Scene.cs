@@ -57,12 +57,18 @@ public static class Scene
         init.GetComponent<GameInit>().GameManagerGO = gameManager;
         init.GetComponent<TutorialManager>().enabled = false;
         GameObject pools = Pools();
+        GameObject gui = DebugGUI();
+        GameObject traffic = TrafficCar(particle);
+        GameObject[] pickups = Pickups().Concat(new[] { UIAsset("Skijump Meter", typeof(Animator), typeof(SkijumpMeter)) }).ToArray();
 
         SceneManager.Register(0, "Game", () =>
         {
             // A scene load creates its objects, then wakes them, as Instantiate of an asset does.
-            foreach (GameObject root in new[] { init, pools })
+            foreach (GameObject root in new[] { init, pools, gui }.Concat(pickups))
                 UnityEngine.Object.Instantiate(root).name = root.name;
+            // Two traffic cars (the AI rival) ahead of the start; each is its own root, as they compare roots.
+            foreach (float x in new[] { 150f, 320f })
+                UnityEngine.Object.Instantiate(traffic, new Vector3(x, 620f, 0f), Quaternion.identity).name = traffic.name;
         });
     }
 
@@ -120,8 +126,8 @@ public static class Scene
     static GameObject GameManagerPrefab(GameObject[] vehicleUI)
     {
         GameObject root = Asset("GameManager",
-            typeof(GameManager), typeof(UIManagerGame), typeof(GameEvents), typeof(AnimationManager), typeof(MenuEvents),
-            typeof(Purchaser), typeof(IAPStoreFormatter), typeof(BellariaGameService), typeof(FacebookUtil), typeof(BellariaHTTPManager),
+            typeof(GameManager), typeof(Purchaser), typeof(IAPStoreFormatter), typeof(UIManagerGame), typeof(GameEvents), typeof(AnimationManager),
+            typeof(MenuEvents), typeof(BellariaGameService), typeof(FacebookUtil), typeof(BellariaHTTPManager),
             typeof(BobSoundManager), typeof(AdsSystem), typeof(CustomizationManager), typeof(VehicleCustomization),
             typeof(TimeManager), typeof(BobEventManager), typeof(EventSystem));
         Transform t = root.transform;
@@ -156,6 +162,12 @@ public static class Scene
         ui.tabs[3].AddComponent<StatsPanel>();
         ui.helpPages = Children<RectTransform>(ui.tabs[4].transform, "Help Page", 5);
         ui.LanguagePanel = UI("Language Panel", ui.tabs[2].transform, typeof(LanguageSelector));
+        foreach (string code in new[] { "en", "fi", "ru", "de", "ja", "ko-KR", "zh-CHS" })
+            UI(code, ui.LanguagePanel.transform, typeof(Button), typeof(LanguageButton)).GetComponent<LanguageButton>().LanguageCode = code;
+        ui.NotificationSwitch = Switch("Notification Switch", ui.tabs[2].transform);
+        ui.NotificationSwitch.gameObject.AddComponent<NotificationSwitch>().SwitchOn = ui.NotificationSwitch.FindChild("Switch On").GetComponent<Image>();
+        UI("Player Name", ui.tabs[2].transform, typeof(PlayerName), typeof(GetFocus));
+        UI("Facebook Connect", ui.tabs[2].transform, typeof(FacebookConnect));
         ui.LanguageButton = Path(ui.tabs[2].transform, "Language Button/Icon", typeof(Image)).transform.parent as RectTransform;
         ui.Flags = Enum.GetNames(typeof(Enums.LanguageFlags)).Select(n => Resources.Load<Sprite>("Flags/" + n)).ToArray();
         ui.SFXSwitch = Switch("SFX Switch", ui.tabs[6].transform);
@@ -163,6 +175,10 @@ public static class Scene
         ui.ValintaSwitch = Switch("Valinta Switch", ui.tabs[6].transform);
         ui.RandomizerSwitch = Switch("Randomizer Switch", ui.tabs[1].transform);
         ui.GooglePlayGameServicesPanel = UI("Google Play Game Services", ui.tabs[3].transform, typeof(PlayGamePanel));
+        PlayGamePanel playGames = ui.GooglePlayGameServicesPanel.GetComponent<PlayGamePanel>();
+        playGames.switchOn = (RectTransform)UI("Switch On", playGames.transform, typeof(Image)).transform;
+        playGames.achievementsButton = UI("Achievements Button", playGames.transform, typeof(Button)).GetComponent<Button>();
+        playGames.leaderboardsButton = UI("Leaderboards Button", playGames.transform, typeof(Button)).GetComponent<Button>();
         ui.settingsPanel.SetActive(false);
 
         ui.resultPanel = UI("Result Panel", canvas, typeof(ResultPanel));
@@ -183,6 +199,10 @@ public static class Scene
         VehicleInfoPanelScript info = UI("Vehicle Info Panel", canvas, typeof(VehicleInfoPanelScript)).GetComponent<VehicleInfoPanelScript>();
         info.VehiclePrefabs = vehicleUI.ToList();
         info.HubcapImage = new Image[2];
+        VehicleCustomization customizationMenu = root.GetComponent<VehicleCustomization>();
+        customizationMenu.ColorsPanel = CustomizationMenu("Colors Panel", canvas, Enums.SelectedScrollMenu.CarColor, 8);
+        customizationMenu.StickersPanel = CustomizationMenu("Stickers Panel", canvas, Enums.SelectedScrollMenu.CarSticker, 8);
+        customizationMenu.HubcapsPanel = CustomizationMenu("Hubcaps Panel", canvas, Enums.SelectedScrollMenu.CarHubcap, 8);
 
         // Gift boxes: the packet button (opened by the packets button) and the card prefab it deals.
         ui.packetButton = UI("Packet Button", canvas, typeof(Button), typeof(PacketButton));
@@ -194,10 +214,21 @@ public static class Scene
         UI("Icon", ui.BoxRewardButton.transform, typeof(Image));
         ui.BoxRewardButtonGraphics = new List<Sprite> { Resources.Load<Sprite>("BoxRewardInterstitial"), Resources.Load<Sprite>("BoxRewardVideo") };
         ui.IAMask = UI("In App Mask", canvas, typeof(InAppMask));
+        ui.IAMask.GetComponent<InAppMask>().ContinueButton = UI("Continue Button", ui.IAMask.transform, typeof(Button), typeof(GetFocus)).GetComponent<Button>();
         ui.IAMask.SetActive(false);
+        // The store tab: the chest price (the first product), the support tier's coffee and price.
+        root.GetComponent<IAPStoreFormatter>().IAPPrices = new[] { UI("Chest Price", ui.tabs[0].transform, typeof(Text)).GetComponent<Text>() };
+        ui.CurrentSupportSprite = UI("Support Sprite", ui.tabs[0].transform, typeof(Image));
+        ui.SupportCoffees = Enumerable.Range(0, 5).Select(i => Resources.Load<Sprite>("Coffee/" + i)).ToArray();
         ui.IANotification = UI("In App Notification", canvas, typeof(InAppNotification));
         ui.IANotification.GetComponent<InAppNotification>().items = new[] { "Error", "BuyChest", "SupportDevs", "ResetTimer", "DoubleBoxes", "Dashboard", "CharacterParts" }
             .Select(n => (RectTransform)UIAsset("Item " + n, n == "DoubleBoxes" ? new[] { typeof(ItemDoubleBoxes) } : new Type[0]).transform).ToArray();
+        // Shown before it is first active (no wake-up fill yet): its texts and spot are wired here.
+        InAppNotification notification = ui.IANotification.GetComponent<InAppNotification>();
+        notification.descriptionText = UI("Description", ui.IANotification.transform, typeof(Text)).GetComponent<Text>();
+        notification.itemSpot = (RectTransform)UI("Item Spot", ui.IANotification.transform).transform;
+        notification.megamanParticles = UI("Particles", ui.IANotification.transform);
+        notification.ExitButton = UI("Exit Button", ui.IANotification.transform, typeof(Button)).GetComponent<Button>();
         ui.IANotification.SetActive(false);
 
         // The feedback animators with the texts AnimationManager looks up by path.
@@ -280,6 +311,30 @@ public static class Scene
     }
 
     /// <summary>
+    /// A closed panel with the carousel of one customisation kind: partition 0 is "random", partition i + 1 part i,
+    /// whose child 2 is the lock hidden once the part is owned; the panel's save button closes the customisation.
+    /// </summary>
+    static GameObject CustomizationMenu(string name, Transform parent, Enums.SelectedScrollMenu type, int parts)
+    {
+        GameObject panel = UI(name, parent);
+        SwipeScrollSnapMenu menu = UI("Carousel", panel.transform, typeof(Button), typeof(SwipeScrollSnapMenu)).GetComponent<SwipeScrollSnapMenu>();
+        menu.menuType = type;
+        menu.content = (RectTransform)UI("Content", menu.transform).transform;
+        menu.partitions = new RectTransform[parts + 1];
+        for (int i = 0; i <= parts; i++)
+        {
+            GameObject part = UI(i == 0 ? "Random" : "Part " + (i - 1), menu.content, typeof(Button));
+            foreach (string child in new[] { "Image", "Frame", "Lock Icon" })
+                UI(child, part.transform, typeof(Image));
+            menu.partitions[i] = (RectTransform)part.transform;
+            menu.partitions[i].anchoredPosition = new Vector2(0, -i);
+        }
+        menu.ButtonClose = UI("Save Button", panel.transform, typeof(Button), typeof(VehicleCustomizationSaveButton)).GetComponent<Button>();
+        panel.SetActive(false);
+        return panel;
+    }
+
+    /// <summary>
     /// The vehicle shown in the vehicle info panel, with the images the panel colours.
     /// </summary>
     static GameObject VehicleModel(int index)
@@ -314,7 +369,8 @@ public static class Scene
         body.GetComponent<Rigidbody2D>().mass = 10f;
         Car car = body.GetComponent<Car>();
         car.CarNumber = vehicle.GetID();
-        car.propellerPrefab = Asset("Propeller", typeof(Animator));
+        car.propellerPrefab = Asset("Propeller", typeof(Animator), typeof(CircleCollider2D), typeof(Propeller));
+        car.propellerPrefab.GetComponent<CircleCollider2D>().isTrigger = true;
         foreach (GameObject tire in new[] { front, rear })
         {
             WheelJoint2D joint = body.AddComponent<WheelJoint2D>();
@@ -323,6 +379,11 @@ public static class Scene
         }
         body.AddComponent<JointBreaker>();
         GameObject shell = Make("Body", body.transform, typeof(BoxCollider2D), typeof(CarBody));
+        DamageParts(body, shell, front, rear);
+        // The body's paint (the colour of the first child of a breakable part) and the sticker on it.
+        GameObject paint = Make("Color", shell.transform, typeof(SpriteRenderer), typeof(CarPartsGraphics));
+        paint.GetComponent<CarPartsGraphics>().PartVariations = shell.GetComponent<CarPartsGraphics>().PartVariations.Select(r => new CarPartsGraphics.Row { damage = r.damage, sprite = Resources.Load<Sprite>("Parts/Color" + r.damage) }).ToArray();
+        Make("Sticker", paint.transform, typeof(SpriteRenderer)).tag = "StickerSpot";
         shell.GetComponent<Collider2D>().sharedMaterial = new PhysicsMaterial2D();
         Make("Propeller", body.transform);
 
@@ -334,12 +395,49 @@ public static class Scene
         return root;
     }
 
+    /// <summary>
+    /// The breakable parts: the body (vital), a bumper on a hinge of the car body, a shock over each tire (hit by
+    /// its tire), the driver's head; the tires' wear sprites.
+    /// </summary>
+    static void DamageParts(GameObject body, GameObject shell, GameObject front, GameObject rear)
+    {
+        shell.AddComponent<SpriteRenderer>();
+        shell.AddComponent<CarPartsGraphics>().PartVariations = new[] { 75, 50, 25 }.Select(d => new CarPartsGraphics.Row { damage = d, sprite = Resources.Load<Sprite>("Parts/Body" + d) }).ToArray();
+        CarPartsBreaker frame = shell.AddComponent<CarPartsBreaker>();
+        frame.VitalPart = true;
+        frame.SpawnParticles = true;
+        GameObject bumper = Make("Bumper", body.transform, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(SpriteRenderer), typeof(CarPartsBreaker));
+        bumper.transform.localPosition = new Vector3(2f, 0f, 0f);
+        bumper.GetComponent<CircleCollider2D>().radius = 0.3f;
+        HingeJoint2D hinge = body.AddComponent<HingeJoint2D>();
+        hinge.connectedBody = bumper.GetComponent<Rigidbody2D>();
+        hinge.useMotor = true;
+        bumper.GetComponent<CarPartsBreaker>().LoosingJoint = hinge;
+        bumper.GetComponent<CarPartsBreaker>().LoosingObject = true;
+        GameObject hubcap = Asset("Hubcap", typeof(SpriteRenderer), typeof(Rigidbody2D));
+        foreach (GameObject tire in new[] { front, rear })
+        {
+            tire.AddComponent<SpriteRenderer>();
+            tire.AddComponent<TireGraphics>().WheelVariations = new[] { 70, 40, 10 }.Select(d => new TireGraphics.Row { damage = d, sprite = Resources.Load<Sprite>("Parts/Tire" + d), colliderRadius = 0.5f, releaseHubcap = true }).ToArray();
+            GameObject shock = Make(tire.name.Replace("Tire", "Shock"), body.transform, typeof(CircleCollider2D), typeof(TireBreaker));
+            shock.transform.localPosition = new Vector3(tire.transform.localPosition.x, 0f, 0f);
+            shock.GetComponent<CircleCollider2D>().radius = 0.3f;
+            shock.GetComponent<TireBreaker>().tire = tire;
+            shock.GetComponent<TireBreaker>().hubcapPrefab = hubcap;
+        }
+        GameObject head = Make("Head", body.transform, typeof(CircleCollider2D), typeof(HeadCollision));
+        head.transform.localPosition = new Vector3(0f, 1f, 0f);
+        head.GetComponent<CircleCollider2D>().radius = 0.3f;
+        head.GetComponent<HeadCollision>().hitParticle = Make("Hit Particle", head.transform, typeof(ParticleSystem), typeof(ParticleSystemRenderer));
+    }
+
     static GameObject Tire(string name, string tag, Transform parent, Vector2 position, GameObject particle)
     {
         GameObject tire = Make(name, parent, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(Tire));
         Make("Hubcap", tire.transform, typeof(SpriteRenderer));
         tire.GetComponent<Tire>().FireParticle = particle;
         tire.tag = tag;
+        tire.layer = LayerMask.NameToLayer("Wheel"); // off the Default layer its ground ray looks for
         tire.transform.localPosition = position;
         tire.GetComponent<CircleCollider2D>().radius = 0.5f;
         tire.GetComponent<Collider2D>().sharedMaterial = new PhysicsMaterial2D();
@@ -358,6 +456,9 @@ public static class Scene
             typeof(EndlessManager), typeof(DynamicPool), typeof(FlyingObstaclesDispenser));
         root.transform.position = new Vector3(0f, 600f, 0f);
         root.GetComponent<DynamicPool>().Prefab = obstacle;
+        // A crate: what falls ahead of the car and what the AI rival throws.
+        root.GetComponent<FlyingObstaclesDispenser>().ObstacleVariations = new[] { new EventObstacleDispenser.Row
+            { sprite = Resources.Load<Sprite>("object-random-crate"), mass = 2f, squareObject = true, squareSideLength = 2f, sound = "" } };
         Make("Startpoint", root.transform, typeof(StartpointBlock));
         HillGenerator2000 hills = Make("Hills", root.transform, typeof(HillGenerator2000)).GetComponent<HillGenerator2000>();
         hills.Length = 300;
@@ -368,6 +469,66 @@ public static class Scene
         endless.ChildsInParallel = false;
         Make("EndlessChild", endless.transform, typeof(EndlessGeneratorChild));
         Make("EndlessChild", endless.transform, typeof(EndlessGeneratorChild)).GetComponent<EndlessGeneratorChild>().Amplitude = 10f;
+        EventObstacles(root.transform);
+        return root;
+    }
+
+    /// <summary>
+    /// The cow event's obstacles: its own pool of obstacles that can be cows or footballs.
+    /// </summary>
+    static void EventObstacles(Transform level)
+    {
+        GameObject cow = Obstacle();
+        cow.AddComponent<CowScript>();
+        cow.AddComponent<Football>().goaliePrefab = Asset("Goalie", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Goalie));
+        GameObject go = Make("Event Obstacles", level, typeof(DynamicPool), typeof(EventObstacleDispenser));
+        go.GetComponent<DynamicPool>().Prefab = cow;
+        go.GetComponent<EventObstacleDispenser>().ObstacleVariations = new[] { "object-random-small-cow", "object-random-football" }
+            .Select(n => new EventObstacleDispenser.Row { sprite = Resources.Load<Sprite>(n), mass = 5f, roundObject = true, colliderRadius = 1.5f, sound = "" }).ToArray();
+    }
+
+    /// <summary>
+    /// A traffic car with the AI driver (root tagged AiCarContainer): Base carries the body, wheel joints and
+    /// parts, the player collider that is live in events, the tires and the particle spots; name plates above.
+    /// </summary>
+    static GameObject TrafficCar(GameObject particle)
+    {
+        GameObject root = Asset("Traffic Car", typeof(ReusableNPCCart));
+        root.tag = "AiCarContainer";
+        ReusableNPCCart cart = root.GetComponent<ReusableNPCCart>();
+        cart.layerToCheck = 1;
+        // The car it follows is found at Start: a missing reference, as the prefab's empty field.
+        cart.Player = new GameObject("Player").transform;
+        UnityEngine.Object.DestroyImmediate(cart.Player.gameObject);
+        cart.NamePlate = Make("Name Plate", root.transform, typeof(TextMesh));
+        cart.NamePlateDup = Make("Name Plate Shadow", root.transform, typeof(TextMesh));
+
+        GameObject body = Make("Base", root.transform, typeof(Rigidbody2D), typeof(AiCar), typeof(AiCarInfo), typeof(AiJointBreaker));
+        body.GetComponent<AiCar>().centerOfMass = Make("Center Of Mass", body.transform).transform;
+        GameObject shell = Make("Body", body.transform, typeof(BoxCollider2D), typeof(AiCarBody));
+        shell.tag = "ai_player";
+        Make("Player Collider", body.transform, typeof(BoxCollider2D), typeof(NPCPlayerCollider));
+        GameObject bumper = Make("Bumper", body.transform, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(CarPartsGraphics), typeof(AiCarPartsBreaker));
+        GameObject paint = Make("Color", bumper.transform, typeof(SpriteRenderer), typeof(CarPartsGraphics));
+        paint.tag = "ColorablePart";
+        foreach (GameObject part in new[] { bumper, paint })
+            part.GetComponent<CarPartsGraphics>().PartVariations = new[] { 100, 60, 20 }.Select(d => new CarPartsGraphics.Row
+                { sprite = Resources.Load<Sprite>("AiBumper" + d), damage = d, colliderRadius = 1f }).ToArray();
+        foreach (string tire in new[] { "Front", "Rear" })
+        {
+            GameObject go = Make(tire + " Tire", body.transform, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(AiTire));
+            go.tag = "Ai" + tire + "Tire";
+            go.transform.localPosition = new Vector2(tire == "Front" ? 1.5f : -1.5f, -0.5f);
+            Make("Hubcap", go.transform, typeof(SpriteRenderer)).tag = "AiHubcap" + tire;
+            WheelJoint2D joint = body.AddComponent<WheelJoint2D>();
+            joint.connectedBody = go.GetComponent<Rigidbody2D>();
+            joint.useMotor = true;
+        }
+        ParticleManager particles = Make("Particles", body.transform, typeof(ParticleManager)).GetComponent<ParticleManager>();
+        foreach (string spot in new[] { "Smoke", "Gravel", "Brake Gravel", "Boost", "Hit-Sparkles", "Boom" })
+            Make(spot, particles.transform);
+        particles.Smoke = particles.Gravel = particles.BrakeGravel = particles.Boost = particles.HitSparkles = particle;
+        particles.Glass = particles.Boom = particles.Fire = particle;
         return root;
     }
 
@@ -380,12 +541,63 @@ public static class Scene
     }
 
     /// <summary>
+    /// The debug aids: the error overlay, the two FPS counters and the debug keys, with the scene's car and level
+    /// debug switches off so that the game runs as released.
+    /// </summary>
+    static GameObject DebugGUI()
+    {
+        GameObject gui = Asset("GUI", typeof(ErrorManager));
+        arsedropper dropper = gui.AddComponent<arsedropper>();
+        dropper.GUI = gui;
+        dropper.FPS = Make("FPS", gui.transform, typeof(GUIText), typeof(HUDFPS));
+        dropper.FPS2 = Make("FPS2", gui.transform, typeof(GUIText), typeof(HUDFPS2));
+        dropper.CAR_DEBUG = dropper.LEVEL_DEBUG = false;
+        return gui;
+    }
+
+    /// <summary>
     /// The pools that car parts and oil leaks draw from, found by name.
     /// </summary>
+    /// <summary>
+    /// The road pickups, each a root (a box reads its root's tag): a gift box, a booster box, a toolbox and a medkit,
+    /// each a parachute and a landing crate holding the box. The run moves them ahead of the car.
+    /// </summary>
+    static GameObject[] Pickups()
+    {
+        // The car they follow is found at Start: a missing reference, as the prefab's empty field.
+        Transform missing = new GameObject("Player").transform;
+        UnityEngine.Object.DestroyImmediate(missing.gameObject);
+        GameObject[] pickups =
+        {
+            Pickup("Gift Box", "Untagged", typeof(CollectablePrize), "Giftbox", typeof(Prizebox)),
+            Pickup("Booster Box", "Untagged", typeof(CollectableBooster), "Giftbox", typeof(Boosterbox)),
+            Pickup("Toolbox", "ToolBox", typeof(CollectableTool), "Toolbox", typeof(Toolbox)),
+            Pickup("Medkit", "MedkitBox", typeof(CollectableTool), "Toolbox", typeof(Toolbox)),
+        };
+        foreach (GameObject pickup in pickups)
+            pickup.GetComponent<ReusableItem>().Player = missing;
+        pickups[1].GetComponentInChildren<Boosterbox>().boosters = Enum.GetValues(typeof(Enums.BoosterItems)).Cast<Enums.BoosterItems>()
+            .Select(b => new Boosterbox.Row { booster = b, sprite = Resources.Load<Sprite>("Boosters/" + b) }).ToArray();
+        return pickups;
+    }
+
+    static GameObject Pickup(string name, string tag, Type item, string boxName, Type box)
+    {
+        GameObject root = Asset(name, item);
+        root.tag = tag;
+        GameObject parachute = Make("Parachute", root.transform, typeof(ToolboxParachute), typeof(SpriteRenderer));
+        GameObject crate = Make("LandingCollider", root.transform, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(LandingBox));
+        crate.GetComponent<LandingBox>().Parachute = parachute;
+        Make("Sprite", crate.transform, typeof(SpriteRenderer));
+        Make(boxName, crate.transform, typeof(BoxCollider2D), typeof(SpriteRenderer), box).GetComponent<Collider2D>().isTrigger = true;
+        return root;
+    }
+
     static GameObject Pools()
     {
         GameObject pools = Asset("Pools");
-        GameObject wreckage = Asset("Wreckage Part", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(WreckagePart));
+        GameObject wreckage = Asset("Wreckage Part", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(WreckagePart));
+        wreckage.GetComponent<WreckagePart>().sprites = Enumerable.Range(0, 3).Select(i => Resources.Load<Sprite>("Wreckage/" + i)).ToArray();
         GameObject carPart = Asset("Car Part", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(ScaleInDuringFlying));
         GameObject oil = Asset("Oil Leak", typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(OilSplashAndFire));
         Path(oil.transform, "Fire/Smoke", typeof(ParticleSystem));

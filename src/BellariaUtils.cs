@@ -19,10 +19,13 @@ public static class BellariaUtils
     /// <summary>
     /// Loads the saved game, or starts a new one when there is none. The base lists are built from
     /// CharacterSettings and CustomizationManager, so when either is not awake yet, their Awake
-    /// finishes the job.
+    /// finishes the job. On a first start the language is chosen first (the device's, else English),
+    /// so the language selector always finds one stored to return to.
     /// </summary>
     public static void InitBOBGame()
     {
+        if (GetLanguageString() == string.Empty)
+            Translatable.Init();
         initPending = true;
         InitWhenReady();
     }

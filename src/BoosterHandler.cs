@@ -29,13 +29,14 @@ public class BoosterHandler : MonoBehaviour {
     public delegate void Copter(bool play);
     public static event Copter OnCopter;
     /// <summary>
-    /// Repeat pickups compound the multiplier: two give 1.4 × 1.4 = 1.96. The multiplier goes back
-    /// to 1 when a timer fires.
+    /// Repeat pickups compound the multiplier: two give 1.4 × 1.4 = 1.96. A repeat pickup restarts
+    /// the timer; the multiplier goes back to 1 when it fires.
     /// </summary>
     public static void SpeedBoost(float time) {
         speedBoost *= 1.4f;
         if(speedBoostBool) {
             UIManagerGame.instance.disappearBooster(Enums.BoosterItems.SpeedBonus);
+            instance.CancelInvoke("SpeedBoostDisabler");
         }
         speedBoostBool = true;
         // Invoke looks the method up by its string name, so renaming the disabler breaks this.
@@ -53,6 +54,7 @@ public class BoosterHandler : MonoBehaviour {
 
         if (glideBoostBool) {
             UIManagerGame.instance.disappearBooster(Enums.BoosterItems.GlideBonus);
+            instance.CancelInvoke("GlideBoostDisabler");
         }
         glideBoostBool = true;
         instance.Invoke("GlideBoostDisabler", time);
@@ -68,6 +70,7 @@ public class BoosterHandler : MonoBehaviour {
         downforceBoost *= 1.5f;
         if (downForceBoostBool) {
             UIManagerGame.instance.disappearBooster(Enums.BoosterItems.Downforce);
+            instance.CancelInvoke("DownForceBoostDisabler");
         }
         downForceBoostBool = true;
         instance.Invoke("DownForceBoostDisabler", time);
@@ -83,6 +86,7 @@ public class BoosterHandler : MonoBehaviour {
         landingBoost *= 1.7f;
         if(landingBoostBool) {
             UIManagerGame.instance.disappearBooster(Enums.BoosterItems.LandingBoost);
+            instance.CancelInvoke("LandingBoostDisabler");
         }
         landingBoostBool = true;
         instance.Invoke("LandingBoostDisabler", time);

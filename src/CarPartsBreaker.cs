@@ -166,7 +166,7 @@ public class CarPartsBreaker : MonoBehaviour {
 			LoosingJoint.enabled = false;
 			LoosingJoint.useMotor = false;
 			LoosingJoint.connectedBody.transform.parent = null;
-			LoosingJoint.connectedBody.GetComponent<CarPartsBreaker> ().enabled = false;
+			Destroy (LoosingJoint.connectedBody.GetComponent<CarPartsBreaker> ());
 		}
 	}
 

@@ -59,7 +59,7 @@ public class CollectableBooster : ReusableItem
 
 					// An uncollected box more than 300 behind is hidden.
 					if ((Player.position - boosterbox.transform.position).x > 300f) {
-						boosterbox.CollectAndHide ();
+						boosterbox.CollectAndHide (true);
 					}
 				}
 			}

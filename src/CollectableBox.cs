@@ -57,7 +57,10 @@ public class CollectableBox : MonoBehaviour {
 		transform.rotation = this.initRotation;
 	}
 
-	public void CollectAndHide()
+	/// <summary>
+	/// A box the car missed is hidden the same way, with no collect event.
+	/// </summary>
+	public void CollectAndHide(bool missed = false)
 	{
 		// The flag makes repeat calls do nothing, so the event and the landing box notice fire
 		// once per round until Reset.
@@ -68,7 +71,8 @@ public class CollectableBox : MonoBehaviour {
 				col2d.enabled = false;
 			}
 
-			OnItemCollect();
+			if (!missed)
+				OnItemCollect();
 
 			collected = true;
 			if (sprites != null)

@@ -47,7 +47,7 @@ public class CollectablePrize : ReusableItem
 					if (prizebox.gameObject.activeSelf) {
 						// An uncollected box more than 300 behind is hidden.
 						if ((Player.position - prizebox.transform.position).x > 300f) {
-							prizebox.CollectAndHide ();
+							prizebox.CollectAndHide (true);
 						}
 					}
 				}

@@ -55,7 +55,7 @@ public class CollectableTool : ReusableItem
 				if (toolBox.gameObject.activeSelf) {
 
 					if ((Player.position - toolBox.transform.position).x > 300f) {
-						toolBox.CollectAndHide ();
+						toolBox.CollectAndHide (true);
 					}
 				}
 			}

@@ -468,9 +468,9 @@ public class GameEvents : MonoBehaviour
 		// press resumes play and starts the countdown.
 		if (SelfDestructButtonClickCounter == 1) {
 			CarPartsBreaker[] carParts = cars.GetComponentsInChildren<CarPartsBreaker> ();
+			// Each arming gathers the current car's parts afresh, so DoSelfdestruct damages each once.
+			CarPartsBreakers.Clear ();
 			foreach (CarPartsBreaker item in carParts) {
-				// Parts are added to the list again on each arming, and the list is never cleared
-				// here, so DoSelfdestruct damages every part gathered so far.
 				CarPartsBreakers.Add (item);
 			}
 			if (SelfDestructButton.activeInHierarchy) {

@@ -147,6 +147,7 @@ public class GameInit : MonoBehaviour
             // colour, sticker, hubcap and special getters choose their PlayerPrefs key from it.
             GameManager.instance.SecondaryVehicleIndex = (int)GameInfo.SelectedVehicle.GetID();
             CustomizationManager.instance.HandleAllCustomizations();
+            SmoothCamera2D.instance.SetTarget(GameObject.FindGameObjectWithTag("Player").transform);
         }
     }
 

@@ -79,14 +79,6 @@ public class HallOfFamePanel : MonoBehaviour
     }
 
     /// <summary>
-    /// The unlock panel's buy button: buys the episode shown.
-    /// </summary>
-    public void BuyEpisode()
-    {
-        purchaser.BuyEpisode(GameManager.SelectedEpisodeIndex);
-    }
-
-    /// <summary>
     /// Where the tabs lead: 0 back to the episode menu, 1 the same with the Facebook button below,
     /// 2 back to the results' continue button with the Facebook button below.
     /// </summary>

@@ -166,7 +166,6 @@ public class ReusableNPCCart : ReusableItem
                         {
                             overtakenSoundPlayed = true;
                             OnPlayerOvertake();
-                            StopAllCoroutines();
                             StartCoroutine(resetOvertakeSound(1));
                         }
 
@@ -188,7 +187,6 @@ public class ReusableNPCCart : ReusableItem
                         {
                             overtakenSoundPlayed = true;
                             OnNpcOvertake();
-                            StopAllCoroutines();
                             StartCoroutine(resetOvertakeSound(3));
                         }
                     }

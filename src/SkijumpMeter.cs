@@ -86,12 +86,11 @@ public class SkijumpMeter : MonoBehaviour
             if (jumpLength < 0)
                 jumpLength = 0;
 
-            // Recomputed from the landing position and rounded to one decimal, e.g. 123.46 units
+            // Recomputed from the landing position, then rounded to one decimal, e.g. 123.46 units
             // apart gives 12.3 m.
-            jumpLength = (float) Math.Round(
-                CalculateDistance(jumpPositionX, carController.transform.position.x), 1);
-           
             UpdateText();
+            jumpLength = (float) Math.Round(jumpLength, 1);
+           
             // Added to the lifetime and per-run totals before the record check.
             PlayerProgression.Statsit.MetersJumped += jumpLength;
             CarInfo.metersJumped += jumpLength;

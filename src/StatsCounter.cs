@@ -178,9 +178,9 @@ public class StatsCounter : MonoBehaviour
                 AnimationManager.instance.PlayFeedbackFlip(spinScore, false);
             }
 
-            // Restarting at 90 rather than 0 means a positive spin needs 180 more degrees to score
-            // again, a negative one 360.
-            spin = 90f;
+            // The 90 degrees left of this turn carry over against its direction, so either way the
+            // next flip needs a full 360 more.
+            spin = -Mathf.Sign(spin) * 90f;
             // Start scoring flips.
             Scoring = true;
 
@@ -245,16 +245,16 @@ public class StatsCounter : MonoBehaviour
 
     void CheckAchievements()
     {
-        // While the lifetime total is 5000 or less, this run's distance is sent as progress; once
-        // it exceeds 5000 the flag is set and nothing more is sent.
-        if (!PlayerProgression.Statsit.MetersJumpedAchCompleted && PlayerProgression.Statsit.MetersJumped <= 5000)
+        // While the lifetime total before this run is 5000 or less, this run's distance is sent as
+        // progress (the run that crosses 5000 too); after that the flag is set and nothing more is sent.
+        if (!PlayerProgression.Statsit.MetersJumpedAchCompleted && PlayerProgression.Statsit.MetersJumped - CarInfo.metersJumped <= 5000)
         {
             if (!PlayerProgression.Statsit.MetersJumpedAchCompleted) BellariaGameService.Instance.OpenAchievement(AchieventType.Fly5000Meters, (int)CarInfo.metersJumped);
         }
         else PlayerProgression.Statsit.MetersJumpedAchCompleted = true;
 
         // Same pattern as above with a 10000 limit for distance driven.
-        if (!PlayerProgression.Statsit.MetersTravelledAchCompleted && PlayerProgression.Statsit.MetersTravelled <= 10000)
+        if (!PlayerProgression.Statsit.MetersTravelledAchCompleted && PlayerProgression.Statsit.MetersTravelled - CarInfo.metersTravelled <= 10000)
         {
            if(!PlayerProgression.Statsit.MetersTravelledAchCompleted) BellariaGameService.Instance.OpenAchievement(AchieventType.Drive10000Meters, (int)CarInfo.metersTravelled);
         }

@@ -29,7 +29,11 @@ public class TutorialManager : MonoBehaviour
 
     void Start()
     {
-        ShowStep();
+        // GameInit enables it in the menu too (a new player's first start); the steps run once the run is on.
+        if (GameManager.currentUIState == Enums.UIState.Game)
+        {
+            ShowStep();
+        }
     }
 
     void ShowStep()
@@ -39,6 +43,14 @@ public class TutorialManager : MonoBehaviour
 
     void Update()
     {
+        // Home ends the run without a reload: a step still waiting is not shown in the menu.
+        if (GameManager.currentUIState == Enums.UIState.Menu)
+        {
+            Tutorials.instance.CancelInvoke("latePause");
+            enabled = false;
+            return;
+        }
+
         if (!TutorialPaused)
         {
             lastDirection = Car.instance.Direction;

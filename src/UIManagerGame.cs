@@ -379,9 +379,9 @@ public class UIManagerGame : MonoBehaviour
 
         if (GameManager.AdsEnabled == true)
         {
-            // Before the pack date passes the reset button is left in whatever state it already
-            // had.
-            if (DateTime.Now > GameManager.PacketAvailableDate)
+            // While the pack timer runs, the reset button is offered when a video can be shown;
+            // once the date passes, Update hides it.
+            if (DateTime.Now < GameManager.PacketAvailableDate)
             {
                 if (AdsSystem.adsSystem.RewardVideosAvailable() && Supersonic.Agent.isRewardedVideoPlacementCapped("DefaultRewardedVideo") == false)
                 {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 
 /// <summary>
@@ -51,7 +52,17 @@ public static class GameBoot
                     field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
             }
             if (type.TypeInitializer != null)
-                type.TypeInitializer.Invoke(null, null);
+                RunTypeInitializer(type);
         }
+    }
+
+    // Reflection's TypeInitializer.Invoke does nothing once the type is initialised; a call from IL runs it again.
+    static void RunTypeInitializer(Type type)
+    {
+        DynamicMethod method = new DynamicMethod("cctor", null, Type.EmptyTypes, type, true);
+        ILGenerator il = method.GetILGenerator();
+        il.Emit(OpCodes.Call, type.TypeInitializer);
+        il.Emit(OpCodes.Ret);
+        ((Action)method.CreateDelegate(typeof(Action)))();
     }
 }

@@ -27,6 +27,9 @@ namespace UnityEngine
         // Raised once a frame on the main thread, after the Invoke timers and before coroutines resume
         // (stand-ins that deliver results on the frame subscribe; Reset keeps the subscribers).
         public static event Action OnFrame;
+        // Raised right after each frame's FixedUpdate, where Unity runs its physics step and sends the collision
+        // and trigger messages (a host's solver subscribes).
+        public static event Action OnPhysicsStep;
         public static bool InFrame { get { return inFrame; } }
         internal static readonly Assembly StubAssembly = typeof(Engine).Assembly;
 
@@ -68,6 +71,11 @@ namespace UnityEngine
                     Time.fixedTime += Time.fixedDeltaTime;
                     try { Each("FixedUpdate"); }
                     finally { Time.inFixedStep = false; }
+                    if (OnPhysicsStep != null)
+                    {
+                        try { OnPhysicsStep(); }
+                        catch (Exception e) { Debug.LogException(e); }
+                    }
                     Coroutine.ResumeFixed();
                 }
                 Each("Update");
@@ -75,6 +83,8 @@ namespace UnityEngine
                 RaiseOnFrame();
                 Coroutine.ResumeFrame();
                 Each("LateUpdate");
+                GUI.Drawn.Clear();
+                Each("OnGUI");
                 Coroutine.ResumeEndOfFrame();
                 RunDestroys();
                 if (pendingScene != null)
@@ -575,6 +585,7 @@ namespace UnityEngine
                 Type ft = f.FieldType;
                 if (!typeof(Object).IsAssignableFrom(ft) || ft.Assembly != StubAssembly || ft.IsAbstract) continue;
                 if (ft == typeof(Object) || ft == typeof(Component) || ft == typeof(Behaviour) || ft == typeof(MonoBehaviour)) continue;
+                if (typeof(Joint2D).IsAssignableFrom(ft)) continue; // a joint joins real bodies: none placed means none
                 if (f.IsDefined(typeof(HideInInspector), true)) continue;
                 if (f.GetValue(mb) != null) continue;
                 f.SetValue(mb, MakePlaceholder(ft, f.Name, mb.transform));

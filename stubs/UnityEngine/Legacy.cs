@@ -1,4 +1,4 @@
-// Stands in for the Unity engine's old immediate-mode GUI, GUIText and WWW: nothing is drawn and nothing goes over the network.
+// Stands in for the Unity engine's old immediate-mode GUI, GUIText and WWW: nothing is drawn (GUI keeps the texts of the last frame) and nothing goes over the network.
 using System;
 using System.IO;
 
@@ -24,20 +24,23 @@ namespace UnityEngine
         public GUIStyle(GUIStyle other) { fontSize = other.fontSize; alignment = other.alignment; wordWrap = other.wordWrap; }
     }
 
-    // Immediate-mode GUI: no screen, so no button is ever clicked and text fields keep their text.
+    // Immediate-mode GUI: no screen; what OnGUI drew in the last frame is kept in Drawn, and a button is clicked
+    // when the device (a test or the host) named its text in Press before the frame.
     public static class GUI
     {
         public static Color color = Color.white;
         public static bool enabled = true;
         public static int depth;
+        public static readonly System.Collections.Generic.List<string> Drawn = new System.Collections.Generic.List<string>();
+        public static string Press;
 
-        public static bool Button(Rect position, string text) { return false; }
-        public static bool Button(Rect position, string text, GUIStyle style) { return false; }
-        public static void Label(Rect position, string text) { }
-        public static void Label(Rect position, string text, GUIStyle style) { }
-        public static string TextArea(Rect position, string text) { return text; }
-        public static string TextField(Rect position, string text) { return text; }
-        public static void Box(Rect position, string text) { }
+        public static bool Button(Rect position, string text) { Drawn.Add(text); if (Press != text) return false; Press = null; return true; }
+        public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, text); }
+        public static void Label(Rect position, string text) { Drawn.Add(text); }
+        public static void Label(Rect position, string text, GUIStyle style) { Drawn.Add(text); }
+        public static string TextArea(Rect position, string text) { Drawn.Add(text); return text; }
+        public static string TextField(Rect position, string text) { Drawn.Add(text); return text; }
+        public static void Box(Rect position, string text) { Drawn.Add(text); }
     }
 
     public class GUIText : Behaviour

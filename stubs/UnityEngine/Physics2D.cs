@@ -398,8 +398,9 @@ namespace UnityEngine
 
         public Rigidbody2D rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
         public Rigidbody2D otherRigidbody { get { return otherCollider ? otherCollider.attachedRigidbody : null; } }
-        public GameObject gameObject { get { return collider ? collider.gameObject : null; } }
-        public Transform transform { get { return collider ? collider.transform : null; } }
+        // As in Unity: the incoming body's object (its rigidbody's, else its collider's).
+        public GameObject gameObject { get { return rigidbody ? rigidbody.gameObject : collider ? collider.gameObject : null; } }
+        public Transform transform { get { return gameObject ? gameObject.transform : null; } }
         public int contactCount { get { return contacts.Length; } }
 
         public ContactPoint2D GetContact(int index) { return contacts[index]; }
@@ -646,7 +647,9 @@ namespace UnityEngine
     public class HingeJoint2D : AnchoredJoint2D
     {
         public bool useMotor;
-        public JointMotor2D motor = new JointMotor2D { motorSpeed = 0f, maxMotorTorque = 10000f };
+        JointMotor2D m_Motor = new JointMotor2D { motorSpeed = 0f, maxMotorTorque = 10000f };
+        // As in Unity, setting the motor turns it on.
+        public JointMotor2D motor { get { return m_Motor; } set { m_Motor = value; useMotor = true; } }
         public bool useLimits;
         public JointAngleLimits2D limits;
     }
@@ -654,7 +657,9 @@ namespace UnityEngine
     public class WheelJoint2D : AnchoredJoint2D
     {
         public bool useMotor;
-        public JointMotor2D motor = new JointMotor2D { motorSpeed = 0f, maxMotorTorque = 10000f };
+        JointMotor2D m_Motor = new JointMotor2D { motorSpeed = 0f, maxMotorTorque = 10000f };
+        // As in Unity, setting the motor turns it on.
+        public JointMotor2D motor { get { return m_Motor; } set { m_Motor = value; useMotor = true; } }
         public JointSuspension2D suspension = new JointSuspension2D { dampingRatio = 0.7f, frequency = 2f, angle = 90f };
     }
 

@@ -177,8 +177,9 @@ namespace Bellaria.Backend
 
         /// <summary>
         /// Called by BestHTTP on completion. A successful response is deserialized and passed to
-        /// the stored callback. Exceptions from parsing or from the callback are logged rather than
-        /// rethrown, and the entry is removed either way.
+        /// the stored callback; an error reply or a timeout is passed as a Result with its Error.
+        /// Exceptions from parsing or from the callback are logged rather than rethrown, and the
+        /// entry is removed either way.
         /// </summary>
         private void CallbackHandler<T>(HTTPRequest sender, HTTPResponse data)
         {
@@ -216,6 +217,8 @@ namespace Bellaria.Backend
 
                         Result<T> result = new Result<T>();
                         result.Error = new Error(message, errorType, status);
+                        if (requests.TryGetValue(sender, out action))
+                            (action as Action<Result<T>>)(result);
 
                         requests.Remove(sender);
                         // This stops every coroutine on this manager, including other pending
@@ -227,8 +230,10 @@ namespace Bellaria.Backend
             else if (sender.State == HTTPRequestStates.ConnectionTimedOut || sender.State == HTTPRequestStates.TimedOut)
             {
                 Debug.Log("Connection timed out");
-                requests.Remove(sender);
                 Error error = new Error("Connection timed out");
+                if (requests.TryGetValue(sender, out action))
+                    (action as Action<Result<T>>)(new Result<T> { Error = error });
+                requests.Remove(sender);
                 // A timeout likewise stops every coroutine on this manager.
                 base.StopAllCoroutines();
             }

@@ -682,7 +682,6 @@ namespace Bellaria.IAP
         {
             PlayerProgression.Vehicles[carId].Bought = true;
             PlayerProgression.Vehicles[carId].PacketCount = PlayerProgression.Vehicles[carId].PacketsNeeded;
-            StatsCounter.instance.UpdateStats();
             UIManagerGame.instance.PlayButtonEnabler();
             UIManagerGame.instance.vehiclesPanel.GetComponent<SwipeScrollSnapMenu>().VehicleButtonController();
 
@@ -693,7 +692,6 @@ namespace Bellaria.IAP
         {
             PlayerProgression.Episodes[episodeId].Bought = true;
             PlayerProgression.Episodes[episodeId].PacketCount = PlayerProgression.Episodes[episodeId].PacketsNeeded;
-            StatsCounter.instance.UpdateStats();
             UIManagerGame.instance.PlayButtonEnabler();
 
             UIManagerGame.instance.episodesPanel.GetComponent<GetFocus>().GetFocusDelay(0.5f);
@@ -793,7 +791,7 @@ namespace Bellaria.IAP
 
         public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
         {
-            UIManagerGame.instance.IAMask.SetActive(false);
+            UIManagerGame.instance.IAMask.GetComponent<InAppMask>().Failed();
         }
 
         public void ChangeTier(float tier)
@@ -805,6 +803,7 @@ namespace Bellaria.IAP
         public void ChangeLureTier(float tier)
         {
             currentTier = (int)tier;
+            GetFormattedPricesInMenuForSupport();
             FindObjectOfType<IAPStoreFormatter>().SetNewLurePrice(currentTier);
         }
 

@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using FMODUnity;
+using UnityEngine;
+using Xunit;
+
+public class RunEventsTests
+{
+    static Transform Root => Car.instance.transform.parent;
+    static GameEvents Events => UnityEngine.Object.FindObjectOfType<GameEvents>();
+    static EdgeCollider2D Ground => UnityEngine.Object.FindObjectsOfType<EdgeCollider2D>().First(e => e.CompareTag("terrain"));
+
+    static void Drive()
+    {
+        GameBoot.Start();
+        PlayerProgression.NewPlayerTutorialPlayed = true;
+        GameBoot.Step(3);
+        Events.PlayButtonClick();
+        GameBoot.Step(2);
+        Input.SetKey(KeyCode.RightArrow, true);
+        GameBoot.Step(2);
+        RuntimeManager.Played.Clear();
+    }
+
+    // Lifts the car 60 units and lets it fall, turning it by `degrees` in the air; returns after the landing.
+    static void Jump(float degrees)
+    {
+        Root.position += new Vector3(0, 60, 0);
+        for (int i = 0; i < 100; i++) { Root.rotation = Quaternion.Euler(0, 0, degrees * (i + 1) / 100f); GameBoot.Step(0.02f); }
+        for (int i = 0; i < 150 && !CarInfo.playerLanded; i++) GameBoot.Step(0.02f);
+        GameBoot.Step(0.1f);
+    }
+
+    static void Hit(Transform part, Collider2D with, float speed)
+    {
+        Collider2D own = part.GetComponent<Collider2D>();
+        part.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(with, own, new Vector2(0, -speed), new ContactPoint2D(own.transform.position, Vector2.up)));
+        GameBoot.Step(0.5f);
+    }
+
+    static Transform Box(string pickup) => GameObject.Find(pickup).transform.Find("LandingCollider").GetChild(1);
+
+    static void Touch(string pickup)
+    {
+        Root.position = new Vector3(Box(pickup).position.x, Root.position.y, 0);
+        Box(pickup).gameObject.SendMessage("OnTriggerEnter2D", Car.instance.transform.Find("Body").GetComponent<Collider2D>());
+        GameBoot.Step(0.1f);
+    }
+
+    static void OnlyBooster(Enums.BoosterItems booster)
+    {
+        typeof(Boosterbox).GetField("keyList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(Box("Booster Box").GetComponent<Boosterbox>(), new List<Enums.BoosterItems> { booster });
+    }
+
+    [Fact]
+    public void JumpWithAFlipLandsWithBoostFlipBonusAndJumpLength()
+    {
+        Drive();
+        Jump(360);
+        Assert.Equal(1, PlayerProgression.Statsit.Flips);
+        Assert.Equal("+10", GameObject.Find("Flipbonus Count Text").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Contains("event:/SFX/LandingBoost", RuntimeManager.Played);
+        Assert.True(CarInfo.metersJumped > 5f);
+        Assert.Equal(Math.Round(CarInfo.metersJumped, 1), CarInfo.metersJumped, 5);
+        Assert.Equal(CarInfo.metersJumped, PlayerProgression.LongJumpRecord);
+    }
+
+    [Fact]
+    public void SpinEitherWayCountsOneFlipPerFullTurn()
+    {
+        Drive();
+        Jump(720);
+        Jump(-720);
+        Assert.Equal(4, PlayerProgression.Statsit.Flips);
+    }
+
+    [Fact]
+    public void RoadPickupsGiveBoxHealthRepairAndBooster()
+    {
+        Drive();
+        Touch("Gift Box");
+        Assert.Equal(1, PlayerProgression.PacketCount);
+        Assert.Equal(1, Car.instance.CollectedBoxesThisSession);
+        CarHealth.instance.Health = 50;
+        Touch("Medkit");
+        Assert.Equal(60, CarHealth.instance.Health);
+        CarPartsBreaker frame = Car.instance.transform.Find("Body").GetComponent<CarPartsBreaker>();
+        frame.Health = 40;
+        Touch("Toolbox");
+        Assert.Equal(70, frame.Health);
+        OnlyBooster(Enums.BoosterItems.SpeedBonus);
+        Touch("Booster Box");
+        Assert.Equal(1.4f, BoosterHandler.speedBoost);
+        Assert.Equal(1, UIManagerGame.instance.boostersPanel.childCount);
+    }
+
+    [Fact]
+    public void RepeatBoosterRunsItsFullTimeAndMissedBoxesMakeNoCollectSound()
+    {
+        Drive();
+        OnlyBooster(Enums.BoosterItems.SpeedBonus);
+        Touch("Booster Box");
+        GameBoot.Step(10);
+        Box("Booster Box").GetComponent<Boosterbox>().Reset();
+        Touch("Booster Box");
+        RuntimeManager.Played.Clear();
+        GameBoot.Step(25);
+        Assert.True(BoosterHandler.speedBoostBool);
+        Assert.DoesNotContain("event:/SFX/ItemCollect", RuntimeManager.Played);
+        GameBoot.Step(6);
+        Assert.False(BoosterHandler.speedBoostBool);
+        Assert.Equal(0, UIManagerGame.instance.boostersPanel.childCount);
+    }
+
+    [Fact]
+    public void HitsBreakPartsAndWheelsAndSelfDestructEndsTheRun()
+    {
+        Drive();
+        Transform body = Car.instance.transform;
+        Hit(body.Find("Body"), Ground, 40);
+        Assert.True(body.Find("Body").GetComponent<CarPartsBreaker>().Health < 100);
+        Transform rear = Root.Find("Rear Tire");
+        Hit(body.Find("Rear Shock"), rear.GetComponent<Collider2D>(), 80);
+        Assert.False(CarInfo.RearTireAlive);
+        Assert.Null(rear.parent);
+        Hit(body.Find("Head"), Ground, 10);
+        Assert.True(body.Find("Head").GetComponent<HeadCollision>().hitParticle.GetComponent<ParticleSystem>().isPlaying);
+        GameObject bouncer = new GameObject("Bouncer", typeof(BoxCollider2D), typeof(Bouncer));
+        bouncer.SendMessage("OnCollisionStay2D", new Collision2D(body.Find("Body").GetComponent<Collider2D>(), bouncer.GetComponent<Collider2D>()));
+        GameBoot.Step(0.2f);
+        Assert.Equal(90, body.Find("Front Shock").GetComponent<TireBreaker>().Health);
+
+        Events.OnPauseButtonClick();
+        Events.OnSelfdestructButtonClick();
+        Events.OnResumeButtonClick();
+        Events.OnPauseButtonClick();
+        Events.OnSelfdestructButtonClick();
+        Events.OnSelfdestructButtonClick();
+        Assert.Equal(2, Events.CarPartsBreakers.Count);
+        GameBoot.Step(3);
+        Assert.False(GameManager.IsDead);
+        GameBoot.Step(6);
+        Assert.True(GameManager.IsDead);
+        Assert.True(CarHealth.instance.Health <= 0);
+        Assert.Contains("event:/SFX/Explode", RuntimeManager.Played);
+    }
+
+    [Fact]
+    public void DetachedPartTakesNoFurtherHits()
+    {
+        Drive();
+        Transform bumper = Car.instance.transform.Find("Bumper");
+        Hit(bumper, Ground, 70);
+        Assert.Null(bumper.parent);
+        RuntimeManager.Played.Clear();
+        Hit(bumper, Ground, 20);
+        Assert.DoesNotContain("event:/SFX/Crash", RuntimeManager.Played);
+    }
+}
