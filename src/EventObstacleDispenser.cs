@@ -101,9 +101,9 @@ public class EventObstacleDispenser : MonoBehaviour {
 
 			// A null result from the pool skips the spawn, but the interval check below still
 			// runs.
-			obstacleGO = ObstaclePool.nextThing;
+			obstacleGO = mylist.Count > 0 ? ObstaclePool.nextThing : null;
 
-			if (obstacleGO != null && mylist.Count > 0)
+			if (obstacleGO != null)
 			{
 				
 				obstacleGO.GetComponentInChildren<SpriteRenderer>().sprite = mylist[selectedVariationIndex].sprite;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         // A phone: UiModeManager.getCurrentModeType() answers Configuration.UI_MODE_TYPE_NORMAL.
         private const int UI_MODE_TYPE_NORMAL = 1;
@@ -15,8 +15,7 @@ namespace UnityEngine
         {
             { "com.unity3d.player.UnityPlayer", new Dictionary<string, object> { { "currentActivity", new AndroidJavaObject("android.app.Activity") } } },
             { "android.content.Context", new Dictionary<string, object> { { "UI_MODE_SERVICE", "uimode" } } },
-            { "android.content.res.Configuration", new Dictionary<string, object>
-                { { "UI_MODE_TYPE_NORMAL", UI_MODE_TYPE_NORMAL }, { "UI_MODE_TYPE_TELEVISION", UI_MODE_TYPE_TELEVISION } } }
+            { "android.content.res.Configuration", new Dictionary<string, object> { { "UI_MODE_TYPE_TELEVISION", UI_MODE_TYPE_TELEVISION } } }
         };
 
         private readonly string className;
@@ -55,10 +54,6 @@ namespace UnityEngine
                 return (T)(object)UI_MODE_TYPE_NORMAL;
             }
             throw new InvalidOperationException("java.lang.NoSuchMethodError: no method '" + methodName + "' in class " + className);
-        }
-
-        public void Dispose()
-        {
         }
 
         private static string Text(object arg)

@@ -32,8 +32,6 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
     public static readonly List<KeyValuePair<string, long>> SubmittedScores = new List<KeyValuePair<string, long>>();
     public static readonly List<KeyValuePair<string, int>> IncrementedAchievements = new List<KeyValuePair<string, int>>();
     public static readonly List<string> UnlockedAchievements = new List<string>();
-    public static int AchievementsUIShown;
-    public static int LeaderBoardsUIShown;
 
     public void SubmitScoreById(string leaderboardId, long score)
     {
@@ -62,19 +60,12 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
         }
     }
 
+    // No UI to show.
     public void ShowAchievementsUI()
     {
-        if (GooglePlayConnection.Instance.IsConnected)
-        {
-            AchievementsUIShown++;
-        }
     }
 
     public void ShowLeaderBoardsUI()
     {
-        if (GooglePlayConnection.Instance.IsConnected)
-        {
-            LeaderBoardsUIShown++;
-        }
     }
 }

@@ -12,18 +12,15 @@ namespace BestHTTP
 {
     public enum HTTPMethods
     {
-        Get,
         Post
     }
 
     public enum HTTPRequestStates
     {
         Initial,
-        Queued,
         Processing,
         Finished,
         Error,
-        Aborted,
         ConnectionTimedOut,
         TimedOut
     }
@@ -57,8 +54,6 @@ namespace BestHTTP
         public byte[] RawData { get; set; }
 
         public HTTPRequestStates State { get; private set; }
-        public HTTPResponse Response { get; private set; }
-        public Exception Exception { get; private set; }
 
         public HTTPRequest(Uri uri, HTTPMethods methodType, OnRequestFinishedDelegate callback)
         {
@@ -86,7 +81,7 @@ namespace BestHTTP
 
         private async Task<HTTPResponse> Run()
         {
-            HttpRequestMessage message = new HttpRequestMessage(methodType == HTTPMethods.Post ? HttpMethod.Post : HttpMethod.Get, uri);
+            HttpRequestMessage message = new HttpRequestMessage(new HttpMethod(methodType.ToString().ToUpperInvariant()), uri);
             if (RawData != null)
             {
                 message.Content = new ByteArrayContent(RawData);
@@ -111,7 +106,6 @@ namespace BestHTTP
                 }
                 catch (Exception e)
                 {
-                    Exception = e;
                     endState = timeout.IsCancellationRequested ? HTTPRequestStates.TimedOut
                         : IsTimeout(e) ? HTTPRequestStates.ConnectionTimedOut : HTTPRequestStates.Error;
                 }
@@ -132,7 +126,7 @@ namespace BestHTTP
         }
 
         /// <summary>
-        /// On the engine's frame: once the work is done, sets State and Response and runs the callback.
+        /// On the engine's frame: once the work is done, sets State and runs the callback with the response.
         /// </summary>
         private bool Deliver()
         {
@@ -147,11 +141,10 @@ namespace BestHTTP
                 {
                     sent.Remove(this);
                 }
-                Response = work.Result;
                 State = endState;
                 if (callback != null)
                 {
-                    callback(this, Response);
+                    callback(this, work.Result);
                 }
             }
             return true;
@@ -160,7 +153,7 @@ namespace BestHTTP
         /// <summary>
         /// Delivers every sent request whose work is done; the engine calls it once a frame.
         /// </summary>
-        public static void Pump()
+        private static void Pump()
         {
             HTTPRequest[] pending;
             lock (sent)

@@ -5,23 +5,23 @@ namespace BestHTTP
 {
     public class HTTPResponse
     {
-        public int StatusCode { get; private set; }
-        public byte[] Data { get; private set; }
+        private readonly int statusCode;
+        private readonly byte[] data;
 
         public HTTPResponse(int statusCode, byte[] data)
         {
-            StatusCode = statusCode;
-            Data = data;
+            this.statusCode = statusCode;
+            this.data = data;
         }
 
         public bool IsSuccess
         {
-            get { return StatusCode >= 200 && StatusCode < 300; }
+            get { return statusCode >= 200 && statusCode < 300; }
         }
 
         public string DataAsText
         {
-            get { return Data == null ? null : Encoding.UTF8.GetString(Data); }
+            get { return data == null ? null : Encoding.UTF8.GetString(data); }
         }
     }
 }

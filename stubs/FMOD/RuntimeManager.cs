@@ -1,7 +1,6 @@
 // Stand-in for the FMOD sound engine's Unity integration (FMODUnity): plays nothing, records what was played.
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace FMODUnity
 {
@@ -13,20 +12,17 @@ namespace FMODUnity
 
     public static class RuntimeManager
     {
-        // Test hooks: every event path played (one-shots and started instances), every instance created.
+        // Test hook: every event path played (one-shots and started instances).
         public static readonly List<string> Played = new List<string>();
-        public static readonly List<FMOD.Studio.EventInstance> Instances = new List<FMOD.Studio.EventInstance>();
 
-        public static void PlayOneShot(string path, Vector3 position = default(Vector3))
+        public static void PlayOneShot(string path)
         {
             Played.Add(path);
         }
 
         public static FMOD.Studio.EventInstance CreateInstance(string path)
         {
-            FMOD.Studio.EventInstance instance = new FMOD.Studio.EventInstance(path);
-            Instances.Add(instance);
-            return instance;
+            return new FMOD.Studio.EventInstance(path);
         }
     }
 }

@@ -1,18 +1,14 @@
 // Stand-in for the Facebook SDK (Facebook.Unity): sign-in answers as cancelled unless the stand-in's user is set.
-using System;
 using System.Collections.Generic;
 
 namespace Facebook.Unity
 {
     public delegate void InitDelegate();
-    public delegate void HideUnityDelegate(bool isUnityShown);
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
     public enum HttpMethod
     {
-        GET,
-        POST,
-        DELETE
+        GET
     }
 
     public static class FB
@@ -24,7 +20,7 @@ namespace Facebook.Unity
             get { return AccessToken.CurrentAccessToken != null; }
         }
 
-        public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null)
+        public static void Init(InitDelegate onInitComplete)
         {
             IsInitialized = true;
             if (onInitComplete != null)
@@ -39,12 +35,12 @@ namespace Facebook.Unity
             LoginResult result;
             if (user == null)
             {
-                result = new LoginResult(null, true, null);
+                result = new LoginResult(null);
             }
             else
             {
                 AccessToken.CurrentAccessToken = new AccessToken(user.Id);
-                result = new LoginResult(AccessToken.CurrentAccessToken, false, null);
+                result = new LoginResult(AccessToken.CurrentAccessToken);
             }
             if (callback != null)
             {
@@ -82,9 +78,6 @@ namespace Facebook.Unity
     public interface IResult
     {
         string Error { get; }
-        IDictionary<string, object> ResultDictionary { get; }
-        string RawResult { get; }
-        bool Cancelled { get; }
     }
 
     public interface ILoginResult : IResult
@@ -94,31 +87,18 @@ namespace Facebook.Unity
 
     public interface IGraphResult : IResult
     {
+        IDictionary<string, object> ResultDictionary { get; }
     }
 
+    // A cancelled login has no token and no error.
     internal class LoginResult : ILoginResult
     {
-        public string Error { get; private set; }
-        public IDictionary<string, object> ResultDictionary { get; private set; }
-        public string RawResult { get; private set; }
-        public bool Cancelled { get; private set; }
+        public string Error { get { return null; } }
         public AccessToken AccessToken { get; private set; }
 
-        public LoginResult(AccessToken token, bool cancelled, string error)
+        public LoginResult(AccessToken token)
         {
             AccessToken = token;
-            Cancelled = cancelled;
-            Error = error;
-            ResultDictionary = new Dictionary<string, object>();
-            if (cancelled)
-            {
-                ResultDictionary["cancelled"] = true;
-            }
-            if (token != null)
-            {
-                ResultDictionary["user_id"] = token.UserId;
-            }
-            RawResult = System.Text.Json.JsonSerializer.Serialize(ResultDictionary);
         }
     }
 
@@ -126,14 +106,11 @@ namespace Facebook.Unity
     {
         public string Error { get; private set; }
         public IDictionary<string, object> ResultDictionary { get; private set; }
-        public string RawResult { get; private set; }
-        public bool Cancelled { get { return false; } }
 
         public GraphResult(Dictionary<string, object> result, string error)
         {
             ResultDictionary = result;
             Error = error;
-            RawResult = result != null ? System.Text.Json.JsonSerializer.Serialize(result) : null;
         }
     }
 

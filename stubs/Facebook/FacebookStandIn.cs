@@ -11,8 +11,6 @@ namespace Facebook.Unity
             public string Id;
             public string FirstName;
             public string LastName;
-            public string Gender;
-            public string Birthday; // MM/DD/YYYY
             public string Email;
         }
 
@@ -73,15 +71,13 @@ namespace Facebook.Unity
             }
 
             string path = query.Split('?')[0].Trim('/');
-            if (path == "me" || path == me.Id)
+            if (path == "me")
             {
                 Dictionary<string, object> profile = new Dictionary<string, object>();
                 profile["id"] = me.Id;
                 profile["first_name"] = me.FirstName;
                 profile["last_name"] = me.LastName;
-                if (me.Gender != null) profile["gender"] = me.Gender;
-                if (me.Birthday != null) profile["birthday"] = me.Birthday;
-                if (me.Email != null) profile["email"] = me.Email;
+                profile["email"] = me.Email;
                 profile["picture"] = new Dictionary<string, object>
                 {
                     // The stand-in's user has no photo: a silhouette with no url to fetch.
@@ -89,7 +85,7 @@ namespace Facebook.Unity
                 };
                 return new GraphResult(profile, null);
             }
-            if (path == "me/friends" || path == me.Id + "/friends")
+            if (path == "me/friends")
             {
                 return new GraphResult(new Dictionary<string, object> { { "data", new List<object>() } }, null);
             }

@@ -15,7 +15,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 /// <summary>
-/// Start(port) listens on 127.0.0.1 over https with a certificate made at start; Stop() ends it.
+/// Start(port) listens on 127.0.0.1 over https with a certificate made at start.
 /// Both routes take a POST body {"D": score} in the short keys of the game's HighScoreDTO and answer the
 /// episode's list: get_scores lists each player's best score in episode D.EI, best first (T 0 all time,
 /// T 1 posted in the last 7 days; LI above 0 limits the count); post_score keeps D, then answers as get_scores.
@@ -67,14 +67,6 @@ public static class HighscoreServer
         get { return listener != null; }
     }
 
-    /// <summary>
-    /// The scores kept, for tests.
-    /// </summary>
-    public static List<Score> Scores
-    {
-        get { lock (scores) { return scores.ToList(); } }
-    }
-
     public static void Clear()
     {
         lock (scores)
@@ -97,15 +89,6 @@ public static class HighscoreServer
         started.Start();
         listener = started;
         Task.Run(() => Accept(started));
-    }
-
-    public static void Stop()
-    {
-        if (listener != null)
-        {
-            listener.Stop();
-            listener = null;
-        }
     }
 
     private static X509Certificate2 MakeCertificate()
@@ -136,7 +119,7 @@ public static class HighscoreServer
             }
             catch (Exception)
             {
-                return; // stopped
+                return;
             }
             _ = Task.Run(() => Serve(connection));
         }

@@ -9,7 +9,6 @@ public class NotificationManager
         public int Id;
         public string Title;
         public string Message;
-        public int DelaySeconds;
         public DateTime FireTime;
     }
 
@@ -39,7 +38,6 @@ public class NotificationManager
             Id = id,
             Title = title,
             Message = message,
-            DelaySeconds = seconds,
             FireTime = DateTime.Now.AddSeconds(seconds)
         });
     }

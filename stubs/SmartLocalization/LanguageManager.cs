@@ -9,14 +9,10 @@ namespace SmartLocalization
     public class SmartCultureInfo
     {
         public string languageCode;
-        public string englishName;
-        public string nativeName;
 
-        public SmartCultureInfo(string languageCode, string englishName, string nativeName)
+        public SmartCultureInfo(string languageCode)
         {
             this.languageCode = languageCode;
-            this.englishName = englishName;
-            this.nativeName = nativeName;
         }
     }
 
@@ -29,7 +25,7 @@ namespace SmartLocalization
 
         private static LanguageManager instance;
 
-        // The languages offered (Resources/Languages.txt: one "code=English name|native name" a line) and the loaded texts.
+        // The languages offered (the codes of Resources/Languages.txt, one "code=name" a line) and the loaded texts.
         private readonly List<SmartCultureInfo> cultures = new List<SmartCultureInfo>();
         private Dictionary<string, string> texts = new Dictionary<string, string>();
 
@@ -56,8 +52,7 @@ namespace SmartLocalization
         {
             foreach (KeyValuePair<string, string> line in Read("Languages"))
             {
-                string[] names = line.Value.Split('|');
-                cultures.Add(new SmartCultureInfo(line.Key, names[0], names.Length > 1 ? names[1] : names[0]));
+                cultures.Add(new SmartCultureInfo(line.Key));
             }
             Load(DefaultLanguage);
         }
@@ -77,11 +72,6 @@ namespace SmartLocalization
                 culture = cultures.Find(c => c.languageCode.Split('-')[0] == device.TwoLetterISOLanguageName);
             }
             return culture;
-        }
-
-        public void ChangeLanguage(SmartCultureInfo cultureInfo)
-        {
-            ChangeLanguage(cultureInfo.languageCode);
         }
 
         public void ChangeLanguage(string languageCode)

@@ -1,32 +1,15 @@
 // Stand-in for the Supersonic ads SDK (Supersonic.Agent): an ad is always there; showing one finishes it at once and raises the SDK's events.
 using System.Collections.Generic;
 
-public interface SupersonicIAgent
-{
-    void start(string appKey);
-
-    void initRewardedVideo(string appKey, string userId);
-    bool isRewardedVideoAvailable();
-    bool isRewardedVideoPlacementCapped(string placementName);
-    void showRewardedVideo(string placementName);
-
-    void initInterstitial(string appKey, string userId);
-    void loadInterstitial();
-    bool isInterstitialReady();
-    bool isInterstitialPlacementCapped(string placementName);
-    void showInterstitial(string placementName);
-}
-
-public class Supersonic : SupersonicIAgent
+public class Supersonic
 {
     private static Supersonic agent;
 
-    // Test hooks: AdsAvailable false answers as a device with no ad to show; the lists keep the placements shown.
+    // Test hooks: AdsAvailable false answers as a device with no ad to show; the list keeps the rewarded videos shown.
     public static bool AdsAvailable = true;
     public static readonly List<string> ShownRewardedVideos = new List<string>();
-    public static readonly List<string> ShownInterstitials = new List<string>();
 
-    public static SupersonicIAgent Agent
+    public static Supersonic Agent
     {
         get
         {
@@ -64,7 +47,7 @@ public class Supersonic : SupersonicIAgent
             return;
         }
         ShownRewardedVideos.Add(placementName);
-        SupersonicEvents.RaiseRewardedVideoAdRewarded(new SupersonicPlacement(placementName));
+        SupersonicEvents.RaiseRewardedVideoAdRewarded(new SupersonicPlacement());
     }
 
     public void initInterstitial(string appKey, string userId)
@@ -92,22 +75,11 @@ public class Supersonic : SupersonicIAgent
         {
             return;
         }
-        ShownInterstitials.Add(placementName);
         SupersonicEvents.RaiseInterstitialClose();
     }
 }
 
+// The placement rewarded; the game reads nothing from it.
 public class SupersonicPlacement
 {
-    private readonly string placementName;
-
-    public SupersonicPlacement(string placementName)
-    {
-        this.placementName = placementName;
-    }
-
-    public string getPlacementName()
-    {
-        return placementName;
-    }
 }

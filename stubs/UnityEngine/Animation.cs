@@ -6,8 +6,6 @@ namespace UnityEngine
 {
     public enum AnimatorUpdateMode
     {
-        Normal = 0,
-        AnimatePhysics = 1,
         UnscaledTime = 2
     }
 
@@ -16,12 +14,6 @@ namespace UnityEngine
         internal string m_Name;
         internal float m_NormalizedTime;
         internal float m_Length;
-
-        public int fullPathHash { get { return Animator.StringToHash("Base Layer." + m_Name); } }
-        public int shortNameHash { get { return Animator.StringToHash(m_Name); } }
-        public float normalizedTime { get { return m_NormalizedTime; } }
-        public float length { get { return m_Length; } }
-        public bool loop { get { return false; } }
 
         public bool IsName(string name)
         {
@@ -42,21 +34,10 @@ namespace UnityEngine
 
         public float speed = 1f;
         public AnimatorUpdateMode updateMode;
-        public bool applyRootMotion;
         // State length in seconds, for normalizedTime.
         public float stateLength = 1f;
         List<Entry> parameters = new List<Entry>();
         List<Entry> layers = new List<Entry>();
-
-        public static int StringToHash(string name)
-        {
-            unchecked
-            {
-                int h = (int)2166136261;
-                foreach (char c in name ?? "") h = (h ^ c) * 16777619;
-                return h;
-            }
-        }
 
         Entry Get(string name)
         {
@@ -72,31 +53,13 @@ namespace UnityEngine
         }
 
         public void SetFloat(string name, float value) { Set(name, value, false); }
-        public float GetFloat(string name) { return Get(name).number; }
-        public void SetInteger(string name, int value) { Set(name, value, false); }
-        public int GetInteger(string name) { return (int)Get(name).number; }
         public void SetBool(string name, bool value) { Set(name, 0f, value); }
         public bool GetBool(string name) { return Get(name).flag; }
 
         // A trigger is a bool that stays set until reset (no transition consumes it here).
         public void SetTrigger(string name) { Set(name, 0f, true); }
-        public void ResetTrigger(string name) { Set(name, 0f, false); }
 
         float Now { get { return updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledTime : Time.time; } }
-
-        public void Play(string stateName) { Play(stateName, -1, 0f); }
-
-        public void Play(string stateName, int layer, float normalizedTime = 0f)
-        {
-            int l = layer < 0 ? 0 : layer;
-            while (layers.Count <= l) layers.Add(new Entry());
-            float nt = float.IsInfinity(normalizedTime) ? 0f : normalizedTime;
-            layers[l] = new Entry { name = stateName, start = Now - nt * stateLength / (speed != 0f ? speed : 1f) };
-        }
-
-        public void CrossFade(string stateName, float transitionDuration, int layer = -1) { Play(stateName, layer, 0f); }
-
-        public void Rebind() { parameters.Clear(); layers.Clear(); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
@@ -116,21 +79,13 @@ namespace UnityEngine
     {
         public float startSize = 1f;
         public float startLifetime = 5f;
-        public float startSpeed = 5f;
-        public Color startColor = Color.white;
-        public float emissionRate = 10f;
         public float duration = 5f;
         public bool loop = true;
-        public bool playOnAwake = true;
         public float time;
         bool playing;
         bool paused;
 
         public bool isPlaying { get { return playing && !paused; } }
-        public bool isPaused { get { return paused; } }
-        public bool isStopped { get { return !playing && !paused; } }
-        public bool isEmitting { get { return isPlaying; } }
-        public int particleCount { get { return 0; } }
 
         IEnumerable<ParticleSystem> Systems(bool withChildren)
         {
@@ -143,17 +98,6 @@ namespace UnityEngine
 
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren) { foreach (ParticleSystem p in Systems(withChildren)) { p.playing = false; p.paused = false; p.time = 0f; } }
-
-        public void Pause() { Pause(true); }
-        public void Pause(bool withChildren) { foreach (ParticleSystem p in Systems(withChildren)) { if (p.playing) p.paused = true; } }
-
-        public void Clear() { Clear(true); }
-        public void Clear(bool withChildren) { }
-
-        public bool IsAlive() { return IsAlive(true); }
-        public bool IsAlive(bool withChildren) { foreach (ParticleSystem p in Systems(withChildren)) if (p.playing) return true; return false; }
-
-        public void Emit(int count) { }
 
         // Fast-forwards by t seconds and leaves the system paused, as Unity does.
         public void Simulate(float t, bool withChildren = true, bool restart = true, bool fixedTimeStep = true)
@@ -175,7 +119,6 @@ namespace UnityEngine
         public float inTangent;
         public float outTangent;
 
-        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
         public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
     }
 
@@ -190,16 +133,11 @@ namespace UnityEngine
             Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time));
         }
 
-        public int length { get { return keys.Length; } }
-        public Keyframe this[int index] { get { return keys[index]; } }
-
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             float slope = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
         }
-
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value) { return Linear(timeStart, value, timeEnd, value); }
 
         public float Evaluate(float time)
         {
@@ -214,17 +152,6 @@ namespace UnityEngine
                 }
             }
             return keys[keys.Length - 1].value;
-        }
-
-        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-
-        public int AddKey(Keyframe key)
-        {
-            List<Keyframe> list = new List<Keyframe>(keys);
-            list.Add(key);
-            list.Sort((a, b) => a.time.CompareTo(b.time));
-            keys = list.ToArray();
-            return list.IndexOf(key);
         }
     }
 }

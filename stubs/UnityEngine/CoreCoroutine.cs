@@ -46,20 +46,12 @@ namespace UnityEngine
     public sealed class WaitWhile : CustomYieldInstruction
     {
         readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
         public override bool keepWaiting { get { return m_Predicate(); } }
     }
 
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
         float m_WaitUntil;
-        public float waitTime;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            waitTime = time;
-            m_WaitUntil = Time.realtimeSinceStartup + time;
-        }
 
         public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_WaitUntil - 1e-5f; } }
     }

@@ -78,12 +78,6 @@ namespace UnityEngine
             }
         }
 
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public void SetActive(bool value)
         {
             if (m_ActiveSelf == value) return;
@@ -117,32 +111,11 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-                if ((c.GetType().Name == type || c.GetType().FullName == type) && !c.destroyed) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> result = new List<T>();
             foreach (Component c in components)
                 if (c is T t && !c.destroyed) result.Add(t);
-            return result.ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> result = new List<Component>();
-            foreach (Component c in components)
-                if (type.IsInstanceOfType(c) && !c.destroyed) result.Add(c);
             return result.ToArray();
         }
 
@@ -195,18 +168,6 @@ namespace UnityEngine
             return r.Count > 0 ? (T)(object)r[0] : default(T);
         }
 
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            List<Component> r = new List<Component>();
-            CollectInChildren(type, includeInactive, r, true);
-            return r.Count > 0 ? r[0] : null;
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return GetComponentsInChildren<T>(false);
@@ -221,23 +182,10 @@ namespace UnityEngine
             return result;
         }
 
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            List<Component> r = new List<Component>();
-            CollectInChildren(type, includeInactive, r, false);
-            return r.ToArray();
-        }
-
         public T GetComponentInParent<T>()
         {
             List<Component> r = CollectInParent(typeof(T), false, true);
             return r.Count > 0 ? (T)(object)r[0] : default(T);
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            List<Component> r = CollectInParent(type, false, true);
-            return r.Count > 0 ? r[0] : null;
         }
 
         public T[] GetComponentsInParent<T>()
@@ -255,19 +203,9 @@ namespace UnityEngine
 
         // Messages
 
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, object value)
         {
             SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -275,45 +213,6 @@ namespace UnityEngine
             bool received = Engine.SendToObject(this, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
-                received |= Engine.SendToObject(t.m_GameObject, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool received = Broadcast(methodName, parameter);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        bool Broadcast(string methodName, object parameter)
-        {
-            bool received = Engine.SendToObject(this, methodName, parameter);
-            foreach (Transform child in m_Transform.children.ToArray())
-                received |= child.m_GameObject.Broadcast(methodName, parameter);
-            return received;
         }
 
         // Find (live, active objects only)
@@ -343,19 +242,6 @@ namespace UnityEngine
             foreach (GameObject go in Engine.LiveObjects())
                 if (go.m_Tag == tag && go.activeInHierarchy) return go;
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> result = new List<GameObject>();
-            foreach (GameObject go in Engine.LiveObjects())
-                if (go.m_Tag == tag && go.activeInHierarchy) result.Add(go);
-            return result.ToArray();
         }
     }
 }

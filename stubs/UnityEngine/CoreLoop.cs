@@ -30,7 +30,6 @@ namespace UnityEngine
         // Raised right after each frame's FixedUpdate, where Unity runs its physics step and sends the collision
         // and trigger messages (a host's solver subscribes).
         public static event Action OnPhysicsStep;
-        public static bool InFrame { get { return inFrame; } }
         internal static readonly Assembly StubAssembly = typeof(Engine).Assembly;
 
         class InvokeEntry
@@ -42,15 +41,6 @@ namespace UnityEngine
         }
 
         // Frames
-
-        // Runs frames of 0.02 s unscaled time covering the given seconds (at least one if seconds > 0).
-        public static int Step(float seconds)
-        {
-            int n = seconds > 0f ? Math.Max(1, (int)Math.Round(seconds / FrameTime)) : 0;
-            int done = 0;
-            for (; done < n && !QuitRequested; done++) Frame();
-            return done;
-        }
 
         public static void Frame()
         {
@@ -158,8 +148,6 @@ namespace UnityEngine
                 if (go.destroyed || (object)go.m_Transform.m_Parent != null || go.isPrefabAsset || go.dontDestroyOnLoad) continue;
                 DestroyNow(go);
             }
-            SceneManager.activeScene = new Scene(s.buildIndex, s.name);
-            Time.levelLoadTime = scaledTime;
             suspend++;
             try { if (s.build != null) s.build(); }
             catch (Exception e) { Debug.LogException(e); }
@@ -541,11 +529,6 @@ namespace UnityEngine
             invokes.RemoveAll(e => e.owner == owner && (name == null || e.name == name));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string name)
-        {
-            return invokes.Exists(e => e.owner == owner && (name == null || e.name == name));
-        }
-
         static void RunInvokes()
         {
             InvokeEntry[] list = invokes.ToArray();
@@ -779,41 +762,28 @@ namespace UnityEngine
                 if (!b.destroyed && !b.m_GameObject.isPrefabAsset) Call(b, "OnApplicationQuit", null);
             PlayerPrefs.Save();
         }
-
-        // Sends OnApplicationPause(paused) to live scripts, as the device would on going to the background.
-        public static void Pause(bool paused)
-        {
-            foreach (MonoBehaviour b in behaviours.ToArray())
-                if (!b.destroyed && !b.m_GameObject.isPrefabAsset) Call(b, "OnApplicationPause", new object[] { paused });
-        }
     }
 
     public static class Time
     {
         internal static float m_DeltaTime;
         internal static bool inFixedStep;
-        internal static double levelLoadTime;
 
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static float maximumDeltaTime = 0.3333333f;
         public static int frameCount { get; internal set; }
         public static float fixedTime { get; internal set; }
 
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : m_DeltaTime; } }
-        public static float smoothDeltaTime { get { return m_DeltaTime; } }
         public static float unscaledDeltaTime { get { return frameCount > 0 ? Engine.FrameTime : 0f; } }
-        public static float fixedUnscaledDeltaTime { get { return Engine.FrameTime; } }
         public static float time { get { return (float)Engine.scaledTime; } }
         public static float unscaledTime { get { return (float)Engine.unscaledTime; } }
         public static float realtimeSinceStartup { get { return (float)Engine.unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return (float)(Engine.scaledTime - levelLoadTime); } }
 
         internal static void Reset()
         {
             m_DeltaTime = 0f;
             inFixedStep = false;
-            levelLoadTime = 0;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
             frameCount = 0;

@@ -51,27 +51,14 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { lock (gate) Values[key] = value; }
-        public static void SetFloat(string key, float value) { lock (gate) Values[key] = value; }
         public static void SetString(string key, string value) { lock (gate) Values[key] = value ?? ""; }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static string GetString(string key) { return GetString(key, ""); }
 
         public static int GetInt(string key, int defaultValue)
         {
             lock (gate) return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            lock (gate)
-            {
-                if (!Values.TryGetValue(key, out object v)) return defaultValue;
-                if (v is float f) return f;
-                if (v is int i) return i;
-                return defaultValue;
-            }
         }
 
         public static string GetString(string key, string defaultValue)
@@ -80,8 +67,6 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) { lock (gate) return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { lock (gate) Values.Remove(key); }
-        public static void DeleteAll() { lock (gate) Values.Clear(); }
 
         public static void Save()
         {

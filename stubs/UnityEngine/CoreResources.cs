@@ -14,7 +14,6 @@ namespace UnityEngine
         public TextAsset(string text) { m_Text = text ?? ""; }
 
         public string text { get { return m_Text; } }
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_Text); } }
 
         public override string ToString() { return m_Text; }
     }
@@ -71,25 +70,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            List<T> result = new List<T>();
-            string prefix = path.TrimEnd('/') + "/";
-            foreach (KeyValuePair<string, Object> kv in registry)
-            {
-                if (!(kv.Value is T t)) continue;
-                if (path.Length == 0 || kv.Key.Equals(path, StringComparison.OrdinalIgnoreCase) || kv.Key.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)) result.Add(t);
-            }
-            return result.ToArray();
-        }
-
-        public static Object[] LoadAll(string path)
-        {
-            return LoadAll<Object>(path);
-        }
-
-        public static void UnloadAsset(Object assetToUnload) { }
 
         // Text files under <repo>/Resources (the first folder holding Resources/ above the program or the working directory), or env GAME_RESOURCES_PATH.
         static TextAsset LoadText(string path)

@@ -13,19 +13,13 @@ namespace UnityEngine
     public enum RigidbodyType2D
     {
         Dynamic = 0,
-        Kinematic = 1,
-        Static = 2
+        Kinematic = 1
     }
 
     [Flags]
     public enum RigidbodyConstraints2D
     {
-        None = 0,
-        FreezePositionX = 1,
-        FreezePositionY = 2,
-        FreezeRotation = 4,
-        FreezePosition = 3,
-        FreezeAll = 7
+        FreezeRotation = 4
     }
 
     public class Rigidbody2D : Component
@@ -39,10 +33,7 @@ namespace UnityEngine
         public RigidbodyType2D bodyType;
         public Vector2 centerOfMass;
         public RigidbodyConstraints2D constraints;
-        public bool simulated = true;
-        public bool useAutoMass;
         float m_Inertia = -1f;
-        bool sleeping;
 
         public bool isKinematic
         {
@@ -63,46 +54,23 @@ namespace UnityEngine
             set { m_Inertia = value; }
         }
 
-        public Vector2 position
-        {
-            get { return transform.position; }
-            set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        }
-
         public float rotation
         {
             get { return transform.eulerAngles.z; }
             set { transform.rotation = Quaternion.Euler(0f, 0f, value); }
         }
 
-        public Vector2 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
-
-        public void MovePosition(Vector2 position) { this.position = position; }
-        public void MoveRotation(float angle) { rotation = angle; }
-
         public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
 
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
             if (bodyType != RigidbodyType2D.Dynamic || mass <= 0f) return;
-            sleeping = false;
             velocity += force / mass * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime);
         }
-
-        public void AddRelativeForce(Vector2 relativeForce) { AddRelativeForce(relativeForce, ForceMode2D.Force); }
 
         public void AddRelativeForce(Vector2 relativeForce, ForceMode2D mode)
         {
             AddForce(Quaternion.Euler(0f, 0f, rotation) * (Vector3)relativeForce, mode);
-        }
-
-        public void AddForceAtPosition(Vector2 force, Vector2 position) { AddForceAtPosition(force, position, ForceMode2D.Force); }
-
-        public void AddForceAtPosition(Vector2 force, Vector2 position, ForceMode2D mode)
-        {
-            AddForce(force, mode);
-            Vector2 r = position - worldCenterOfMass;
-            AddTorque(r.x * force.y - r.y * force.x, mode);
         }
 
         public void AddTorque(float torque) { AddTorque(torque, ForceMode2D.Force); }
@@ -111,27 +79,7 @@ namespace UnityEngine
         public void AddTorque(float torque, ForceMode2D mode)
         {
             if (bodyType != RigidbodyType2D.Dynamic || freezeRotation || inertia <= 0f) return;
-            sleeping = false;
             angularVelocity += torque / inertia * Mathf.Rad2Deg * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime);
-        }
-
-        public Vector2 GetPointVelocity(Vector2 point)
-        {
-            Vector2 r = point - worldCenterOfMass;
-            float w = angularVelocity * Mathf.Deg2Rad;
-            return velocity + new Vector2(-w * r.y, w * r.x);
-        }
-
-        public void Sleep() { sleeping = true; velocity = Vector2.zero; angularVelocity = 0f; }
-        public void WakeUp() { sleeping = false; }
-        public bool IsSleeping() { return sleeping; }
-        public bool IsAwake() { return !sleeping; }
-
-        public bool IsTouching(Collider2D collider)
-        {
-            foreach (Collider2D mine in GetComponentsInChildren<Collider2D>())
-                if (mine.attachedRigidbody == this && mine.IsTouching(collider)) return true;
-            return false;
         }
     }
 
@@ -141,7 +89,6 @@ namespace UnityEngine
         public float bounciness;
 
         public PhysicsMaterial2D() { }
-        public PhysicsMaterial2D(string name) { this.name = name; }
     }
 
     public class Collider2D : Behaviour
@@ -149,8 +96,6 @@ namespace UnityEngine
         public bool isTrigger;
         public Vector2 offset;
         public PhysicsMaterial2D sharedMaterial;
-        public bool usedByEffector;
-        public float density = 1f;
 
         public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
 
@@ -175,12 +120,6 @@ namespace UnityEngine
         }
 
         internal bool Live { get { return enabled && (object)gameObject != null && gameObject.activeInHierarchy && !gameObject.isPrefabAsset; } }
-
-        public virtual bool OverlapPoint(Vector2 point)
-        {
-            Bounds b = bounds;
-            return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y;
-        }
 
         // A ray against this shape: its bounds box here; edge and polygon shapes test their segments.
         internal virtual bool Raycast(Vector2 origin, Vector2 direction, float maxDistance, out float distance, out Vector2 normal)
@@ -245,13 +184,6 @@ namespace UnityEngine
                 if ((w[i].y > p.y) != (w[j].y > p.y) && p.x < (w[j].x - w[i].x) * (p.y - w[i].y) / (w[j].y - w[i].y) + w[i].x) inside = !inside;
             return inside;
         }
-
-        public bool IsTouching(Collider2D collider)
-        {
-            if (!collider || !Live || !collider.Live || Physics2D.Ignored(this, collider)) return false;
-            Bounds a = bounds, b = collider.bounds;
-            return a.min.x <= b.max.x && a.max.x >= b.min.x && a.min.y <= b.max.y && a.max.y >= b.min.y;
-        }
     }
 
     public class BoxCollider2D : Collider2D
@@ -278,8 +210,6 @@ namespace UnityEngine
             }
         }
 
-        public override bool OverlapPoint(Vector2 point) { return (point - (Vector2)bounds.center).magnitude <= bounds.extents.x; }
-
         internal override bool OverlapCircle(Vector2 point, float radius) { return (point - (Vector2)bounds.center).magnitude <= bounds.extents.x + radius; }
 
         internal override bool Raycast(Vector2 origin, Vector2 direction, float maxDistance, out float distance, out Vector2 normal)
@@ -302,8 +232,6 @@ namespace UnityEngine
         public Vector2[] points = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
 
         public override Bounds bounds { get { return PointsBounds(this, points); } }
-
-        public override bool OverlapPoint(Vector2 point) { return InsidePolygon(WorldPoints(points), point); }
 
         internal override bool Raycast(Vector2 origin, Vector2 direction, float maxDistance, out float distance, out Vector2 normal)
         {
@@ -345,8 +273,6 @@ namespace UnityEngine
 
         public override Bounds bounds { get { return PolygonCollider2D.PointsBounds(this, points); } }
 
-        public override bool OverlapPoint(Vector2 point) { return SegmentsDistance(WorldPoints(points), false, point) < 1e-4f; }
-
         // A ray hits the line where it crosses a segment (e.g. a vertical ray at x meets the road's height there).
         internal override bool Raycast(Vector2 origin, Vector2 direction, float maxDistance, out float distance, out Vector2 normal)
         {
@@ -374,9 +300,6 @@ namespace UnityEngine
             relativeVelocity = Vector2.zero;
             separation = 0f;
         }
-
-        public Rigidbody2D rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
-        public Rigidbody2D otherRigidbody { get { return otherCollider ? otherCollider.attachedRigidbody : null; } }
     }
 
     // What a collision message carries: the other object's collider (collider), this object's (otherCollider).
@@ -386,7 +309,6 @@ namespace UnityEngine
         public Collider2D otherCollider;
         public Vector2 relativeVelocity;
         public ContactPoint2D[] contacts;
-        public bool enabled = true;
 
         public Collision2D(Collider2D collider, Collider2D otherCollider = null, Vector2 relativeVelocity = default(Vector2), params ContactPoint2D[] contacts)
         {
@@ -397,20 +319,9 @@ namespace UnityEngine
         }
 
         public Rigidbody2D rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
-        public Rigidbody2D otherRigidbody { get { return otherCollider ? otherCollider.attachedRigidbody : null; } }
         // As in Unity: the incoming body's object (its rigidbody's, else its collider's).
         public GameObject gameObject { get { return rigidbody ? rigidbody.gameObject : collider ? collider.gameObject : null; } }
         public Transform transform { get { return gameObject ? gameObject.transform : null; } }
-        public int contactCount { get { return contacts.Length; } }
-
-        public ContactPoint2D GetContact(int index) { return contacts[index]; }
-
-        public int GetContacts(ContactPoint2D[] results)
-        {
-            int n = Math.Min(results.Length, contacts.Length);
-            Array.Copy(contacts, results, n);
-            return n;
-        }
     }
 
     public struct RaycastHit2D
@@ -421,69 +332,20 @@ namespace UnityEngine
         public float distance;
         public float fraction;
         public Collider2D collider;
-
-        public Rigidbody2D rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
-        public Transform transform { get { return collider ? collider.transform : null; } }
-
-        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
     public static class Physics2D
     {
         public const int IgnoreRaycastLayer = 4;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = -1;
 
         public static Vector2 gravity = new Vector2(0f, -9.81f);
         public static bool queriesHitTriggers = true;
         public static bool queriesStartInColliders = true;
 
-        static readonly HashSet<long> ignoredPairs = new HashSet<long>();
-        static readonly int[] layerCollisionMasks = NewMasks();
-
-        static int[] NewMasks()
-        {
-            int[] m = new int[32];
-            for (int i = 0; i < 32; i++) m[i] = -1;
-            return m;
-        }
-
         internal static void Reset()
         {
-            ignoredPairs.Clear();
-            for (int i = 0; i < 32; i++) layerCollisionMasks[i] = -1;
             gravity = new Vector2(0f, -9.81f);
-        }
-
-        static long PairKey(Collider2D a, Collider2D b)
-        {
-            long x = a.GetInstanceID(), y = b.GetInstanceID();
-            return x < y ? (x << 32) ^ y : (y << 32) ^ x;
-        }
-
-        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2) { IgnoreCollision(collider1, collider2, true); }
-
-        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore)
-        {
-            if (ignore) ignoredPairs.Add(PairKey(collider1, collider2));
-            else ignoredPairs.Remove(PairKey(collider1, collider2));
-        }
-
-        public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2) { return ignoredPairs.Contains(PairKey(collider1, collider2)); }
-
-        public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
-
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
-        {
-            if (ignore) { layerCollisionMasks[layer1] &= ~(1 << layer2); layerCollisionMasks[layer2] &= ~(1 << layer1); }
-            else { layerCollisionMasks[layer1] |= 1 << layer2; layerCollisionMasks[layer2] |= 1 << layer1; }
-        }
-
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return (layerCollisionMasks[layer1] & (1 << layer2)) == 0; }
-
-        internal static bool Ignored(Collider2D a, Collider2D b)
-        {
-            return GetIgnoreCollision(a, b) || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer);
         }
 
         static List<Collider2D> Candidates(int layerMask)
@@ -540,12 +402,6 @@ namespace UnityEngine
             return all.Length > 0 ? all[0] : default(RaycastHit2D);
         }
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask, float minDepth, float maxDepth = Mathf.Infinity)
-        {
-            RaycastHit2D[] all = RaycastAll(origin, direction, distance, layerMask, minDepth, maxDepth);
-            return all.Length > 0 ? all[0] : default(RaycastHit2D);
-        }
-
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, float minDepth = Mathf.NegativeInfinity, float maxDepth = Mathf.Infinity)
         {
             Vector2 d = direction.normalized;
@@ -571,16 +427,6 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-        public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(start, end - start, (end - start).magnitude, layerMask);
-        }
-
-        public static RaycastHit2D[] LinecastAll(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers)
-        {
-            return RaycastAll(start, end - start, (end - start).magnitude, layerMask);
-        }
-
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers, float minDepth = Mathf.NegativeInfinity, float maxDepth = Mathf.Infinity)
         {
             List<Collider2D> found = new List<Collider2D>();
@@ -592,37 +438,19 @@ namespace UnityEngine
             }
             return found.ToArray();
         }
-
-        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers, float minDepth = Mathf.NegativeInfinity, float maxDepth = Mathf.Infinity)
-        {
-            Collider2D[] all = OverlapCircleAll(point, radius, layerMask, minDepth, maxDepth);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers)
-        {
-            return OverlapCircle(point, 0f, layerMask);
-        }
     }
 
     // Joints: they hold their settings; nothing is solved.
     public class Joint2D : Behaviour
     {
         public Rigidbody2D connectedBody;
-        public bool enableCollision;
         public float breakForce = Mathf.Infinity;
         public float breakTorque = Mathf.Infinity;
-
-        public Rigidbody2D attachedRigidbody { get { return GetComponent<Rigidbody2D>(); } }
-        public Vector2 reactionForce { get { return Vector2.zero; } }
-        public float reactionTorque { get { return 0f; } }
     }
 
     public class AnchoredJoint2D : Joint2D
     {
         public Vector2 anchor;
-        public Vector2 connectedAnchor;
-        public bool autoConfigureConnectedAnchor = true;
     }
 
     public struct JointMotor2D
@@ -638,20 +466,9 @@ namespace UnityEngine
         public float angle;
     }
 
-    public struct JointAngleLimits2D
-    {
-        public float min;
-        public float max;
-    }
-
     public class HingeJoint2D : AnchoredJoint2D
     {
         public bool useMotor;
-        JointMotor2D m_Motor = new JointMotor2D { motorSpeed = 0f, maxMotorTorque = 10000f };
-        // As in Unity, setting the motor turns it on.
-        public JointMotor2D motor { get { return m_Motor; } set { m_Motor = value; useMotor = true; } }
-        public bool useLimits;
-        public JointAngleLimits2D limits;
     }
 
     public class WheelJoint2D : AnchoredJoint2D
@@ -665,22 +482,5 @@ namespace UnityEngine
 
     public class FixedJoint2D : AnchoredJoint2D
     {
-        public float dampingRatio;
-        public float frequency;
-    }
-
-    public class SpringJoint2D : AnchoredJoint2D
-    {
-        public float distance = 1f;
-        public float dampingRatio;
-        public float frequency = 1f;
-        public bool autoConfigureDistance = true;
-    }
-
-    public class DistanceJoint2D : AnchoredJoint2D
-    {
-        public float distance = 1f;
-        public bool maxDistanceOnly;
-        public bool autoConfigureDistance = true;
     }
 }

@@ -15,23 +15,11 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetListenerCount() { return listeners.Count; }
-
-        public void Invoke()
-        {
-            foreach (UnityAction a in listeners.ToArray()) a();
-        }
     }
 
     public class UnityEvent<T0>
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetListenerCount() { return listeners.Count; }
 
         public void Invoke(T0 arg0)
         {
@@ -45,12 +33,7 @@ namespace UnityEngine.EventSystems
     public interface IEventSystemHandler { }
     public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
     public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
-    public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 
     public class BaseEventData
     {
@@ -58,24 +41,11 @@ namespace UnityEngine.EventSystems
 
         public readonly EventSystem eventSystem;
         public object currentInputModule;
-        public GameObject selectedObject { get { return eventSystem != null ? eventSystem.currentSelectedGameObject : null; } }
-        public bool used { get; private set; }
-        public void Use() { used = true; }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-
-        public Vector2 position;
-        public Vector2 delta;
-        public Vector2 pressPosition;
-        public InputButton button;
-        public int clickCount;
-        public GameObject pointerEnter;
-        public GameObject pointerPress;
     }
 
     public class UIBehaviour : MonoBehaviour
@@ -88,7 +58,6 @@ namespace UnityEngine.EventSystems
         static EventSystem s_Current;
         GameObject m_Selected;
         public GameObject firstSelectedGameObject;
-        public bool sendNavigationEvents = true;
 
         // The scene's event system: the last one enabled; a scene without one gets one made on first use.
         public static EventSystem current
@@ -129,63 +98,29 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
-        public Material material;
-
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
-
-        // Rebuilds the quad of this graphic and lets its mesh effects modify it.
-        public virtual void SetVerticesDirty()
-        {
-            VertexHelper vh = new VertexHelper();
-            vh.AddQuad(color);
-            foreach (BaseMeshEffect e in GetComponents<BaseMeshEffect>()) if (e.IsActive()) e.ModifyMesh(vh);
-        }
-
-        public virtual void SetAllDirty() { SetVerticesDirty(); }
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { color = targetColor; }
-        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color.a = alpha; }
     }
 
     public class MaskableGraphic : Graphic
     {
-        public bool maskable = true;
     }
 
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public int fontSize = 14;
-        public TextAnchor alignment;
-        public bool supportRichText = true;
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-
         public Sprite sprite;
         Sprite m_OverrideSprite;
-        public Type type;
-        public FillMethod fillMethod = FillMethod.Radial360;
-        public bool preserveAspect;
-        float m_FillAmount = 1f;
 
         public Sprite overrideSprite { get { return m_OverrideSprite != null ? m_OverrideSprite : sprite; } set { m_OverrideSprite = value; } }
-        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture;
-        public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
     }
 
     public struct Navigation
     {
         [Flags]
-        public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3, Explicit = 4 }
+        public enum Mode { Automatic = 3, Explicit = 4 }
 
         public Mode mode;
         public Selectable selectOnUp;
@@ -199,56 +134,19 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour, ISelectHandler, IDeselectHandler
     {
         public Navigation navigation = Navigation.defaultNavigation;
-        public Graphic targetGraphic;
         bool m_Interactable = true;
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 
-        public virtual bool IsInteractable() { return m_Interactable; }
-
-        public virtual void Select()
-        {
-            EventSystem.current.SetSelectedGameObject(gameObject);
-        }
-
         public virtual void OnSelect(BaseEventData eventData) { }
         public virtual void OnDeselect(BaseEventData eventData) { }
-
-        public Selectable FindSelectableOnUp() { return navigation.selectOnUp; }
-        public Selectable FindSelectableOnDown() { return navigation.selectOnDown; }
-        public Selectable FindSelectableOnLeft() { return navigation.selectOnLeft; }
-        public Selectable FindSelectableOnRight() { return navigation.selectOnRight; }
     }
 
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable
     {
         public class ButtonClickedEvent : UnityEvent { }
 
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
-
-        // A click or submit reaches onClick only while the button is active and interactable.
-        void Press()
-        {
-            if (!IsActive() || !IsInteractable()) return;
-            onClick.Invoke();
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData) { Press(); }
-        public virtual void OnSubmit(BaseEventData eventData) { Press(); }
-    }
-
-    public class Toggle : Selectable
-    {
-        public class ToggleEvent : UnityEvent<bool> { }
-
-        public ToggleEvent onValueChanged = new ToggleEvent();
-        bool m_IsOn;
-
-        public bool isOn
-        {
-            get { return m_IsOn; }
-            set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
-        }
     }
 
     public class Slider : Selectable
@@ -273,12 +171,6 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
-
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(minValue, maxValue) ? 0f : Mathf.InverseLerp(minValue, maxValue, value); }
-            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
-        }
     }
 
     public class Scrollbar : Selectable
@@ -286,7 +178,6 @@ namespace UnityEngine.UI
         public class ScrollEvent : UnityEvent<float> { }
 
         public ScrollEvent onValueChanged = new ScrollEvent();
-        public float size = 0.2f;
         public int numberOfSteps;
         float m_Value;
 
@@ -306,10 +197,8 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public class SubmitEvent : UnityEvent<string> { }
         public class OnChangeEvent : UnityEvent<string> { }
 
-        public SubmitEvent onEndEdit = new SubmitEvent();
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public int characterLimit;
         public Text textComponent;
@@ -328,26 +217,12 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
-
-        public bool isFocused { get { return EventSystem.current.currentSelectedGameObject == gameObject; } }
-
-        public void ActivateInputField() { Select(); }
-        public void DeactivateInputField() { onEndEdit.Invoke(m_Text); }
     }
 
     public struct UIVertex
     {
         public Vector3 position;
-        public Vector3 normal;
-        public Vector4 tangent;
         public Color32 color;
-        public Vector2 uv0;
-        public Vector2 uv1;
-
-        public static UIVertex simpleVert
-        {
-            get { return new UIVertex { color = new Color32(255, 255, 255, 255), normal = Vector3.back, tangent = new Vector4(1f, 0f, 0f, -1f) }; }
-        }
     }
 
     // A mesh under construction: vertices plus triangles (three indices each).
@@ -357,25 +232,9 @@ namespace UnityEngine.UI
         readonly List<int> indices = new List<int>();
 
         public int currentVertCount { get { return verts.Count; } }
-        public int currentIndexCount { get { return indices.Count; } }
-
-        public void Clear() { verts.Clear(); indices.Clear(); }
 
         public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = verts[i]; }
         public void SetUIVertex(UIVertex vertex, int i) { verts[i] = vertex; }
-
-        public void AddVert(UIVertex v) { verts.Add(v); }
-
-        public void AddVert(Vector3 position, Color32 color, Vector2 uv0)
-        {
-            UIVertex v = UIVertex.simpleVert;
-            v.position = position;
-            v.color = color;
-            v.uv0 = uv0;
-            verts.Add(v);
-        }
-
-        public void AddTriangle(int idx0, int idx1, int idx2) { indices.Add(idx0); indices.Add(idx1); indices.Add(idx2); }
 
         // The vertices of every triangle in order (three per triangle).
         public void GetUIVertexStream(List<UIVertex> stream)
@@ -384,31 +243,11 @@ namespace UnityEngine.UI
             foreach (int i in indices) stream.Add(verts[i]);
         }
 
-        public void AddUIVertexTriangleStream(List<UIVertex> verts)
-        {
-            int start = this.verts.Count;
-            this.verts.AddRange(verts);
-            for (int i = 0; i < verts.Count; i++) indices.Add(start + i);
-        }
-
-        internal void AddQuad(Color32 color)
-        {
-            int start = verts.Count;
-            AddVert(new Vector3(-0.5f, -0.5f, 0f), color, new Vector2(0f, 0f));
-            AddVert(new Vector3(-0.5f, 0.5f, 0f), color, new Vector2(0f, 1f));
-            AddVert(new Vector3(0.5f, 0.5f, 0f), color, new Vector2(1f, 1f));
-            AddVert(new Vector3(0.5f, -0.5f, 0f), color, new Vector2(1f, 0f));
-            AddTriangle(start, start + 1, start + 2);
-            AddTriangle(start + 2, start + 3, start);
-        }
-
         public void Dispose() { }
     }
 
     public abstract class BaseMeshEffect : UIBehaviour
     {
-        public Graphic graphic { get { return GetComponent<Graphic>(); } }
-
         public abstract void ModifyMesh(VertexHelper vh);
     }
 }

@@ -21,7 +21,6 @@ namespace UnityEngine.Purchasing
     public class ConfigurationBuilder
     {
         internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
-        internal readonly List<IDs> storeIDs = new List<IDs>();
 
         private ConfigurationBuilder()
         {
@@ -32,15 +31,9 @@ namespace UnityEngine.Purchasing
             return new ConfigurationBuilder();
         }
 
-        public ConfigurationBuilder AddProduct(string id, ProductType type)
-        {
-            return AddProduct(id, type, null);
-        }
-
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
-            products.Add(new ProductDefinition(id, id, type));
-            this.storeIDs.Add(storeIDs);
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
@@ -56,12 +49,6 @@ namespace UnityEngine.Purchasing
             {
                 byStore[store] = id;
             }
-        }
-
-        internal string ForStore(string store)
-        {
-            string id;
-            return byStore.TryGetValue(store, out id) ? id : null;
         }
 
         public IEnumerator<KeyValuePair<string, string>> GetEnumerator()
@@ -87,8 +74,6 @@ namespace UnityEngine.Purchasing
 
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 }

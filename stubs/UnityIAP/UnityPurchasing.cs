@@ -38,8 +38,6 @@ namespace UnityEngine.Purchasing
     {
         // false: every purchase is answered as not paid (OnPurchaseFailed). true: paid (ProcessPurchase).
         public static bool PayForTests = false;
-        // The reason given for an unpaid purchase.
-        public static PurchaseFailureReason UnpaidReason = PurchaseFailureReason.UserCancelled;
         // Product ids of every InitiatePurchase, in order.
         public static readonly List<string> Purchases = new List<string>();
     }
@@ -48,20 +46,15 @@ namespace UnityEngine.Purchasing
     {
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            string store = Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXPlayer
-                ? AppleAppStore.Name : GooglePlay.Name;
-
             Product[] products = new Product[builder.products.Count];
             for (int i = 0; i < products.Length; i++)
             {
-                ProductDefinition d = builder.products[i];
-                string storeId = builder.storeIDs[i] != null ? builder.storeIDs[i].ForStore(store) : null;
                 // Plain price tiers by catalogue order: $0.99, $1.99, $2.99, ...
                 string price = "$" + (i + 0.99m).ToString("0.00", CultureInfo.InvariantCulture);
-                products[i] = new Product(new ProductDefinition(d.id, storeId ?? d.id, d.type), new ProductMetadata(price));
+                products[i] = new Product(builder.products[i], new ProductMetadata(price));
             }
 
-            StandInStore storeController = new StandInStore(listener, new ProductCollection(products), store);
+            StandInStore storeController = new StandInStore(listener, new ProductCollection(products));
             listener.OnInitialized(storeController, storeController);
         }
     }
@@ -69,16 +62,13 @@ namespace UnityEngine.Purchasing
     internal class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions
     {
         private readonly IStoreListener listener;
-        private readonly string storeName;
-        private int transactions;
 
         public ProductCollection products { get; private set; }
 
-        public StandInStore(IStoreListener listener, ProductCollection products, string storeName)
+        public StandInStore(IStoreListener listener, ProductCollection products)
         {
             this.listener = listener;
             this.products = products;
-            this.storeName = storeName;
         }
 
         public void InitiatePurchase(Product product)
@@ -87,13 +77,9 @@ namespace UnityEngine.Purchasing
 
             if (!StoreStandIn.PayForTests)
             {
-                listener.OnPurchaseFailed(product, StoreStandIn.UnpaidReason);
+                listener.OnPurchaseFailed(product, PurchaseFailureReason.UserCancelled);
                 return;
             }
-
-            transactions++;
-            product.transactionID = "standin-" + transactions;
-            product.receipt = "{\"Store\":\"" + storeName + "\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"\"}";
             listener.ProcessPurchase(new PurchaseEventArgs(product));
         }
 

@@ -29,11 +29,9 @@ namespace Valinta
             }
         }
 
-        public bool IsPlaying { get; private set; }
-
+        // Nothing plays, so there is nothing to stop.
         public void Stop()
         {
-            IsPlaying = false;
         }
     }
 }
