@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -12,7 +13,7 @@ public static class Road
 
     public static void Step(float seconds)
     {
-        int frames = seconds > 0f ? Mathf.Max(1, Mathf.RoundToInt(seconds / 0.02f)) : 0;
+        int frames = seconds > 0f ? Mathf.Max(1, Mathf.RoundToInt(seconds / Engine.FrameTime)) : 0;
         // Rolls at the engine's physics step (after FixedUpdate, before Update), as Unity's solver does.
         Engine.OnPhysicsStep += Physics;
         try
@@ -28,7 +29,7 @@ public static class Road
 
     static void Physics()
     {
-        Roll(0.02f * Time.timeScale);
+        Roll(Engine.FrameTime * Time.timeScale);
     }
 
     static void Roll(float dt)
@@ -52,18 +53,20 @@ public static class Road
             }
         }
 
+        EdgeCollider2D[] roads = Object.FindObjectsOfType<EdgeCollider2D>().Where(e => e.CompareTag("terrain")).ToArray();
         Vector3 at = root.position;
         float x = at.x + vx * dt;
         EdgeCollider2D ground;
-        float road = Height(x, out ground) + 0.5f;
+        float road = Height(roads, x, out ground) + 0.5f;
         float vy = body.velocity.y - 9.81f * dt;
         float y = at.y + vy * dt;
-        if (ground != null && y <= road)
+        bool onRoad = ground != null && y <= road;
+        if (onRoad)
         {
             // On the road: follows its height and slope.
             y = road;
             vy = (y - at.y) / dt;
-            float ahead = Height(x + 1f, out EdgeCollider2D unused) + 0.5f;
+            float ahead = Height(roads, x + 1f, out _) + 0.5f;
             root.rotation = Quaternion.Euler(0f, 0f, Mathf.Atan2(ahead - road, 1f) * Mathf.Rad2Deg);
         }
         root.position = new Vector3(x, y, at.z);
@@ -71,7 +74,7 @@ public static class Road
 
         foreach (Collider2D part in root.GetComponentsInChildren<Collider2D>())
         {
-            bool down = ground != null && y <= road && part.enabled && !part.isTrigger && part.bounds.min.y <= Height(part.bounds.center.x, out EdgeCollider2D u) + 0.1f;
+            bool down = onRoad && part.enabled && !part.isTrigger && part.bounds.min.y <= Height(roads, part.bounds.center.x, out _) + 0.1f;
             if (down && touching.Add(part))
                 part.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(ground, part, new Vector2(0f, vy)), SendMessageOptions.DontRequireReceiver);
             else if (!down)
@@ -82,12 +85,10 @@ public static class Road
     /// <summary>
     /// The road's height at x from the generator's edge chunks (world points); null ground where there is none.
     /// </summary>
-    static float Height(float x, out EdgeCollider2D ground)
+    static float Height(EdgeCollider2D[] roads, float x, out EdgeCollider2D ground)
     {
-        foreach (EdgeCollider2D edge in Object.FindObjectsOfType<EdgeCollider2D>())
+        foreach (EdgeCollider2D edge in roads)
         {
-            if (!edge.CompareTag("terrain"))
-                continue;
             Vector2[] p = edge.points;
             Vector2 offset = edge.transform.position;
             for (int i = 1; i < p.Length; i++)

@@ -42,17 +42,18 @@ public static class Scene
     public static void Build()
     {
         GameObject particle = Asset("Particle", typeof(ParticleSystem));
-        GameObject[] vehicleUI = new GameObject[PlayerProgression.CreateBaseVehicles().Count];
+        List<Vehicle> vehicles = PlayerProgression.CreateBaseVehicles();
+        GameObject[] vehicleUI = new GameObject[vehicles.Count];
         for (int i = 0; i < vehicleUI.Length; i++)
             vehicleUI[i] = VehicleModel(i);
 
-        foreach (Vehicle vehicle in PlayerProgression.CreateBaseVehicles())
+        foreach (Vehicle vehicle in vehicles)
             Resources.Register(vehicle.Path, VehiclePrefab(vehicle, particle));
         GameObject obstacle = Obstacle();
         foreach (Episode episode in PlayerProgression.CreateBaseEpisodes().Concat(new Episode[] { new CandyOne() }))
             Resources.Register(episode.LevelFolder + "/1", Level(episode, obstacle));
 
-        GameObject gameManager = GameManagerPrefab(vehicleUI);
+        GameObject gameManager = GameManagerPrefab(vehicles, vehicleUI);
         GameObject init = Asset("GameInit", typeof(GameInit), typeof(TutorialManager));
         init.GetComponent<GameInit>().GameManagerGO = gameManager;
         init.GetComponent<TutorialManager>().enabled = false;
@@ -123,7 +124,7 @@ public static class Scene
 
     // ---------------------------------------------------------------- GameManager prefab
 
-    static GameObject GameManagerPrefab(GameObject[] vehicleUI)
+    static GameObject GameManagerPrefab(List<Vehicle> vehicles, GameObject[] vehicleUI)
     {
         GameObject root = Asset("GameManager",
             typeof(GameManager), typeof(Purchaser), typeof(IAPStoreFormatter), typeof(UIManagerGame), typeof(GameEvents), typeof(AnimationManager),
@@ -148,10 +149,11 @@ public static class Scene
         menu.TapToContinueButton = UI("Tap To Continue Button", canvas, typeof(Button), typeof(GetFocus));
         menu.ValintaPlayButton = UI("Valinta Play Button", canvas, typeof(Button), typeof(GetFocus));
         UI("Menu Button", canvas, typeof(Button));
-        ui.vehiclesPanel = ScrollMenu("Vehicles Panel", "VehiclePanel", canvas, Enums.SelectedScrollMenu.Vehicle, PlayerProgression.CreateBaseVehicles().Count,
-            (go, i) => go.AddComponent<VehicleButton>().VehicleCode = PlayerProgression.CreateBaseVehicles()[i].GetID());
-        ui.episodesPanel = ScrollMenu("Episodes Panel", "EpisodePanel", canvas, Enums.SelectedScrollMenu.Episode, PlayerProgression.CreateBaseEpisodes().Count,
-            (go, i) => go.AddComponent<EpisodeButton>().EpisodeCode = PlayerProgression.CreateBaseEpisodes()[i].Code);
+        List<Episode> episodes = PlayerProgression.CreateBaseEpisodes();
+        ui.vehiclesPanel = ScrollMenu("Vehicles Panel", "VehiclePanel", canvas, Enums.SelectedScrollMenu.Vehicle, vehicles.Count,
+            (go, i) => go.AddComponent<VehicleButton>().VehicleCode = vehicles[i].GetID());
+        ui.episodesPanel = ScrollMenu("Episodes Panel", "EpisodePanel", canvas, Enums.SelectedScrollMenu.Episode, episodes.Count,
+            (go, i) => go.AddComponent<EpisodeButton>().EpisodeCode = episodes[i].Code);
 
         // Settings: tabs 0 Store, 1 Character, 2 Settings, 3 Stats, 4 Help, 5 Credits, 6 Sounds.
         ui.settingsPanel = UI("Settings Panel", canvas, typeof(SettinsPanelScript));
@@ -273,10 +275,7 @@ public static class Scene
 
     static GameObject UIAsset(string name, params Type[] components)
     {
-        GameObject go = Asset(name, typeof(RectTransform));
-        foreach (Type type in components)
-            go.AddComponent(type);
-        return go;
+        return Asset(name, new[] { typeof(RectTransform) }.Concat(components).ToArray());
     }
 
     static RectTransform Switch(string name, Transform parent)
@@ -386,12 +385,7 @@ public static class Scene
         Make("Sticker", paint.transform, typeof(SpriteRenderer)).tag = "StickerSpot";
         shell.GetComponent<Collider2D>().sharedMaterial = new PhysicsMaterial2D();
         Make("Propeller", body.transform);
-
-        ParticleManager particles = Make("Particles", body.transform, typeof(ParticleManager)).GetComponent<ParticleManager>();
-        foreach (string spot in new[] { "Smoke", "Gravel", "Brake Gravel", "Boost", "Hit-Sparkles", "Boom" })
-            Make(spot, particles.transform);
-        particles.Smoke = particles.Gravel = particles.BrakeGravel = particles.Boost = particles.HitSparkles = particle;
-        particles.Glass = particles.Boom = particles.Fire = particle;
+        Particles(body, particle);
         return root;
     }
 
@@ -442,6 +436,18 @@ public static class Scene
         tire.GetComponent<CircleCollider2D>().radius = 0.5f;
         tire.GetComponent<Collider2D>().sharedMaterial = new PhysicsMaterial2D();
         return tire;
+    }
+
+    /// <summary>
+    /// A car body's particle spots, each effect the one particle asset.
+    /// </summary>
+    static void Particles(GameObject body, GameObject particle)
+    {
+        ParticleManager particles = Make("Particles", body.transform, typeof(ParticleManager)).GetComponent<ParticleManager>();
+        foreach (string spot in new[] { "Smoke", "Gravel", "Brake Gravel", "Boost", "Hit-Sparkles", "Boom" })
+            Make(spot, particles.transform);
+        particles.Smoke = particles.Gravel = particles.BrakeGravel = particles.Boost = particles.HitSparkles = particle;
+        particles.Glass = particles.Boom = particles.Fire = particle;
     }
 
     // ---------------------------------------------------------------- level prefab
@@ -524,11 +530,7 @@ public static class Scene
             joint.connectedBody = go.GetComponent<Rigidbody2D>();
             joint.useMotor = true;
         }
-        ParticleManager particles = Make("Particles", body.transform, typeof(ParticleManager)).GetComponent<ParticleManager>();
-        foreach (string spot in new[] { "Smoke", "Gravel", "Brake Gravel", "Boost", "Hit-Sparkles", "Boom" })
-            Make(spot, particles.transform);
-        particles.Smoke = particles.Gravel = particles.BrakeGravel = particles.Boost = particles.HitSparkles = particle;
-        particles.Glass = particles.Boom = particles.Fire = particle;
+        Particles(body, particle);
         return root;
     }
 
@@ -555,9 +557,6 @@ public static class Scene
         return gui;
     }
 
-    /// <summary>
-    /// The pools that car parts and oil leaks draw from, found by name.
-    /// </summary>
     /// <summary>
     /// The road pickups, each a root (a box reads its root's tag): a gift box, a booster box, a toolbox and a medkit,
     /// each a parachute and a landing crate holding the box. The run moves them ahead of the car.
@@ -593,6 +592,9 @@ public static class Scene
         return root;
     }
 
+    /// <summary>
+    /// The pools that car parts and oil leaks draw from, found by name.
+    /// </summary>
     static GameObject Pools()
     {
         GameObject pools = Asset("Pools");

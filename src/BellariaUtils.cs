@@ -12,7 +12,6 @@ using UnityEngine;
 public static class BellariaUtils
 {
     const string PLAYER_DATA = "BOB_PLAYER_DATA";
-    const string CURRENT_LANGUAGE = "CURRENT_LANGUAGE_V2";
 
     static bool initPending;
 
@@ -103,7 +102,7 @@ public static class BellariaUtils
     /// </summary>
     public static string GetLanguageString()
     {
-        return PlayerPrefs.GetString(CURRENT_LANGUAGE, string.Empty);
+        return PlayerPrefs.GetString(BellariaLanguageManager.CURRENT_LANGUAGE, string.Empty);
     }
 
     public static bool IsLanguageSupported(string languageCode)

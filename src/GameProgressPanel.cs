@@ -12,7 +12,8 @@ public class GameProgressPanel : MonoBehaviour
 
     public Text VehiclesProgressText, EpisodesProgressText, CharacterProgressText, CustomizationProgressText;
 
-    bool vehicles, episodes, character, customization;
+    // The counts are all recomputed at once, so any update refreshes every text.
+    bool dirty;
 
     void Awake()
     {
@@ -21,29 +22,25 @@ public class GameProgressPanel : MonoBehaviour
 
     void OnEnable()
     {
-        vehicles = episodes = character = customization = true;
+        dirty = true;
     }
 
-    public void UpdateVehiclesProgress() { vehicles = true; }
-    public void UpdateEpisodesProgress() { episodes = true; }
-    public void UpdateCharacterProgress() { character = true; }
-    public void UpdateCustomizationProgress() { customization = true; }
+    public void UpdateVehiclesProgress() { dirty = true; }
+    public void UpdateEpisodesProgress() { dirty = true; }
+    public void UpdateCharacterProgress() { dirty = true; }
+    public void UpdateCustomizationProgress() { dirty = true; }
 
     void LateUpdate()
     {
-        if (!(vehicles || episodes || character || customization) || !PlayerProgression.Initialized)
+        if (!dirty || !PlayerProgression.Initialized)
             return;
 
         BellariaUtils.HowManyItemsThereAreLeftToUnlock();
         Stats s = PlayerProgression.Statsit;
-        if (vehicles)
-            VehiclesProgressText.text = s.OwnedVehiclesPartsCount + " / " + s.TotalVehiclesPartsCount;
-        if (episodes)
-            EpisodesProgressText.text = s.OwnedEpisodesPartsCount + " / " + s.TotalEpisodesPartsCount;
-        if (character)
-            CharacterProgressText.text = s.OwnedCharacterPartsCount + " / " + s.TotalCharacterPartsCount;
-        if (customization)
-            CustomizationProgressText.text = s.OwnedCustomizationItems + " / " + s.TotalCustomizationItems;
-        vehicles = episodes = character = customization = false;
+        VehiclesProgressText.text = s.OwnedVehiclesPartsCount + " / " + s.TotalVehiclesPartsCount;
+        EpisodesProgressText.text = s.OwnedEpisodesPartsCount + " / " + s.TotalEpisodesPartsCount;
+        CharacterProgressText.text = s.OwnedCharacterPartsCount + " / " + s.TotalCharacterPartsCount;
+        CustomizationProgressText.text = s.OwnedCustomizationItems + " / " + s.TotalCustomizationItems;
+        dirty = false;
     }
 }

@@ -53,36 +53,9 @@ public class ResultPanel : MonoBehaviour
 
     IEnumerator CountResults()
     {
-        float time = 0f;
-        while (time < CountTime)
-        {
-            ShowValues(time / CountTime);
-            time += Time.unscaledDeltaTime;
-            yield return null;
-        }
-        ShowValues(1f);
-
+        // Only the distances count up; the rest is shown at once.
         Episode episode = GameInfo.SelectedEpisode;
-        // The run's distance is the best score when it reached it (a tie counts too).
-        if ((int)CarInfo.metersTravelled > 0 && (int)CarInfo.metersTravelled >= episode.BestScore)
-        {
-            AnimationManager.instance.PlayNewBestScore();
-        }
-        // The run's bonus distance went into TotalScore; a level was gained when the progress into
-        // the current level is smaller than what the run added.
-        int level = episode.Level;
-        if (level > 1 && episode.CurrentProgress < (int)CarInfo.metersTravelledForEpisodeWithBonuses)
-        {
-            AnimationManager.instance.PlayLevelUP();
-        }
-    }
-
-    void ShowValues(float t)
-    {
-        Episode episode = GameInfo.SelectedEpisode;
-        DistanceText.text = Mathf.Round(CarInfo.metersTravelled * t).ToString();
         FlipBonusText.text = "+" + StatsCounter.flipCount * 10;
-        TotalText.text = Mathf.Round(CarInfo.metersTravelledForEpisodeWithBonuses * t).ToString();
         BestScoreText.text = episode.BestScore.ToString();
         GiftsText.text = "+" + Car.instance.CollectedBoxesThisSession;
 
@@ -99,5 +72,32 @@ public class ResultPanel : MonoBehaviour
             LevelProgressBar.sizeDelta = new Vector2((float)episode.CurrentProgress / episode.LevelTarget * ProgressBarWidth, LevelProgressBar.rect.height);
             LevelProgressText.text = episode.CurrentProgress + "/" + episode.LevelTarget;
         }
+
+        float time = 0f;
+        while (time < CountTime)
+        {
+            ShowDistances(time / CountTime);
+            time += Time.unscaledDeltaTime;
+            yield return null;
+        }
+        ShowDistances(1f);
+
+        // The run's distance is the best score when it reached it (a tie counts too).
+        if ((int)CarInfo.metersTravelled > 0 && (int)CarInfo.metersTravelled >= episode.BestScore)
+        {
+            AnimationManager.instance.PlayNewBestScore();
+        }
+        // The run's bonus distance went into TotalScore; a level was gained when the progress into
+        // the current level is smaller than what the run added.
+        if (level > 1 && episode.CurrentProgress < (int)CarInfo.metersTravelledForEpisodeWithBonuses)
+        {
+            AnimationManager.instance.PlayLevelUP();
+        }
+    }
+
+    void ShowDistances(float t)
+    {
+        DistanceText.text = Mathf.Round(CarInfo.metersTravelled * t).ToString();
+        TotalText.text = Mathf.Round(CarInfo.metersTravelledForEpisodeWithBonuses * t).ToString();
     }
 }

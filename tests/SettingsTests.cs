@@ -86,10 +86,9 @@ public class SettingsTests
     }
 
     [Fact]
-    public void StatsLevelLeaderboardAndNotificationsAtStart()
+    public void StatsAndNotificationsAtStart()
     {
         NotificationManager.Instance.Scheduled.Clear();
-        GooglePlayManager.SubmittedScores.Clear();
         GameBoot.Start();
         GameBoot.Step(0.02f);
         Assert.Equal(new[] { 0, 2 }, NotificationManager.Instance.Scheduled.Select(n => n.Id).OrderBy(i => i));
@@ -100,15 +99,6 @@ public class SettingsTests
         StatsPanel stats = Live<StatsPanel>();
         Assert.Equal("12", stats.FlipsText.text);
         Assert.Equal("7", stats.OpenedBoxesText.text);
-
-        BellariaGameService.Instance.ConnectToService();
-        GameBoot.Step(0.1f);
-        PlayerProgression.Episodes[0].TotalScore = 100000;
-        int level = PlayerProgression.Episodes[0].Level;
-        Assert.True(level > 1);
-        Assert.Equal(level.ToString(), Live<LevelPanel>().LevelText.text);
-        Assert.Equal(new[] { (long)level }, GooglePlayManager.SubmittedScores.Where(s => s.Key == BellariaGameService.LEADERBOARD_LEVEL).Select(s => s.Value));
-        GooglePlayManager.SubmittedScores.Clear();
     }
 
     [Fact]
@@ -193,8 +183,11 @@ public class SettingsTests
         PlayerProgression.Episodes[1].TotalScore = 100000;
         PlayerProgression.Episodes[1].PacketCount = 0; // no new level: not posted again
         int sum = PlayerProgression.Episodes[0].Level + PlayerProgression.Episodes[1].Level;
+        Assert.True(PlayerProgression.Episodes[0].Level > 1);
         Assert.Equal(sum, UIManagerGame.playerLevel);
+        Assert.Equal(sum.ToString(), Live<LevelPanel>().LevelText.text);
         Assert.Equal(new long[] { PlayerProgression.Episodes[0].Level, sum }, GooglePlayManager.SubmittedScores.Select(s => s.Value));
+        Assert.All(GooglePlayManager.SubmittedScores, s => Assert.Equal(BellariaGameService.LEADERBOARD_LEVEL, s.Key));
         GooglePlayManager.SubmittedScores.Clear();
     }
 }

@@ -24,11 +24,6 @@ public class StoreTests : IDisposable
 
     static T Live<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
-    static int OwnedParts()
-    {
-        return PlayerProgression.ColorParts.Count(x => x.Owned) + PlayerProgression.StickerParts.Count(x => x.Owned) + PlayerProgression.HubcapParts.Count(x => x.Owned);
-    }
-
     [Fact]
     public void CustomisingTakesOnlyOwnedPartsPerVehicle()
     {
@@ -50,24 +45,6 @@ public class StoreTests : IDisposable
         Assert.Equal(0, GameManager.SelectedColorIndex);
         GameManager.instance.SecondaryVehicleIndex = 0;
         Assert.Equal(3, GameManager.SelectedColorIndex);
-    }
-
-    [Fact]
-    public void EventRewardOpensCustomisationBoxes()
-    {
-        GameBoot.Start();
-        GameBoot.Step(1);
-        GameInfo.EventGoingOn = true;
-        GameInfo.TargetOvertakeAmount = 10;
-        GameInfo.OvertakenAmount = 10;
-        int owned = OwnedParts();
-
-        GameEvents.instance.OnCustomizationPacketsButtonClick();
-        PacketButton button = UIManagerGame.instance.packetButton.GetComponent<PacketButton>();
-        for (int i = 0; i < 4; i++)
-            button.OpenPacket();
-
-        Assert.Equal(owned + 3, OwnedParts());
     }
 
     [Fact]

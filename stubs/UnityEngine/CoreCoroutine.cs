@@ -43,19 +43,6 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !m_Predicate(); } }
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public override bool keepWaiting { get { return m_Predicate(); } }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float m_WaitUntil;
-
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_WaitUntil - 1e-5f; } }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         enum Wait { None, Frame, Seconds, Fixed, EndOfFrame, Custom, Child }

@@ -121,7 +121,7 @@ namespace UnityEngine
 
         internal bool Live { get { return enabled && (object)gameObject != null && gameObject.activeInHierarchy && !gameObject.isPrefabAsset; } }
 
-        // A ray against this shape: its bounds box here; edge and polygon shapes test their segments.
+        // A ray against this shape: its bounds box here; edge shapes test their segments.
         internal virtual bool Raycast(Vector2 origin, Vector2 direction, float maxDistance, out float distance, out Vector2 normal)
         {
             return Physics2D.RayBox(origin, direction, bounds, maxDistance, out distance, out normal);
@@ -134,7 +134,7 @@ namespace UnityEngine
             return ((Vector2)closest - point).sqrMagnitude <= radius * radius;
         }
 
-        // World points of a polyline shape (closed adds the last-to-first segment).
+        // World points of a polyline shape.
         internal Vector2[] WorldPoints(Vector2[] pts)
         {
             Transform t = transform;
@@ -143,14 +143,13 @@ namespace UnityEngine
             return w;
         }
 
-        internal static bool RaySegments(Vector2[] w, bool closed, Vector2 o, Vector2 d, float maxDistance, out float distance, out Vector2 normal)
+        internal static bool RaySegments(Vector2[] w, Vector2 o, Vector2 d, float maxDistance, out float distance, out Vector2 normal)
         {
             distance = float.PositiveInfinity;
             normal = Vector2.zero;
-            int n = closed ? w.Length : w.Length - 1;
-            for (int i = 0; i < n; i++)
+            for (int i = 0; i < w.Length - 1; i++)
             {
-                Vector2 a = w[i], s = w[(i + 1) % w.Length] - a, ao = a - o;
+                Vector2 a = w[i], s = w[i + 1] - a, ao = a - o;
                 float denom = d.x * s.y - d.y * s.x;
                 if (Math.Abs(denom) < 1e-9f) continue;
                 float t = (ao.x * s.y - ao.y * s.x) / denom;
@@ -163,26 +162,17 @@ namespace UnityEngine
             return !float.IsInfinity(distance);
         }
 
-        internal static float SegmentsDistance(Vector2[] w, bool closed, Vector2 p)
+        internal static float SegmentsDistance(Vector2[] w, Vector2 p)
         {
             float best = float.PositiveInfinity;
             if (w.Length == 1) return (p - w[0]).magnitude;
-            int n = closed ? w.Length : w.Length - 1;
-            for (int i = 0; i < n; i++)
+            for (int i = 0; i < w.Length - 1; i++)
             {
-                Vector2 a = w[i], s = w[(i + 1) % w.Length] - a;
+                Vector2 a = w[i], s = w[i + 1] - a;
                 float u = s.sqrMagnitude > 0f ? Mathf.Clamp01(Vector2.Dot(p - a, s) / s.sqrMagnitude) : 0f;
                 best = Math.Min(best, (a + s * u - p).magnitude);
             }
             return best;
-        }
-
-        internal static bool InsidePolygon(Vector2[] w, Vector2 p)
-        {
-            bool inside = false;
-            for (int i = 0, j = w.Length - 1; i < w.Length; j = i++)
-                if ((w[i].y > p.y) != (w[j].y > p.y) && p.x < (w[j].x - w[i].x) * (p.y - w[i].y) / (w[j].y - w[i].y) + w[i].x) inside = !inside;
-            return inside;
         }
     }
 
@@ -227,59 +217,35 @@ namespace UnityEngine
         }
     }
 
-    public class PolygonCollider2D : Collider2D
-    {
-        public Vector2[] points = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
-
-        public override Bounds bounds { get { return PointsBounds(this, points); } }
-
-        internal override bool Raycast(Vector2 origin, Vector2 direction, float maxDistance, out float distance, out Vector2 normal)
-        {
-            Vector2[] w = WorldPoints(points);
-            if (InsidePolygon(w, origin))
-            {
-                distance = 0f;
-                normal = -direction;
-                return Physics2D.queriesStartInColliders;
-            }
-            return RaySegments(w, true, origin, direction, maxDistance, out distance, out normal);
-        }
-
-        internal override bool OverlapCircle(Vector2 point, float radius)
-        {
-            Vector2[] w = WorldPoints(points);
-            return InsidePolygon(w, point) || SegmentsDistance(w, true, point) <= radius;
-        }
-
-        internal static Bounds PointsBounds(Collider2D c, Vector2[] pts)
-        {
-            Transform t = c.transform;
-            Bounds b = new Bounds(t.TransformPoint(c.offset), Vector3.zero);
-            bool first = true;
-            foreach (Vector2 p in pts)
-            {
-                Vector3 w = t.TransformPoint(p + c.offset);
-                w.z = t.position.z;
-                if (first) { b = new Bounds(w, Vector3.zero); first = false; }
-                else b.Encapsulate(w);
-            }
-            return b;
-        }
-    }
-
     public class EdgeCollider2D : Collider2D
     {
         public Vector2[] points = { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
 
-        public override Bounds bounds { get { return PolygonCollider2D.PointsBounds(this, points); } }
+        public override Bounds bounds
+        {
+            get
+            {
+                Transform t = transform;
+                Bounds b = new Bounds(t.TransformPoint(offset), Vector3.zero);
+                bool first = true;
+                foreach (Vector2 p in points)
+                {
+                    Vector3 w = t.TransformPoint(p + offset);
+                    w.z = t.position.z;
+                    if (first) { b = new Bounds(w, Vector3.zero); first = false; }
+                    else b.Encapsulate(w);
+                }
+                return b;
+            }
+        }
 
         // A ray hits the line where it crosses a segment (e.g. a vertical ray at x meets the road's height there).
         internal override bool Raycast(Vector2 origin, Vector2 direction, float maxDistance, out float distance, out Vector2 normal)
         {
-            return RaySegments(WorldPoints(points), false, origin, direction, maxDistance, out distance, out normal);
+            return RaySegments(WorldPoints(points), origin, direction, maxDistance, out distance, out normal);
         }
 
-        internal override bool OverlapCircle(Vector2 point, float radius) { return SegmentsDistance(WorldPoints(points), false, point) <= radius; }
+        internal override bool OverlapCircle(Vector2 point, float radius) { return SegmentsDistance(WorldPoints(points), point) <= radius; }
     }
 
     public struct ContactPoint2D

@@ -134,16 +134,6 @@ namespace UnityEngine
         public override string ToString() { return "(" + Fmt.F(x) + ", " + Fmt.F(y) + ", " + Fmt.F(z) + ")"; }
     }
 
-    public struct Vector4
-    {
-        public float x;
-        public float y;
-        public float z;
-        public float w;
-
-        public override string ToString() { return "(" + Fmt.F(x) + ", " + Fmt.F(y) + ", " + Fmt.F(z) + ", " + Fmt.F(w) + ")"; }
-    }
-
     internal static class Fmt
     {
         public static string F(float f) { return f.ToString("F1", CultureInfo.InvariantCulture); }

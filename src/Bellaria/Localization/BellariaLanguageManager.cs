@@ -9,7 +9,7 @@ namespace Bellaria.Localization
     /// </summary>
     public static class BellariaLanguageManager
     {
-        private const string CURRENT_LANGUAGE = "CURRENT_LANGUAGE_V2";
+        internal const string CURRENT_LANGUAGE = "CURRENT_LANGUAGE_V2";
 
         private static bool storedLanguageApplied = false;
 
@@ -56,7 +56,7 @@ namespace Bellaria.Localization
             {
                 storedLanguageApplied = true;
 
-                string stored = PlayerPrefs.GetString(CURRENT_LANGUAGE, string.Empty);
+                string stored = BellariaUtils.GetLanguageString();
                 if (stored != string.Empty && stored != LanguageManager.Instance.CurrentlyLoadedCulture.languageCode)
                 {
                     ChangeLanguage(stored);
