@@ -43,8 +43,8 @@ public class TutorialManager : MonoBehaviour
 
     void Update()
     {
-        // Home ends the run without a reload: a step still waiting is not shown in the menu.
-        if (GameManager.currentUIState == Enums.UIState.Menu)
+        // Home or the pause menu's Exit leaves the run (out of Game, not paused): a step still waiting is not shown.
+        if (GameManager.currentUIState != Enums.UIState.Game && !GameManager.IsPaused)
         {
             Tutorials.instance.CancelInvoke("latePause");
             enabled = false;

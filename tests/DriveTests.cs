@@ -157,4 +157,23 @@ public class DriveTests
         GameBoot.Step(2);
         Assert.Equal(Enums.UIState.Game, GameManager.currentUIState);
     }
+
+    [Fact]
+    public void ExitBeforeTheNextTutorialStepLetsANewPlayerPlayAgain()
+    {
+        GameBoot.Start();
+        GameBoot.Step(3);
+        GameEvents.instance.PlayButtonClick();
+        GameBoot.Step(4);
+        Input.SetKey(KeyCode.RightArrow, true);
+        GameBoot.Step(1);
+        GameEvents.instance.OnPauseButtonClick();
+        GameEvents.instance.OnExitButtonClick();
+        GameBoot.Step(6);
+        Assert.Equal(1f, Time.timeScale);
+        GameEvents.instance.OnTapToContinueButtonClick();
+        GameEvents.instance.PlayButtonClick();
+        GameBoot.Step(2);
+        Assert.Equal(Enums.UIState.Game, GameManager.currentUIState);
+    }
 }
