@@ -323,8 +323,8 @@ public class GameEvents : MonoBehaviour
 	{
 		CustomAnalyticEvents.SendCustomData ("MenuEvent", "packets_reward", "Open");
 		AnimationManager.instance.PlayPackets (true);
-		UIManagerGame.instance.packetButton.SetActive (true);
 		UIManagerGame.instance.packetButton.GetComponent<PacketButton> ().SetRewardOpen ();
+		UIManagerGame.instance.packetButton.SetActive (true);
 	}
 
 	public void OnPacketsCloseButtonClick ()

@@ -43,6 +43,8 @@ public class MenuProgressTests
         int before = Progress();
         Events.OnPacketsButtonRewardClick();
         Box.OpenPacket();
+        Assert.Equal("0", Box.packetsCountText.text);
+        Box.OpenPacket(); // nothing left to open
         Assert.Equal(before + 1, Progress());
         Assert.Equal(0, P.PacketCount);
         Assert.Equal(System.DateTime.MinValue, P.LastPacketSession);
