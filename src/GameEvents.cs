@@ -73,6 +73,7 @@ public class GameEvents : MonoBehaviour
 		BobEventManager.instance.CurrentMutator = (BobEventManager.MutatorType)SlotMachine.instance.SelectedMutator;
 
 		GameInfo.EventGoingOn = true;
+		GameInfo.EventAmount = -1; // the run uses one unused event
 		// The reward is cleared here so an earlier event's amount cannot carry into the new run.
 		GameInfo.EventRewardAmount = 0;
 		CharacterSettings.instance.changeCameraSettings (Enums.UIState.Game);		

@@ -110,6 +110,17 @@ public class EventTests
         Assert.True(npc.Find("Base").position.y > 600f);
     }
 
+    [Fact]
+    public void AnEventRunUsesItsSlotAndTheClockCountsToTheNext()
+    {
+        StartEvent(BobEventManager.MutatorType.CowMode);
+        GameEvents.instance.OnPauseButtonClick();
+        GameEvents.instance.OnHomeButtonClick();
+        GameBoot.Step(1);
+        Assert.False(UIManagerGame.instance.SpecialEventButton.interactable);
+        Assert.Matches(@"^3:59:\d\d$", UIManagerGame.instance.EventClockText.text);
+    }
+
     [Theory]
     [InlineData(0, 0)]
     [InlineData(1, 1)]
