@@ -144,7 +144,7 @@ public class ReusableNPCCart : ReusableItem
             }
 
             // overtaken flips each time the player passes or is passed, so OvertakenAmount counts
-            // net passes. The count stops changing once EventTargetReached is set.
+            // net passes. Once it reaches the target, EventTargetReached holds it there.
             if (spawned && GameInfo.EventGoingOn)
             {
                 if (!overtaken)
@@ -157,6 +157,7 @@ public class ReusableNPCCart : ReusableItem
                         if (!GameInfo.EventTargetReached)
                         {
                             GameInfo.OvertakenAmount++;
+                            GameInfo.EventTargetReached = GameInfo.OvertakenAmount >= GameInfo.TargetOvertakeAmount;
                             MeterTrip.instance.ScaleUp(1);
                         }
 

@@ -111,6 +111,21 @@ public class EventTests
     }
 
     [Fact]
+    public void OvertakeCountThatReachedTheTargetStaysThere()
+    {
+        StartEvent(BobEventManager.MutatorType.MichaelBayMode);
+        Transform car = Car.instance.transform;
+        Transform npc = Object.FindObjectsOfType<ReusableNPCCart>().OrderBy(c => c.transform.position.x).First().transform;
+        GameInfo.OvertakenAmount = 9; // nine cars passed
+        npc.position = new Vector3(car.position.x - 20f, npc.position.y);
+        GameBoot.Step(0.6f);
+        npc.position = new Vector3(car.position.x + 20f, npc.position.y);
+        GameBoot.Step(0.6f);
+        Assert.Equal("10/10", MeterTrip.instance.MeterText.text);
+        Assert.Equal(3, GameInfo.EventRewardAmount);
+    }
+
+    [Fact]
     public void AnEventRunUsesItsSlotAndTheClockCountsToTheNext()
     {
         StartEvent(BobEventManager.MutatorType.CowMode);
