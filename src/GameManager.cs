@@ -769,6 +769,7 @@ public class GameManager : MonoBehaviour
         }
 
         BellariaUtils.SaveBOBPlayerData();
+        if (GameInfo.NotificationsEnabled) SetEventAvailableNotification();
     }
 
     public void SetComeBackNotification()

@@ -102,6 +102,22 @@ public class SettingsTests
     }
 
     [Fact]
+    public void EventReminderIsPendingAfterQuitOnlyWithNotificationsOn()
+    {
+        GameBoot.Start();
+        GameBoot.Step(1);
+        NotificationManager.Instance.Scheduled.Clear();
+        Application.Quit();
+        Assert.Contains(NotificationManager.Instance.Scheduled, n => n.Id == 1);
+        GameBoot.Start();
+        OpenSettings("Settings");
+        Live<NotificationSwitch>().OnSwitchButtonClick();
+        NotificationManager.Instance.Scheduled.Clear();
+        Application.Quit();
+        Assert.Empty(NotificationManager.Instance.Scheduled);
+    }
+
+    [Fact]
     public void DebugAidsShowErrorsFpsAndCheat()
     {
         GameBoot.Start();
