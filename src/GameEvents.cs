@@ -73,6 +73,7 @@ public class GameEvents : MonoBehaviour
 		BobEventManager.instance.CurrentMutator = (BobEventManager.MutatorType)SlotMachine.instance.SelectedMutator;
 
 		GameInfo.EventGoingOn = true;
+		GameInfo.EventAmount = -1; // the run uses one unused event
 		// The reward is cleared here so an earlier event's amount cannot carry into the new run.
 		GameInfo.EventRewardAmount = 0;
 		CharacterSettings.instance.changeCameraSettings (Enums.UIState.Game);		
@@ -323,8 +324,8 @@ public class GameEvents : MonoBehaviour
 	{
 		CustomAnalyticEvents.SendCustomData ("MenuEvent", "packets_reward", "Open");
 		AnimationManager.instance.PlayPackets (true);
-		UIManagerGame.instance.packetButton.SetActive (true);
 		UIManagerGame.instance.packetButton.GetComponent<PacketButton> ().SetRewardOpen ();
+		UIManagerGame.instance.packetButton.SetActive (true);
 	}
 
 	public void OnPacketsCloseButtonClick ()
