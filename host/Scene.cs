@@ -50,7 +50,7 @@ public static class Scene
         foreach (Vehicle vehicle in vehicles)
             Resources.Register(vehicle.Path, VehiclePrefab(vehicle, particle));
         GameObject obstacle = Obstacle();
-        foreach (Episode episode in PlayerProgression.CreateBaseEpisodes().Concat(new Episode[] { new CandyOne() }))
+        foreach (Episode episode in PlayerProgression.CreateBaseEpisodes())
             Resources.Register(episode.LevelFolder + "/1", Level(episode, obstacle));
 
         GameObject gameManager = GameManagerPrefab(vehicles, vehicleUI);
@@ -202,9 +202,9 @@ public static class Scene
         info.VehiclePrefabs = vehicleUI.ToList();
         info.HubcapImage = new Image[2];
         VehicleCustomization customizationMenu = root.GetComponent<VehicleCustomization>();
-        customizationMenu.ColorsPanel = CustomizationMenu("Colors Panel", canvas, Enums.SelectedScrollMenu.CarColor, 8);
-        customizationMenu.StickersPanel = CustomizationMenu("Stickers Panel", canvas, Enums.SelectedScrollMenu.CarSticker, 8);
-        customizationMenu.HubcapsPanel = CustomizationMenu("Hubcaps Panel", canvas, Enums.SelectedScrollMenu.CarHubcap, 8);
+        customizationMenu.ColorsPanel = CustomizationMenu("Colors Panel", "ColorsPanel", canvas, Enums.SelectedScrollMenu.CarColor, 8);
+        customizationMenu.StickersPanel = CustomizationMenu("Stickers Panel", "StickersPanel", canvas, Enums.SelectedScrollMenu.CarSticker, 8);
+        customizationMenu.HubcapsPanel = CustomizationMenu("Hubcaps Panel", "HubcapsPanel", canvas, Enums.SelectedScrollMenu.CarHubcap, 8);
 
         // Gift boxes: the packet button (opened by the packets button) and the card prefab it deals.
         ui.packetButton = UI("Packet Button", canvas, typeof(Button), typeof(PacketButton));
@@ -310,13 +310,14 @@ public static class Scene
     }
 
     /// <summary>
-    /// A closed panel with the carousel of one customisation kind: partition 0 is "random", partition i + 1 part i,
+    /// A closed panel with the carousel (tagged) of one customisation kind: partition 0 is "random", partition i + 1 part i,
     /// whose child 2 is the lock hidden once the part is owned; the panel's save button closes the customisation.
     /// </summary>
-    static GameObject CustomizationMenu(string name, Transform parent, Enums.SelectedScrollMenu type, int parts)
+    static GameObject CustomizationMenu(string name, string tag, Transform parent, Enums.SelectedScrollMenu type, int parts)
     {
         GameObject panel = UI(name, parent);
         SwipeScrollSnapMenu menu = UI("Carousel", panel.transform, typeof(Button), typeof(SwipeScrollSnapMenu)).GetComponent<SwipeScrollSnapMenu>();
+        menu.tag = tag;
         menu.menuType = type;
         menu.content = (RectTransform)UI("Content", menu.transform).transform;
         menu.partitions = new RectTransform[parts + 1];
@@ -368,6 +369,7 @@ public static class Scene
         body.GetComponent<Rigidbody2D>().mass = 10f;
         Car car = body.GetComponent<Car>();
         car.CarNumber = vehicle.GetID();
+        car.EngineSoundAsset = "event:/Engines/" + vehicle.PrefabName;
         car.propellerPrefab = Asset("Propeller", typeof(Animator), typeof(CircleCollider2D), typeof(Propeller));
         car.propellerPrefab.GetComponent<CircleCollider2D>().isTrigger = true;
         foreach (GameObject tire in new[] { front, rear })

@@ -22,9 +22,9 @@ public class DriveTests
         GameBoot.Start();
         GameBoot.Step(3);
         Vehicle rally = PlayerProgression.Vehicles[3];
-        PlayerProgression.Episodes[2].Bought = true;
+        PlayerProgression.Episodes[1].Bought = true;
         rally.Bought = true;
-        GameManager.SelectedEpisodeIndex = 2;
+        GameManager.SelectedEpisodeIndex = 1;
         GameManager.SelectedVehicleIndex = 3;
         GameManager.instance.SecondaryVehicleIndex = (int)rally.GetID();
         GameManager.SelectedColorIndex = 5;
@@ -35,7 +35,7 @@ public class DriveTests
         GameBoot.Restart();
         GameBoot.Step(1);
         Assert.True(PlayerProgression.Vehicles[3].Bought);
-        Assert.StartsWith(PlayerProgression.Episodes[2].Name + " Level 1", Object.FindObjectOfType<RalvarexGenerator>().name);
+        Assert.StartsWith(PlayerProgression.Episodes[1].Name + " Level 1", Object.FindObjectOfType<RalvarexGenerator>().name);
         Car car = Object.FindObjectOfType<Car>();
         Assert.Equal(rally.GetID(), car.CarNumber);
         Assert.Equal(rally.PrefabName, car.transform.parent.name);
@@ -57,6 +57,7 @@ public class DriveTests
         Assert.Equal(Mathf.Round(CarInfo.metersTravelled) + " m", MeterTrip.instance.MeterText.text);
         Assert.True(CarInfo.metersTravelled > 5f);
         Assert.True(Camera.main.transform.position.x > 40f);
+        Assert.Contains("event:/Engines/" + car.transform.parent.name, FMODUnity.RuntimeManager.Played);
         Assert.InRange(Camera.main.WorldToViewportPoint(car.transform.position).x, 0.05f, 0.95f);
     }
 
