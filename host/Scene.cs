@@ -50,6 +50,7 @@ public static class Scene
         foreach (Vehicle vehicle in vehicles)
             Resources.Register(vehicle.Path, VehiclePrefab(vehicle, particle));
         GameObject obstacle = Obstacle();
+        obstacle.tag = "terrainObject"; // the crates that fall on the road are hit as the road is
         foreach (Episode episode in PlayerProgression.CreateBaseEpisodes())
             Resources.Register(episode.LevelFolder + "/1", Level(episode, obstacle));
 
@@ -362,11 +363,13 @@ public static class Scene
             typeof(MotorBreaker), typeof(OilLeaker));
         GameObject magnet = Make("Prize Magnet", body.transform, typeof(CircleCollider2D), typeof(BoosterHandler));
         magnet.layer = 2;
+        magnet.tag = "prizeMagnetArea";
         magnet.GetComponent<CircleCollider2D>().isTrigger = true;
         magnet.GetComponent<CircleCollider2D>().radius = 5f;
         body.tag = "Player";
         body.transform.localPosition = new Vector3(0f, 0.5f, 0f);
         body.GetComponent<Rigidbody2D>().mass = 10f;
+        body.GetComponent<Rigidbody2D>().angularDrag = 2f;
         Car car = body.GetComponent<Car>();
         car.CarNumber = vehicle.GetID();
         car.EngineSoundAsset = "event:/Engines/" + vehicle.PrefabName;
@@ -474,7 +477,6 @@ public static class Scene
         hills.Scale = 20f;
         EndlessGeneratorMaster endless = Make("Endless", root.transform, typeof(EndlessGeneratorMaster)).GetComponent<EndlessGeneratorMaster>();
         endless.Amplitude = 1f;
-        endless.ChildsInParallel = false;
         Make("EndlessChild", endless.transform, typeof(EndlessGeneratorChild));
         Make("EndlessChild", endless.transform, typeof(EndlessGeneratorChild)).GetComponent<EndlessGeneratorChild>().Amplitude = 10f;
         EventObstacles(root.transform);
@@ -512,6 +514,7 @@ public static class Scene
         cart.NamePlateDup = Make("Name Plate Shadow", root.transform, typeof(TextMesh));
 
         GameObject body = Make("Base", root.transform, typeof(Rigidbody2D), typeof(AiCar), typeof(AiCarInfo), typeof(AiJointBreaker));
+        body.GetComponent<Rigidbody2D>().mass = 10f;
         body.GetComponent<AiCar>().centerOfMass = Make("Center Of Mass", body.transform).transform;
         GameObject shell = Make("Body", body.transform, typeof(BoxCollider2D), typeof(AiCarBody));
         shell.tag = "ai_player";
@@ -528,9 +531,11 @@ public static class Scene
             go.tag = "Ai" + tire + "Tire";
             go.transform.localPosition = new Vector2(tire == "Front" ? 1.5f : -1.5f, -0.5f);
             Make("Hubcap", go.transform, typeof(SpriteRenderer)).tag = "AiHubcap" + tire;
+            // Free wheels; the rear motor that AiCar sets holds back with a weak torque.
             WheelJoint2D joint = body.AddComponent<WheelJoint2D>();
             joint.connectedBody = go.GetComponent<Rigidbody2D>();
-            joint.useMotor = true;
+            joint.motor = new JointMotor2D { maxMotorTorque = 10f };
+            joint.useMotor = false;
         }
         Particles(body, particle);
         return root;

@@ -21,14 +21,14 @@ public class EndlessGeneratorChild : MonoBehaviour
     }
 
     /// <summary>
-    /// x values carry on from lastVertexPoint.x. A spent layer starts a new round with a new seed.
+    /// x values carry on from lastVertexPoint.x, and so does the noise: a spent layer starts a new round
+    /// where the last one ended.
     /// </summary>
     public Vector2[] GetChildPoints(int count, Vector2 lastVertexPoint)
     {
         if (CountLeft < count)
         {
             CountLeft = Length;
-            seed = Random.Range(0f, 5000f);
         }
 
         Vector2[] points = new Vector2[count];

@@ -99,8 +99,9 @@ public class EventTests
         GameBoot.Step(0.6f);
         Assert.Equal(0, GameInfo.OvertakenAmount);
         Assert.Equal("0/10", MeterTrip.instance.MeterText.text);
-        npc.position = new Vector3(car.position.x - 20f, npc.position.y);
-        GameBoot.Step(5f);
+        // Kept behind the standing car for 5 s, as it drives on.
+        for (int i = 0; i < 10; i++, GameBoot.Step(0.5f))
+            npc.Find("Base").position = new Vector3(car.position.x - 20f, npc.position.y);
         Assert.Equal("1/10", MeterTrip.instance.MeterText.text);
         Assert.Equal(2, horns);
 
@@ -173,9 +174,9 @@ public class EventTests
         GameBoot.Step(2);
         AiCar ai = AiCar.instance;
         Assert.Equal(100f, ai.GetComponents<WheelJoint2D>()[1].motor.motorSpeed);
-        Transform root = ai.transform.root;
-        root.position = new Vector3(Car.instance.transform.position.x + 50f, root.position.y);
-        GameBoot.Step(8);
+        // Kept 50 ahead of the standing car, as it drives on.
+        for (int i = 0; i < 16; i++, GameBoot.Step(0.5f))
+            ai.transform.position = new Vector3(Car.instance.transform.position.x + 50f, ai.transform.position.y);
         Assert.Contains(Object.FindObjectsOfType<FlyingObstacle>(), o => o.SpawnedByAI);
     }
 }

@@ -23,12 +23,16 @@ public class RunEventsTests
         RuntimeManager.Played.Clear();
     }
 
-    // Lifts the car 60 units and lets it fall, turning it by `degrees` in the air; returns after the landing.
+    // Lifts the car 60 units with the gas off and lets it fall, spinning at the angular velocity that turns it by `degrees`
+    // under its angular drag (the total turn is the velocity over the drag); returns after the landing.
     static void Jump(float degrees)
     {
+        Input.SetKey(KeyCode.RightArrow, false);
         Root.position += new Vector3(0, 60, 0);
-        for (int i = 0; i < 100; i++) { Root.rotation = Quaternion.Euler(0, 0, degrees * (i + 1) / 100f); GameBoot.Step(0.02f); }
-        for (int i = 0; i < 150 && !CarInfo.playerLanded; i++) GameBoot.Step(0.02f);
+        Rigidbody2D body = Car.instance.GetComponent<Rigidbody2D>();
+        body.angularVelocity = degrees * body.angularDrag;
+        bool flew = false;
+        for (int i = 0; i < 300 && !(flew && CarInfo.playerLanded); i++, GameBoot.Step(0.02f)) flew |= !CarInfo.playerLanded;
         GameBoot.Step(0.1f);
     }
 
@@ -41,11 +45,18 @@ public class RunEventsTests
 
     static Transform Box(string pickup) => GameObject.Find(pickup).transform.Find("LandingCollider").GetChild(1);
 
+    // Puts the pickup 5 units ahead of the car, which drives into it.
     static void Touch(string pickup)
     {
-        Root.position = new Vector3(Box(pickup).position.x, Root.position.y, 0);
-        Box(pickup).gameObject.SendMessage("OnTriggerEnter2D", Car.instance.transform.Find("Body").GetComponent<Collider2D>());
-        GameBoot.Step(0.1f);
+        Place(pickup, 5);
+        GameBoot.Step(1);
+    }
+
+    // Moves the pickup to the car's road height, `ahead` units ahead, and resets its box as its respawn does.
+    static void Place(string pickup, float ahead)
+    {
+        GameObject.Find(pickup).transform.position = Root.position + new Vector3(ahead, 0, 0);
+        Box(pickup).GetComponent<CollectableBox>().Reset();
     }
 
     static void OnlyBooster(Enums.BoosterItems booster)
@@ -62,6 +73,7 @@ public class RunEventsTests
         Assert.Equal(1, PlayerProgression.Statsit.Flips);
         Assert.Equal("+10", GameObject.Find("Flipbonus Count Text").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Contains("event:/SFX/LandingBoost", RuntimeManager.Played);
+        Assert.True(Car.instance.transform.Find("Rear Shock").GetComponent<TireBreaker>().Health < 100); // the hard landing
         Assert.True(CarInfo.metersJumped > 5f);
         Assert.Equal(Math.Round(CarInfo.metersJumped, 1), CarInfo.metersJumped, 5);
         Assert.Equal(CarInfo.metersJumped, PlayerProgression.LongJumpRecord);
@@ -99,16 +111,26 @@ public class RunEventsTests
     [Fact]
     public void RepeatBoosterRunsItsFullTimeAndMissedBoxesMakeNoCollectSound()
     {
-        Drive();
+        GameBoot.Start();
+        PlayerProgression.NewPlayerTutorialPlayed = true;
+        GameBoot.Step(3);
+        Events.PlayButtonClick();
+        GameBoot.Step(2);
+        // A toolbox left 310 behind the standing car is hidden without the collect sound.
+        Place("Toolbox", -310);
+        RuntimeManager.Played.Clear();
+        GameBoot.Step(1.5f);
+        Assert.False(Box("Toolbox").GetComponent<Collider2D>().enabled);
+        Assert.DoesNotContain("event:/SFX/ItemCollect", RuntimeManager.Played);
+
+        Input.SetKey(KeyCode.RightArrow, true);
         OnlyBooster(Enums.BoosterItems.SpeedBonus);
         Touch("Booster Box");
         GameBoot.Step(10);
-        Box("Booster Box").GetComponent<Boosterbox>().Reset();
         Touch("Booster Box");
-        RuntimeManager.Played.Clear();
+        UnityEngine.Object.FindObjectOfType<CollectableBooster>().CancelInvoke(); // no further booster box on the road
         GameBoot.Step(25);
         Assert.True(BoosterHandler.speedBoostBool);
-        Assert.DoesNotContain("event:/SFX/ItemCollect", RuntimeManager.Played);
         GameBoot.Step(6);
         Assert.False(BoosterHandler.speedBoostBool);
         Assert.Equal(0, UIManagerGame.instance.boostersPanel.childCount);
