@@ -7,7 +7,7 @@ using UnityEngine;
 public class FlyingObstacle : MonoBehaviour
 {
     public bool SpawnedByAI;
-    public float SpawnHeight = 40f;
+    public float SpawnHeight = 3f;
     public float DisableDistanceBehind = 100f;
 
     private Rigidbody2D rb;

@@ -137,6 +137,15 @@ public class RunEventsTests
     }
 
     [Fact]
+    public void CratesDroppedAheadFallOnTheRoadAndHitTheCar()
+    {
+        Drive();
+        UnityEngine.Object.FindObjectOfType<FlyingObstaclesDispenser>().obstacleSpawnInterval = 0.5f;
+        GameBoot.Step(4);
+        Assert.True(CarHealth.instance.Health < 100);
+    }
+
+    [Fact]
     public void HitsBreakPartsAndWheelsAndSelfDestructEndsTheRun()
     {
         Drive();
