@@ -123,6 +123,7 @@ public class RunEventsTests
         Assert.False(Box("Toolbox").GetComponent<Collider2D>().enabled);
         Assert.DoesNotContain("event:/SFX/ItemCollect", RuntimeManager.Played);
 
+        UnityEngine.Object.FindObjectOfType<FlyingObstaclesDispenser>().enabled = false; // no crate ends the run
         Input.SetKey(KeyCode.RightArrow, true);
         OnlyBooster(Enums.BoosterItems.SpeedBonus);
         Touch("Booster Box");
