@@ -16,7 +16,7 @@ public static class Road
     static readonly HashSet<Collider2D> touching = new HashSet<Collider2D>();
     static readonly HashSet<KeyValuePair<Collider2D, Collider2D>> meeting = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
     // Where each of the player car's colliders was at the last step, so that a fast car meets what it passes.
-    static readonly Dictionary<Collider2D, Bounds> last = new Dictionary<Collider2D, Bounds>();
+    static Dictionary<Collider2D, Bounds> last = new Dictionary<Collider2D, Bounds>();
     static EdgeCollider2D[] roads;
 
     public static void Step(float seconds)
@@ -41,6 +41,7 @@ public static class Road
         if (dt <= 0f || GameManager.IsPaused)
             return;
         roads = UnityEngine.Object.FindObjectsOfType<EdgeCollider2D>().Where(e => e.CompareTag("terrain")).ToArray();
+        touching.RemoveWhere(c => c == null);
         // A car is the body that holds the wheel joints; it moves with its tires (their common parent).
         Dictionary<Rigidbody2D, Transform> cars = new Dictionary<Rigidbody2D, Transform>();
         foreach (WheelJoint2D joint in UnityEngine.Object.FindObjectsOfType<WheelJoint2D>())
@@ -215,13 +216,14 @@ public static class Road
                 others.Add(new KeyValuePair<Collider2D, Bounds>(other, other.bounds));
         }
         HashSet<KeyValuePair<Collider2D, Collider2D>> now = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
+        Dictionary<Collider2D, Bounds> at = new Dictionary<Collider2D, Bounds>();
         foreach (Collider2D part in parts)
         {
             Bounds b = part.bounds, swept = b;
             Bounds before;
             if (last.TryGetValue(part, out before))
                 swept.SetMinMax(Vector3.Min(b.min, before.min), Vector3.Max(b.max, before.max));
-            last[part] = b;
+            at[part] = b;
             foreach (KeyValuePair<Collider2D, Bounds> other in others)
             {
                 KeyValuePair<Collider2D, Collider2D> pair = new KeyValuePair<Collider2D, Collider2D>(part, other.Key);
@@ -243,6 +245,7 @@ public static class Road
                 Send(part, other.Key, -velocity, point, -normal);
             }
         }
+        last = at;
         meeting.Clear();
         meeting.UnionWith(now);
     }
