@@ -141,8 +141,11 @@ public class DriveTests
         Assert.True(PlayerProgression.NewPlayerTutorialPlayed);
     }
 
-    [Fact]
-    public void HomeBeforeTheNextTutorialStepLeavesTheMenuRunning()
+    // Home, or Exit from the pause menu then tap-to-continue: the waiting step is dropped and Play starts a run.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void LeavingBeforeTheNextTutorialStepLetsANewPlayerPlayAgain(bool exit)
     {
         GameBoot.Start();
         GameBoot.Step(3);
@@ -151,28 +154,14 @@ public class DriveTests
         Input.SetKey(KeyCode.RightArrow, true);
         GameBoot.Step(1);
         GameEvents.instance.OnPauseButtonClick();
-        GameEvents.instance.OnHomeButtonClick();
+        if (exit)
+            GameEvents.instance.OnExitButtonClick();
+        else
+            GameEvents.instance.OnHomeButtonClick();
         GameBoot.Step(6);
         Assert.Equal(1f, Time.timeScale);
-        GameEvents.instance.PlayButtonClick();
-        GameBoot.Step(2);
-        Assert.Equal(Enums.UIState.Game, GameManager.currentUIState);
-    }
-
-    [Fact]
-    public void ExitBeforeTheNextTutorialStepLetsANewPlayerPlayAgain()
-    {
-        GameBoot.Start();
-        GameBoot.Step(3);
-        GameEvents.instance.PlayButtonClick();
-        GameBoot.Step(4);
-        Input.SetKey(KeyCode.RightArrow, true);
-        GameBoot.Step(1);
-        GameEvents.instance.OnPauseButtonClick();
-        GameEvents.instance.OnExitButtonClick();
-        GameBoot.Step(6);
-        Assert.Equal(1f, Time.timeScale);
-        GameEvents.instance.OnTapToContinueButtonClick();
+        if (exit)
+            GameEvents.instance.OnTapToContinueButtonClick();
         GameEvents.instance.PlayButtonClick();
         GameBoot.Step(2);
         Assert.Equal(Enums.UIState.Game, GameManager.currentUIState);
