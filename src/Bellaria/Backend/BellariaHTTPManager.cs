@@ -246,6 +246,7 @@ namespace Bellaria.Backend
                     Result<T> result = null;
                     (action as Action<Result<T>>)(result);
                 }
+                requests.Remove(sender);
             }
         }
 
