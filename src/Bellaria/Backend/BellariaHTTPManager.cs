@@ -209,14 +209,22 @@ namespace Bellaria.Backend
                     else
                     {
                         // The error body is expected to be JSON with message, status and errorType
-                        // fields. Missing fields throw here.
-                        JObject json = (JObject)JsonConvert.DeserializeObject(data.DataAsText);
-                        string message = json["message"].Value<string>();
-                        StatusCode status = (StatusCode)json["status"].Value<int>();
-                        ServerErrorType errorType = (ServerErrorType)json["errorType"].Value<int>();
+                        // fields. Any other body is passed on as the error's text.
+                        Result<T> result;
+                        try
+                        {
+                            JObject json = (JObject)JsonConvert.DeserializeObject(data.DataAsText);
+                            string message = json["message"].Value<string>();
+                            StatusCode status = (StatusCode)json["status"].Value<int>();
+                            ServerErrorType errorType = (ServerErrorType)json["errorType"].Value<int>();
 
-                        Result<T> result = new Result<T>();
-                        result.Error = new Error(message, errorType, status);
+                            result = new Result<T>();
+                            result.Error = new Error(message, errorType, status);
+                        }
+                        catch (Exception)
+                        {
+                            result = DeserializeHttpResponse<T>(data);
+                        }
                         if (requests.TryGetValue(sender, out action))
                             (action as Action<Result<T>>)(result);
 
