@@ -178,8 +178,8 @@ namespace Bellaria.Backend
         /// <summary>
         /// Called by BestHTTP on completion. A successful response is deserialized and passed to
         /// the stored callback; an error reply or a timeout is passed as a Result with its Error.
-        /// Exceptions from parsing or from the callback are logged rather than rethrown, and the
-        /// entry is removed either way.
+        /// A body that does not parse is passed as a Result with its Error; an exception from the
+        /// callback is logged rather than rethrown, and the entry is removed either way.
         /// </summary>
         private void CallbackHandler<T>(HTTPRequest sender, HTTPResponse data)
         {
@@ -192,15 +192,19 @@ namespace Bellaria.Backend
                     {
                         if (requests.TryGetValue(sender, out action))
                         {
+                            Result<T> result = null;
                             try
                             {
-                                Result<T> result = DeserializeHttpResponse<T>(data);
+                                result = DeserializeHttpResponse<T>(data);
                                 result.Request = sender;
                                 (action as Action<Result<T>>)(result);
                             }
                             catch (Exception e)
                             {
                                 Debug.Log("Exception in callback " + e.Message);
+                                // A body that does not parse reaches the caller as an error.
+                                if (result == null)
+                                    (action as Action<Result<T>>)(new Result<T>(e));
                             }
                             //All 200 responses get returned here.
                             requests.Remove(sender);
