@@ -15,8 +15,7 @@ namespace PHP
             {
                 try
                 {
-                    // A parse failure only gets logged; the line below overrides this value
-                    // anyway.
+                    // A parse failure only gets logged, and Succeeded stays false.
                     Succeeded = JsonUtility.FromJson<JsonBool>(sqlResponse.Text).Response;
                 }
                 catch (Exception ex)
@@ -24,9 +23,6 @@ namespace PHP
                     string content = ex.Message;
                     Debug.Log(content);
                 }
-                // Any successful SQL response ends up as Succeeded true, whatever the parsed flag
-                // said.
-                Succeeded = true;
             }
 
             SQLResponse = sqlResponse;
