@@ -433,7 +433,8 @@ namespace Bellaria.Facebook
         private GlobalUser PopulateGlobalUser(string facebookId, int size = 80)
         {
             string fbId = facebookId;
-            GlobalUser _global = Randoms.Where(x => x.FBId == fbId).FirstOrDefault();
+            // The newest entry with this id: the one AddGlobalUser has just added.
+            GlobalUser _global = Randoms.Where(x => x.FBId == fbId).LastOrDefault();
 
             string _pictureUrl = string.Format("http://graph.facebook.com/{0}/picture?width={1}&height={2}", facebookId, size, size);
 
