@@ -163,6 +163,21 @@ public class SettingsTests
     }
 
     [Fact]
+    public void AchievementsButtonAdvancesTheGiftBoxAchievementAfter100Boxes()
+    {
+        GameBoot.Start();
+        GooglePlayManager.IncrementedAchievements.Clear();
+        OpenSettings("Stats");
+        BellariaGameService.Instance.ConnectToService();
+        GameBoot.Step(0.1f);
+        PlayerProgression.Statsit.OpenedPackets = 100;
+        BellariaGameService.Instance.DisplayAchievements(); // the achievements button
+        Assert.True(PlayerProgression.Statsit.OpenedPacketsAchCompleted && !PlayerProgression.Statsit.MetersTravelledAchCompleted);
+        Assert.Equal(new[] { BellariaGameService.ACHIEVEMENT_OPEN_100_GIFT_BOXES }, GooglePlayManager.IncrementedAchievements.Select(a => a.Key));
+        GooglePlayManager.IncrementedAchievements.Clear();
+    }
+
+    [Fact]
     public void LanguagePreviewIsUndoneWithoutSave()
     {
         GameBoot.Start();
