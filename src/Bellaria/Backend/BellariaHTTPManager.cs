@@ -178,8 +178,8 @@ namespace Bellaria.Backend
         /// <summary>
         /// Called by BestHTTP on completion. A successful response is deserialized and passed to
         /// the stored callback; an error reply or a timeout is passed as a Result with its Error.
-        /// Exceptions from parsing or from the callback are logged rather than rethrown, and the
-        /// entry is removed either way.
+        /// A body that does not parse is passed as a Result with its Error; an exception from the
+        /// callback is logged rather than rethrown, and the entry is removed either way.
         /// </summary>
         private void CallbackHandler<T>(HTTPRequest sender, HTTPResponse data)
         {
@@ -192,15 +192,19 @@ namespace Bellaria.Backend
                     {
                         if (requests.TryGetValue(sender, out action))
                         {
+                            Result<T> result = null;
                             try
                             {
-                                Result<T> result = DeserializeHttpResponse<T>(data);
+                                result = DeserializeHttpResponse<T>(data);
                                 result.Request = sender;
                                 (action as Action<Result<T>>)(result);
                             }
                             catch (Exception e)
                             {
                                 Debug.Log("Exception in callback " + e.Message);
+                                // A body that does not parse reaches the caller as an error.
+                                if (result == null)
+                                    (action as Action<Result<T>>)(new Result<T>(e));
                             }
                             //All 200 responses get returned here.
                             requests.Remove(sender);
@@ -209,14 +213,22 @@ namespace Bellaria.Backend
                     else
                     {
                         // The error body is expected to be JSON with message, status and errorType
-                        // fields. Missing fields throw here.
-                        JObject json = (JObject)JsonConvert.DeserializeObject(data.DataAsText);
-                        string message = json["message"].Value<string>();
-                        StatusCode status = (StatusCode)json["status"].Value<int>();
-                        ServerErrorType errorType = (ServerErrorType)json["errorType"].Value<int>();
+                        // fields. Any other body is passed on as the error's text.
+                        Result<T> result;
+                        try
+                        {
+                            JObject json = (JObject)JsonConvert.DeserializeObject(data.DataAsText);
+                            string message = json["message"].Value<string>();
+                            StatusCode status = (StatusCode)json["status"].Value<int>();
+                            ServerErrorType errorType = (ServerErrorType)json["errorType"].Value<int>();
 
-                        Result<T> result = new Result<T>();
-                        result.Error = new Error(message, errorType, status);
+                            result = new Result<T>();
+                            result.Error = new Error(message, errorType, status);
+                        }
+                        catch (Exception)
+                        {
+                            result = DeserializeHttpResponse<T>(data);
+                        }
                         if (requests.TryGetValue(sender, out action))
                             (action as Action<Result<T>>)(result);
 
@@ -246,6 +258,7 @@ namespace Bellaria.Backend
                     Result<T> result = null;
                     (action as Action<Result<T>>)(result);
                 }
+                requests.Remove(sender);
             }
         }
 
