@@ -54,7 +54,9 @@ public class CustomizationPacketManager {
 
     public CustomizationPacket RandomizePacket()
 	{
-		// Get random packet type
+		// Get random packet type; with every part owned there is nothing to give
+		if (BellariaUtils.HowManyCustomizationItemsThereAreLeftToUnlock() == 0)
+			return null;
 
 
 		Enums.CustomizationPacketType type = (Enums.CustomizationPacketType)UnityEngine.Random.Range (0, Enum.GetNames (typeof(Enums.CustomizationPacketType)).Length);
@@ -64,7 +66,7 @@ public class CustomizationPacketManager {
 
 	/// <summary>
 	/// When every part of the chosen type is owned, another draw is made with a uniformly random
-	/// type.
+	/// type; when every part of every type is owned, the packet is null.
 	/// </summary>
 	private CustomizationPacket RandomizeChild (Enums.CustomizationPacketType type)
 	{
