@@ -27,7 +27,8 @@ public class PacketButton : MonoBehaviour {
     {
         ResetPacket();
         // The normal count is capped at five or at the items left to unlock, so 3 items left gives
-        // 3. A video reward then forces 3 and a single reward forces 1.
+        // 3. A video reward then forces 3, a single reward forces 1 and a customization reward
+        // takes its capped event amount again.
         if (BellariaUtils.HowManyItemsThereAreLeftToUnlock() >= 5)
         {
             packetsAvailable = 5;
@@ -47,6 +48,7 @@ public class PacketButton : MonoBehaviour {
         }
         else if (customizationRewardOpen)
         {
+            CustomizationRewardOpen();
     	}
     }
     void OnDisable()
@@ -157,7 +159,7 @@ public class PacketButton : MonoBehaviour {
             {
                 packetsAvailable = BellariaUtils.HowManyCustomizationItemsThereAreLeftToUnlock();
             }
-            packetsCountText.text = "0";
+            packetsCountText.text = packetsAvailable.ToString();
         }
         else
         {
@@ -192,6 +194,7 @@ public class PacketButton : MonoBehaviour {
         {
             packetsAvailable = BellariaUtils.HowManyCustomizationItemsThereAreLeftToUnlock();
         }
+        packetsCountText.text = packetsAvailable.ToString();
         customizationRewardOpen = true;
     }
 

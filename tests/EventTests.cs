@@ -51,6 +51,7 @@ public class EventTests
         Assert.Equal("+" + reward, EventResultPanel.instance.RewardText.text);
         int left = BellariaUtils.HowManyCustomizationItemsThereAreLeftToUnlock();
         Program.Click("GameEvents.OnCustomizationPacketsButtonClick", null);
+        Assert.Equal(reward.ToString(), UIManagerGame.instance.packetButton.GetComponent<PacketButton>().packetsCountText.text);
         for (int i = 0; i <= reward; i++)
             Program.Click("PacketButton.OpenPacket", null);
         Assert.Equal(left - reward, BellariaUtils.HowManyCustomizationItemsThereAreLeftToUnlock());
@@ -58,6 +59,26 @@ public class EventTests
         Program.Click("GameEvents.OnPacketsCloseButtonClick", null);
         Assert.False(GameInfo.EventGoingOn);
         Assert.Equal(BobEventManager.MutatorType.Empty, BobEventManager.instance.CurrentMutator);
+    }
+
+    [Fact]
+    public void CustomizationRewardIsCappedAtThePartsLeftAndNoneLeftGivesNoPacket()
+    {
+        GameBoot.Start();
+        GameBoot.Step(2);
+        PlayerProgression.ColorParts.ForEach(p => p.Owned = true);
+        PlayerProgression.StickerParts.ForEach(p => p.Owned = true);
+        PlayerProgression.HubcapParts.ForEach(p => p.Owned = p.Index != 5);
+        GameInfo.TargetOvertakeAmount = GameInfo.OvertakenAmount = 10; // a reward of 3
+        GameObject button = UIManagerGame.instance.packetButton;
+        button.SetActive(true); // shown and closed once before
+        button.SetActive(false);
+        PacketButton box = button.GetComponent<PacketButton>();
+        box.CustomizationRewardOpen();
+        button.SetActive(true);
+        Assert.Equal(1, box.packetsAvailable);
+        PlayerProgression.HubcapParts[5].Owned = true;
+        Assert.Null(new CustomizationPacketManager().WeightedRandomizePacket(null));
     }
 
     [Fact]
