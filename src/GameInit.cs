@@ -96,18 +96,20 @@ public class GameInit : MonoBehaviour
             else
             {
                 // Whether the tutorial is played or not, the same level prefab is loaded. If
-                // loading it or enabling TutorialManager throws, the level is loaded again without
-                // the tutorial.
+                // loading it throws, the level is loaded again without the tutorial; if only
+                // enabling TutorialManager throws, the level already loaded stays the only one.
+                GameObject generator = null;
                 try
                 {
                     var path = "1";
-                    var generator = Instantiate(Resources.Load(GameInfo.SelectedEpisode.LevelFolder + "/" + path)) as GameObject;
+                    generator = Instantiate(Resources.Load(GameInfo.SelectedEpisode.LevelFolder + "/" + path)) as GameObject;
                     GetComponent<TutorialManager>().enabled = true;
                 }
                 catch (System.Exception)
                 {
                     var path = "1";
-                    var generator = Instantiate(Resources.Load(GameInfo.SelectedEpisode.LevelFolder + "/" + path)) as GameObject;
+                    if (generator == null)
+                        generator = Instantiate(Resources.Load(GameInfo.SelectedEpisode.LevelFolder + "/" + path)) as GameObject;
                 }
             }
 

@@ -141,6 +141,15 @@ public class DriveTests
         Assert.True(PlayerProgression.NewPlayerTutorialPlayed);
     }
 
+    [Fact]
+    public void NewPlayerSceneWithoutTheTutorialLoadsTheLevelOnce()
+    {
+        GameBoot.Start();
+        Object.DestroyImmediate(GameInit.instance.GetComponent<TutorialManager>());
+        GameBoot.Step(1);
+        Assert.Single(Object.FindObjectsOfType<RalvarexGenerator>());
+    }
+
     // Home, or Exit from the pause menu then tap-to-continue: the waiting step is dropped and Play starts a run.
     [Theory]
     [InlineData(false)]
