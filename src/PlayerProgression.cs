@@ -168,7 +168,8 @@ public class PlayerProgression
             PlayerProgression.UserPassword = Guid.NewGuid().ToString();
         }
 
-        // From here on, each OnUpdateProgression event saves the progress.
+        // From here on, each OnUpdateProgression event saves the progress, once however often Init runs.
+        GameEvents.OnUpdateProgression -= new GameEvents.UpdateProgressionEventHandler(SaveProgression);
         GameEvents.OnUpdateProgression += new GameEvents.UpdateProgressionEventHandler(SaveProgression);
         Initialized = true;
     }

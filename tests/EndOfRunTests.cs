@@ -122,6 +122,7 @@ public class EndOfRunTests
     {
         GameBoot.Start();
         GameBoot.Step(3);
+        PlayerProgression.Init(null); // a fresh start after the load: the total still adds once
         Episode episode = GameInfo.SelectedEpisode;
         episode.BestScore = 100;
         CarInfo.metersTravelled = 50.7f;
