@@ -317,11 +317,12 @@ public class UIManagerGame : MonoBehaviour
     {
         if (GameManager.AdsEnabled == true)
         {
-            // This block can show the button as an interstitial box reward, but the rewarded-video
-            // check below runs after it and its else hides the button. So the interstitial version
-            // stays visible only if that branch does not run, and when both are available the
-            // video version wins. Both require more than 16 items left to unlock.
-            if (AdsSystem.adsSystem.IsInterstitialAvailable() && Supersonic.Agent.isInterstitialPlacementCapped("DefaultInterstitial") == false && howMany > 16)
+            // This block can show the button as an interstitial box reward; the rewarded-video
+            // check below runs after it, so when both are available the video version wins, and
+            // its else hides the button only when no interstitial was offered either. Both
+            // require more than 16 items left to unlock.
+            bool interstitial = AdsSystem.adsSystem.IsInterstitialAvailable() && Supersonic.Agent.isInterstitialPlacementCapped("DefaultInterstitial") == false && howMany > 16;
+            if (interstitial)
             {
                 AdsSystem.adsSystem.BoxRewardVideo = false;
                 BoxRewardButton.gameObject.SetActive(true);
@@ -333,7 +334,7 @@ public class UIManagerGame : MonoBehaviour
                 BoxRewardButton.gameObject.SetActive(true);
                 BoxRewardButton.transform.GetChild(0).GetComponent<Image>().overrideSprite = BoxRewardButtonGraphics[1];
             }
-            else
+            else if (!interstitial)
             {
                 BoxRewardButton.gameObject.SetActive(false);
             }
