@@ -8,8 +8,8 @@ public class CandyOne : Episode
         get
         {
             // This code selects both the progression entry read by Available and the Code other
-            // systems see.
-            return Enums.Episode.CanyonOne;
+            // systems see, so it is Candy's own.
+            return Enums.Episode.CandyOne;
         }
     }
 
@@ -31,7 +31,7 @@ public class CandyOne : Episode
 
             // Reads PacketCount from the progression entry matching Code. With no such entry it
             // gets 0, so the episode stays locked unless bought.
-            int packageCount =  System.Linq.Enumerable.FirstOrDefault( System.Linq.Enumerable.Select( System.Linq.Enumerable.Where(PlayerProgression.Episodes, x => x.Code == Enums.Episode.CanyonOne), x => x.PacketCount));
+            int packageCount =  System.Linq.Enumerable.FirstOrDefault( System.Linq.Enumerable.Select( System.Linq.Enumerable.Where(PlayerProgression.Episodes, x => x.Code == Enums.Episode.CandyOne), x => x.PacketCount));
             
             if (packageCount >= PacketsNeeded)
                 return true;

@@ -7,8 +7,8 @@ namespace Enums
     // Index into PlayerProgression.Vehicles (CreateBaseVehicles order).
     public enum Vehicle { First, Second, Third, Fourth, Fifth, Sixth }
 
-    // Index into PlayerProgression.Episodes (CreateBaseEpisodes order); City is the checkpoint episode.
-    public enum Episode { CityOne, CanyonOne, WinterOne, BeachOne, SuzhouOne, AfricaOne, City }
+    // Index into PlayerProgression.Episodes (CreateBaseEpisodes order); City is the checkpoint episode, CandyOne has no entry.
+    public enum Episode { CityOne, CanyonOne, WinterOne, BeachOne, SuzhouOne, AfricaOne, City, CandyOne }
 
     public enum CarType { RearWheelDrive, FourWheelDrive, SixWheelDrive }
 
