@@ -45,8 +45,8 @@ public class EpisodeButton : SelectButton
     void Awake()
     {
         base.Awake();
-        // episodeData stays null when no episode matches EpisodeCode; OnEnable and OnDisable
-        // dereference it without a check.
+        // episodeData stays null when no episode matches EpisodeCode; such a button shows as
+        // locked and follows no episode's updates.
         Episode episode = PlayerProgression.Episodes.Where(x => x.Code == EpisodeCode).FirstOrDefault();
         if (episode != null)
         {
@@ -57,7 +57,8 @@ public class EpisodeButton : SelectButton
     void OnEnable()
     {
         base.OnEnable();
-        episodeData.OnStatsUpdated += new Episode.StatsUpdatedEventHandler(OnStatsUpdatedEventHandler);
+        if (episodeData != null)
+            episodeData.OnStatsUpdated += new Episode.StatsUpdatedEventHandler(OnStatsUpdatedEventHandler);
         Refresh();
     }
 
@@ -66,7 +67,8 @@ public class EpisodeButton : SelectButton
         base.OnDisable();
         // Removing a new delegate instance works because delegate equality compares target and
         // method.
-        episodeData.OnStatsUpdated -= new Episode.StatsUpdatedEventHandler(OnStatsUpdatedEventHandler);
+        if (episodeData != null)
+            episodeData.OnStatsUpdated -= new Episode.StatsUpdatedEventHandler(OnStatsUpdatedEventHandler);
     }
 
     private void OnStatsUpdatedEventHandler(Episode newVehicle)
