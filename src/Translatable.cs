@@ -21,7 +21,7 @@ public class Translatable : MonoBehaviour
 
     /// <summary>
     /// Runs its body once per session; later calls return at once. A saved non-empty language is
-    /// kept, and English is used only when no device culture is supported.
+    /// kept; without one, English is used when no device culture is supported.
     /// </summary>
     public static void Init()
     {
@@ -47,7 +47,7 @@ public class Translatable : MonoBehaviour
                     }
                 }
             }
-            else
+            else if (BellariaUtils.GetLanguageString() == string.Empty)
             {
                 BellariaUtils.SetLanguage("en");
             }
