@@ -147,8 +147,8 @@ public class Translatable : MonoBehaviour
     }
 
     /// <summary>
-    /// Replaces every "{parameter}" after upper-casing, so the inserted value keeps its own case.
-    /// With key text "Level {parameter}" and "3", the result is "Level 3".
+    /// Replaces every "{parameter}" (upper-cased with the text) after upper-casing, so the inserted
+    /// value keeps its own case. With key text "Level {parameter}" and "3", the result is "Level 3".
     /// </summary>
     public static string GetTranslation (string key, string parameter, bool upperCase = false)
     {
@@ -162,7 +162,7 @@ public class Translatable : MonoBehaviour
         {
             text = LanguageManager.Instance.GetTextValue(key);
         }
-        return text.Replace("{parameter}", parameter);
+        return text.Replace(upperCase ? "{parameter}".ToUpper() : "{parameter}", parameter);
     }
 
     /// <summary>
