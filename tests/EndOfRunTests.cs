@@ -165,4 +165,21 @@ public class EndOfRunTests
         WaitHttp();
         ClearGooglePlay();
     }
+
+    [Fact]
+    public void TriforceUpgradeCardGivesTheTriforceAchievementAtTheRunsEnd()
+    {
+        GameBoot.Start();
+        ClearGooglePlay();
+        GameBoot.Step(3);
+        BellariaGameService.Instance.ConnectToService();
+        GameBoot.Step(1);
+        PlayerProgression.Vehicles[5].Bought = true;
+        UnityEngine.Object.Instantiate(UIManagerGame.instance.packetContentPrefab).GetComponent<PacketContent>()
+            .setVehiclePacketContent(new CarPacket { VehicleCode = Enums.Vehicle.Sixth, PacketCode = Enums.CarPacketType.CarUpdate });
+        GameEvents.instance.OnTapToContinueButtonClick();
+        Assert.Equal(new[] { BellariaGameService.ACHIEVEMENT_UNLOCK_TRIFORCE }, GooglePlayManager.UnlockedAchievements);
+        WaitHttp();
+        ClearGooglePlay();
+    }
 }
