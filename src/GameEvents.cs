@@ -626,11 +626,10 @@ public class GameEvents : MonoBehaviour
 			SoundManager.ValintaEnabled = true;
 			UIManagerGame.instance.MusicSwitch.FindChild ("Switch On").GetComponent<Image> ().enabled = SoundManager.MusicEnabled;
 		} else {
-			CustomAnalyticEvents.SendCustomData ("MenuEvent", "valinta_player", "start");
+			if (!SoundManager.ValintaEnabled) CustomAnalyticEvents.SendCustomData ("MenuEvent", "valinta_player", "start");
 			SoundManager.ValintaEnabled = !SoundManager.ValintaEnabled;
 		}
-		// Whenever Valinta ends up off, the player is stopped and a stop event is logged, even
-		// straight after a start event from the same press.
+		// Whenever Valinta ends up off, the player is stopped and a stop event is logged.
 		if (!SoundManager.ValintaEnabled) {
 			CustomAnalyticEvents.SendCustomData ("MenuEvent", "valinta_player", "stop");
 			VPlayerController.Instance.Stop ();
