@@ -26,10 +26,10 @@ public class HUDFPS : MonoBehaviour
 
     void Update()
     {
-        timeleft -= Time.deltaTime;
-        // Summing per-frame rates and dividing by frames gives the mean instantaneous FPS, scaled
-        // by timeScale.
-        accum += Time.timeScale / Time.deltaTime;
+        timeleft -= Time.unscaledDeltaTime;
+        // Summing per-frame rates and dividing by frames gives the mean instantaneous FPS, in real
+        // time, so a pause (timeScale 0) neither stops the interval nor divides zero by zero.
+        accum += 1f / Time.unscaledDeltaTime;
         ++frames;
 
         // Interval ended - update GUI text and start new interval
