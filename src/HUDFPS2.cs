@@ -30,9 +30,8 @@ public class HUDFPS2 : MonoBehaviour
         {
             fps = frameCount / dt;
             frameCount = 0;
-            // Subtracting the interval rather than zeroing keeps the leftover time for the next
-            // sample.
-            dt -= 1.0f / updateRate;
+            // Zeroed, as frameCount is, so a long frame's time is not carried into the next samples.
+            dt = 0.0f;
 
             //Calculate cumulative moving average of FPS - Cumulative Moving Average
             avgfps = UpdateCumulativeMovingAverageFPS(fps);
