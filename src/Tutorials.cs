@@ -50,7 +50,7 @@ public class Tutorials : MonoBehaviour {
         }
         else
         {
-            if (UIManagerGame.playerLevel == 10)
+            if (UIManagerGame.playerLevel <= 10)
             {
                 num2 = 2;
             }
