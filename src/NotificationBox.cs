@@ -19,7 +19,8 @@ public class NotificationBox : MonoBehaviour
         {
             gameObject.SetActive(true);
         }
-        // Hides the box three seconds after this call.
+        // Hides the box three seconds after this call; an earlier call's hide is dropped.
+        CancelInvoke("HideNotification");
         Invoke("HideNotification", 3f);
         Header.text = headerText;
         Description.text = descriptionText;
