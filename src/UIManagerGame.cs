@@ -232,10 +232,10 @@ public class UIManagerGame : MonoBehaviour
             }
             else if (DateTime.Now < GameManager.PacketAvailableDate && BellariaUtils.IsThereAnyThingLeftToUnlock())
             {
-                // Only minutes and seconds are shown, so a wait of an hour or more loses its
-                // hours, e.g. 1 h 5 min 3 s shows as "5:03".
+                // Minutes and seconds are shown, the hours counted in the minutes, e.g. 1 h 5 min
+                // 3 s shows as "65:03".
                 TimeSpan Timer = GameManager.PacketAvailableDate - DateTime.Now;
-                clockText.text = STRING_GIFTSNEXTIN + string.Format("{0:D1}:{1:D2}", Timer.Minutes, Timer.Seconds);
+                clockText.text = STRING_GIFTSNEXTIN + string.Format("{0:D1}:{1:D2}", (int)Timer.TotalMinutes, Timer.Seconds);
             }
             else
             {
