@@ -25,7 +25,7 @@ public class HUDFPS2 : MonoBehaviour
     void Update()
     {
         frameCount++;
-        dt += Time.deltaTime;
+        dt += Time.unscaledDeltaTime;
         if (dt > 1.0 / updateRate)
         {
             fps = frameCount / dt;
