@@ -21,7 +21,7 @@ public class Translatable : MonoBehaviour
 
     /// <summary>
     /// Runs its body once per session; later calls return at once. A saved non-empty language is
-    /// kept, and English is used only when no device culture is supported.
+    /// kept; without one, English is used when no device culture is supported.
     /// </summary>
     public static void Init()
     {
@@ -47,7 +47,7 @@ public class Translatable : MonoBehaviour
                     }
                 }
             }
-            else
+            else if (BellariaUtils.GetLanguageString() == string.Empty)
             {
                 BellariaUtils.SetLanguage("en");
             }
@@ -147,8 +147,8 @@ public class Translatable : MonoBehaviour
     }
 
     /// <summary>
-    /// Replaces every "{parameter}" after upper-casing, so the inserted value keeps its own case.
-    /// With key text "Level {parameter}" and "3", the result is "Level 3".
+    /// Replaces every "{parameter}" (upper-cased with the text) after upper-casing, so the inserted
+    /// value keeps its own case. With key text "Level {parameter}" and "3", the result is "Level 3".
     /// </summary>
     public static string GetTranslation (string key, string parameter, bool upperCase = false)
     {
@@ -162,7 +162,7 @@ public class Translatable : MonoBehaviour
         {
             text = LanguageManager.Instance.GetTextValue(key);
         }
-        return text.Replace("{parameter}", parameter);
+        return text.Replace(upperCase ? "{parameter}".ToUpper() : "{parameter}", parameter);
     }
 
     /// <summary>

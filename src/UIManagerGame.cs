@@ -232,10 +232,10 @@ public class UIManagerGame : MonoBehaviour
             }
             else if (DateTime.Now < GameManager.PacketAvailableDate && BellariaUtils.IsThereAnyThingLeftToUnlock())
             {
-                // Only minutes and seconds are shown, so a wait of an hour or more loses its
-                // hours, e.g. 1 h 5 min 3 s shows as "5:03".
+                // Minutes and seconds are shown, the hours counted in the minutes, e.g. 1 h 5 min
+                // 3 s shows as "65:03".
                 TimeSpan Timer = GameManager.PacketAvailableDate - DateTime.Now;
-                clockText.text = STRING_GIFTSNEXTIN + string.Format("{0:D1}:{1:D2}", Timer.Minutes, Timer.Seconds);
+                clockText.text = STRING_GIFTSNEXTIN + string.Format("{0:D1}:{1:D2}", (int)Timer.TotalMinutes, Timer.Seconds);
             }
             else
             {
@@ -317,11 +317,12 @@ public class UIManagerGame : MonoBehaviour
     {
         if (GameManager.AdsEnabled == true)
         {
-            // This block can show the button as an interstitial box reward, but the rewarded-video
-            // check below runs after it and its else hides the button. So the interstitial version
-            // stays visible only if that branch does not run, and when both are available the
-            // video version wins. Both require more than 16 items left to unlock.
-            if (AdsSystem.adsSystem.IsInterstitialAvailable() && Supersonic.Agent.isInterstitialPlacementCapped("DefaultInterstitial") == false && howMany > 16)
+            // This block can show the button as an interstitial box reward; the rewarded-video
+            // check below runs after it, so when both are available the video version wins, and
+            // its else hides the button only when no interstitial was offered either. Both
+            // require more than 16 items left to unlock.
+            bool interstitial = AdsSystem.adsSystem.IsInterstitialAvailable() && Supersonic.Agent.isInterstitialPlacementCapped("DefaultInterstitial") == false && howMany > 16;
+            if (interstitial)
             {
                 AdsSystem.adsSystem.BoxRewardVideo = false;
                 BoxRewardButton.gameObject.SetActive(true);
@@ -333,7 +334,7 @@ public class UIManagerGame : MonoBehaviour
                 BoxRewardButton.gameObject.SetActive(true);
                 BoxRewardButton.transform.GetChild(0).GetComponent<Image>().overrideSprite = BoxRewardButtonGraphics[1];
             }
-            else
+            else if (!interstitial)
             {
                 BoxRewardButton.gameObject.SetActive(false);
             }

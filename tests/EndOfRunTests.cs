@@ -122,6 +122,7 @@ public class EndOfRunTests
     {
         GameBoot.Start();
         GameBoot.Step(3);
+        PlayerProgression.Init(null); // a fresh start after the load: the total still adds once
         Episode episode = GameInfo.SelectedEpisode;
         episode.BestScore = 100;
         CarInfo.metersTravelled = 50.7f;
@@ -161,6 +162,23 @@ public class EndOfRunTests
         GameEvents.instance.OnTapToContinueButtonClick();
         Assert.True(PlayerProgression.Statsit.MetersTravelledAchCompleted);
         Assert.Single(GooglePlayManager.IncrementedAchievements, a => a.Key == BellariaGameService.ACHIEVEMENT_DRIVE_10000_METERS);
+        WaitHttp();
+        ClearGooglePlay();
+    }
+
+    [Fact]
+    public void TriforceUpgradeCardGivesTheTriforceAchievementAtTheRunsEnd()
+    {
+        GameBoot.Start();
+        ClearGooglePlay();
+        GameBoot.Step(3);
+        BellariaGameService.Instance.ConnectToService();
+        GameBoot.Step(1);
+        PlayerProgression.Vehicles[5].Bought = true;
+        UnityEngine.Object.Instantiate(UIManagerGame.instance.packetContentPrefab).GetComponent<PacketContent>()
+            .setVehiclePacketContent(new CarPacket { VehicleCode = Enums.Vehicle.Sixth, PacketCode = Enums.CarPacketType.CarUpdate });
+        GameEvents.instance.OnTapToContinueButtonClick();
+        Assert.Equal(new[] { BellariaGameService.ACHIEVEMENT_UNLOCK_TRIFORCE }, GooglePlayManager.UnlockedAchievements);
         WaitHttp();
         ClearGooglePlay();
     }
