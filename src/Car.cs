@@ -586,6 +586,11 @@ public class Car : MonoBehaviour {
                                         motorFront.motorSpeed = carSettings.torque * -frontAccelerator;
                                     }
                                     break;
+                                case Enums.CarType.SixWheelDrive:
+                                    motorBack.motorSpeed = carSettings.torque * -frontAccelerator;
+                                    motorFront.motorSpeed = carSettings.torque * -frontAccelerator;
+                                    motorMiddle.motorSpeed = carSettings.torque * -frontAccelerator;
+                                    break;
                             }
 
                             lastDirection = Direction;

@@ -61,8 +61,11 @@ public class DriveTests
         Assert.InRange(Camera.main.WorldToViewportPoint(car.transform.position).x, 0.05f, 0.95f);
     }
 
-    [Fact]
-    public void BrakePedalFromStandstillReverses()
+    // A six-wheel-drive car: a third wheel joint, the middle wheel's.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void BrakePedalFromStandstillReverses(bool sixWheels)
     {
         GameBoot.Start();
         GameBoot.Step(3);
@@ -70,6 +73,15 @@ public class DriveTests
         GameEvents.instance.PlayButtonClick();
         GameBoot.Step(2);
         Car car = Car.instance;
+        if (sixWheels)
+        {
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            object settings = typeof(Car).GetField("carSettings", flags).GetValue(car);
+            settings.GetType().GetField("carType").SetValue(settings, Enums.CarType.SixWheelDrive);
+            typeof(Car).GetField("carSettings", flags).SetValue(car, settings);
+            car.gameObject.AddComponent<WheelJoint2D>().connectedBody = car.transform.parent.Find("Rear Tire").GetComponent<Rigidbody2D>();
+            typeof(Car).GetField("wheelJoints", flags).SetValue(car, car.GetComponents<WheelJoint2D>());
+        }
         float x = car.transform.position.x;
         Input.SetKey(KeyCode.LeftArrow, true);
         GameBoot.Step(2);
