@@ -81,6 +81,10 @@ public class CarInfo : MonoBehaviour {
                 airTime += Time.deltaTime; // Get time in the air by seconds
             } else {
                 isAir = false;
+                // A hop too short to start a jump leaves no air time behind.
+                if (!playerJumped) {
+                    airTime = 0f;
+                }
             }
 
 			if (playerJumped && !isAir) {
@@ -235,6 +239,10 @@ public class CarInfo : MonoBehaviour {
 		metersJumped = 0;
 		metersTravelledForEpisodeWithBonuses = 0;
 		RearTireLanded = false;
+		FrontTireLanded = false;
+		landingDelayFixUpd = 0f;
+		playerJumped = false;
+		playerLanded = false;
     }
 	
 }

@@ -88,6 +88,35 @@ public class RunEventsTests
         Assert.Equal(4, PlayerProgression.Statsit.Flips);
     }
 
+    // Short hops add up to no jump; a jump left by Home is not landed in the next run.
+    [Fact]
+    public void ShortHopsMakeNoJumpAndAJumpLeftUnlandedEndsWithItsRun()
+    {
+        GameBoot.Start();
+        PlayerProgression.NewPlayerTutorialPlayed = true;
+        GameBoot.Step(3);
+        Events.PlayButtonClick();
+        GameBoot.Step(2);
+        bool jumped = false;
+        for (int i = 0; i < 6; i++)
+        {
+            Root.position += new Vector3(0, 0.8f, 0);
+            Car.instance.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -5); // 0.1 s in the air
+            for (int k = 0; k < 25; k++, GameBoot.Step(0.02f)) jumped |= CarInfo.playerJumped;
+        }
+        Assert.False(jumped);
+
+        Root.position += new Vector3(0, 60, 0);
+        GameBoot.Step(0.5f);
+        Events.OnPauseButtonClick();
+        Events.OnHomeButtonClick();
+        GameBoot.Step(3);
+        Events.PlayButtonClick();
+        GameBoot.Step(3);
+        Assert.Equal(0f, PlayerProgression.LongJumpRecord);
+        Assert.Equal(0f, CarInfo.metersJumped);
+    }
+
     [Fact]
     public void RoadPickupsGiveBoxHealthRepairAndBooster()
     {
