@@ -101,7 +101,7 @@ public class CarPartsBreaker : MonoBehaviour {
 			speedChange *= damageReducingFactor;
 			DamageDealer ((speedChange + collisionSpeed/5f) / 2f,CollisionPosition);
 			StopCoroutine ("resetBreaking");
-			StartCoroutine ( resetBreaking( DestructionWait ) );
+			StartCoroutine ("resetBreaking", DestructionWait);
 		}
 	}
 
@@ -146,7 +146,7 @@ public class CarPartsBreaker : MonoBehaviour {
 						DamageDealer (collisionSpeed * damageReducingFactor, CollisionPosition);
 					}
 
-					StartCoroutine (resetBreaking (DestructionWait));
+					StartCoroutine ("resetBreaking", DestructionWait);
 				} else if (CarInfo.Speed < 15f) {
 
 					// A slow contact may mean the part has sunk into the ground. This is checked

@@ -11,14 +11,14 @@ public class RunEventsTests
     static GameEvents Events => UnityEngine.Object.FindObjectOfType<GameEvents>();
     static EdgeCollider2D Ground => UnityEngine.Object.FindObjectsOfType<EdgeCollider2D>().First(e => e.CompareTag("terrain"));
 
-    static void Drive()
+    static void Drive(bool gas = true)
     {
         GameBoot.Start();
         PlayerProgression.NewPlayerTutorialPlayed = true;
         GameBoot.Step(3);
         Events.PlayButtonClick();
         GameBoot.Step(2);
-        Input.SetKey(KeyCode.RightArrow, true);
+        Input.SetKey(KeyCode.RightArrow, gas);
         GameBoot.Step(2);
         RuntimeManager.Played.Clear();
     }
@@ -92,11 +92,7 @@ public class RunEventsTests
     [Fact]
     public void ShortHopsMakeNoJumpAndAJumpLeftUnlandedEndsWithItsRun()
     {
-        GameBoot.Start();
-        PlayerProgression.NewPlayerTutorialPlayed = true;
-        GameBoot.Step(3);
-        Events.PlayButtonClick();
-        GameBoot.Step(2);
+        Drive(gas: false);
         bool jumped = false;
         for (int i = 0; i < 6; i++)
         {
@@ -206,6 +202,22 @@ public class RunEventsTests
         Assert.True(GameManager.IsDead);
         Assert.True(CarHealth.instance.Health <= 0);
         Assert.Contains("event:/SFX/Explode", RuntimeManager.Played);
+    }
+
+    // Contacts within a vital part's hit cooldown count no further hit.
+    [Fact]
+    public void VitalPartHitCooldownHoldsToItsEnd()
+    {
+        Drive(gas: false);
+        int hits = 0;
+        CarPartsBreaker.OnCarPart += force => hits++;
+        Transform body = Car.instance.transform.Find("Body");
+        Collider2D own = body.GetComponent<Collider2D>();
+        Action hit = () => body.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(Ground, own, new Vector2(0, -40), new ContactPoint2D(own.transform.position, Vector2.up)));
+        hit();
+        for (int i = 0; i < 10 && hits < 2; i++, hit()) GameBoot.Step(0.02f);
+        for (int i = 0; i < 3; i++, hit()) GameBoot.Step(0.02f);
+        Assert.Equal(2, hits);
     }
 
     [Fact]
