@@ -210,7 +210,7 @@ public class AiCarPartsBreaker : MonoBehaviour
 
     /// <summary>
     /// Lerps the collider radius and offset from start to target over DestructionWait seconds, one
-    /// step per frame. If DestructionWait is 0 or less, nothing changes.
+    /// step per frame, and ends on the target. If DestructionWait is 0 or less, it takes the target at once.
     /// </summary>
     IEnumerator ColliderVitutus(float startRadius, float targetRadius, Vector2 startOffset, Vector2 targetOffset)
     {
@@ -230,6 +230,8 @@ public class AiCarPartsBreaker : MonoBehaviour
             currentTime += Time.deltaTime;
             yield return null;
         }
+        damageCollider.radius = targetRadius;
+        damageCollider.offset = targetOffset;
     }
 
     void CheckIfUnderGround(Vector2 collisionPosition)

@@ -357,6 +357,8 @@ public class CarPartsBreaker : MonoBehaviour {
 			currentTime += Time.deltaTime;
 			yield return null;
 		}
+		damageColliders[0].radius = targetRadius;
+		damageColliders[0].offset = targetOffset;
 		yield break;
 	}
 
