@@ -17,12 +17,12 @@ public class particleSpawner : MonoBehaviour
     bool alreadyBreaking = false;
     bool soundPlayed = false;
     /// <summary>
-    /// Hits from the player car, its tires or an AI car schedule DisableObject after waitParticle
-    /// seconds.
+    /// The first hit from the player car, its tires or an AI car schedules DisableObject after
+    /// waitParticle seconds.
     /// </summary>
     public void OnCollisionEnter2D(Collision2D collision)
     {
-        if (!alreadyBreaking && collision.transform.root.CompareTag("Car Container") || collision.gameObject.CompareTag("rear_tire") || collision.gameObject.CompareTag("front_tire") || collision.transform.root.CompareTag("AiCarContainer"))
+        if (!alreadyBreaking && (collision.transform.root.CompareTag("Car Container") || collision.gameObject.CompareTag("rear_tire") || collision.gameObject.CompareTag("front_tire") || collision.transform.root.CompareTag("AiCarContainer")))
         {
             alreadyBreaking = true;
             Invoke("DisableObject", waitParticle);

@@ -220,6 +220,26 @@ public class RunEventsTests
         Assert.Equal(2, hits);
     }
 
+    // A road object breaks once, whatever part of a car touches it again.
+    [Fact]
+    public void RoadObjectBreaksOnceWhateverTouchesItAgain()
+    {
+        Drive(gas: false);
+        GameObject castle = new GameObject("Sand Castle", typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(ParticleSystem), typeof(particleSpawner));
+        ParticleSystem particles = castle.GetComponent<ParticleSystem>();
+        castle.GetComponent<particleSpawner>().collisionParticle = particles;
+        castle.GetComponent<particleSpawner>().waitParticle = 0.5f;
+        Collision2D touch = new Collision2D(Root.Find("Rear Tire").GetComponent<Collider2D>(), castle.GetComponent<Collider2D>());
+        castle.SendMessage("OnCollisionEnter2D", touch);
+        GameBoot.Step(0.3f);
+        castle.SendMessage("OnCollisionEnter2D", touch);
+        GameBoot.Step(0.4f);
+        Assert.True(particles.isPlaying);
+        particles.Stop();
+        GameBoot.Step(0.5f);
+        Assert.False(particles.isPlaying);
+    }
+
     [Fact]
     public void DetachedPartTakesNoFurtherHits()
     {
