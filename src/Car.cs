@@ -334,7 +334,7 @@ public class Car : MonoBehaviour {
                         {
                             Direction = -0.5f;
                         }
-                        else if (CarInfo.isAir && myRigidBody2D.angularVelocity > 10f && Direction == -1f || myRigidBody2D.angularVelocity < -10f && Direction == 1f)
+                        else if (CarInfo.isAir && (myRigidBody2D.angularVelocity > 10f && Direction == -1f || myRigidBody2D.angularVelocity < -10f && Direction == 1f))
                         {
                             // Opposing torque is proportional to the current spin and scaled by
                             // the cube of spinMultiplier/maxSpin, clamped to 0..1. A ratio of 0.5
