@@ -11,9 +11,9 @@ public class CowScript : MonoBehaviour
         if (!rb)
         {
 			rb = GetComponent<Rigidbody2D>();
-			// A lowered centre of mass helps the cow stay upright. OnDisable restores it.
-			rb.centerOfMass = new Vector2(0f, -0.8f);
 		}
+		// A lowered centre of mass helps the cow stay upright. OnDisable resets it, so each init sets it.
+		rb.centerOfMass = new Vector2(0f, -0.8f);
 		// pomputa first runs after 5 s and then reschedules itself until the cow is disabled.
 		Invoke("pomputa", 5f);
     }
