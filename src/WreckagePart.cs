@@ -96,7 +96,7 @@ public class WreckagePart : MonoBehaviour
 			transform.localScale = halfScale;
 
 			//go spatter
-			if (wreckageSpatterGO)
+			if (wreckageSpatterGO && !wreckageSpatterGO.activeSelf)
 			{
 				wreckageSpatterGO.transform.position = transform.position;
 				wreckageSpatterGO.SetActive(true);
