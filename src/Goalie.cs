@@ -24,6 +24,11 @@ public class Goalie : MonoBehaviour
         InvokeRepeating("pomputa", 5, 0.8f);
     }
 
+    void OnDisable()
+    {
+        CancelInvoke("pomputa");
+    }
+
     private void OnTriggerEnter2D(Collider2D collision)
     {
         if (collision.CompareTag("obstacle"))
