@@ -65,7 +65,7 @@ public class BeachBuggyOneCar : Vehicle
     {
         get
         {
-            return "Vehicle.FirstDescription";
+            return "Vehicle.FifthDescription";
         }
     } //End of DescriptionLanguageKey.
 
