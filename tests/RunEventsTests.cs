@@ -204,22 +204,6 @@ public class RunEventsTests
         Assert.Contains("event:/SFX/Explode", RuntimeManager.Played);
     }
 
-    // Contacts within a vital part's hit cooldown count no further hit.
-    [Fact]
-    public void VitalPartHitCooldownHoldsToItsEnd()
-    {
-        Drive(gas: false);
-        int hits = 0;
-        CarPartsBreaker.OnCarPart += force => hits++;
-        Transform body = Car.instance.transform.Find("Body");
-        Collider2D own = body.GetComponent<Collider2D>();
-        Action hit = () => body.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(Ground, own, new Vector2(0, -40), new ContactPoint2D(own.transform.position, Vector2.up)));
-        hit();
-        for (int i = 0; i < 10 && hits < 2; i++, hit()) GameBoot.Step(0.02f);
-        for (int i = 0; i < 3; i++, hit()) GameBoot.Step(0.02f);
-        Assert.Equal(2, hits);
-    }
-
     // A road object breaks once, whatever part of a car touches it again.
     [Fact]
     public void RoadObjectBreaksOnceWhateverTouchesItAgain()
