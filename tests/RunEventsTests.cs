@@ -11,14 +11,14 @@ public class RunEventsTests
     static GameEvents Events => UnityEngine.Object.FindObjectOfType<GameEvents>();
     static EdgeCollider2D Ground => UnityEngine.Object.FindObjectsOfType<EdgeCollider2D>().First(e => e.CompareTag("terrain"));
 
-    static void Drive()
+    static void Drive(bool gas = true)
     {
         GameBoot.Start();
         PlayerProgression.NewPlayerTutorialPlayed = true;
         GameBoot.Step(3);
         Events.PlayButtonClick();
         GameBoot.Step(2);
-        Input.SetKey(KeyCode.RightArrow, true);
+        Input.SetKey(KeyCode.RightArrow, gas);
         GameBoot.Step(2);
         RuntimeManager.Played.Clear();
     }
@@ -86,6 +86,31 @@ public class RunEventsTests
         Jump(720);
         Jump(-720);
         Assert.Equal(4, PlayerProgression.Statsit.Flips);
+    }
+
+    // Short hops add up to no jump; a jump left by Home is not landed in the next run.
+    [Fact]
+    public void ShortHopsMakeNoJumpAndAJumpLeftUnlandedEndsWithItsRun()
+    {
+        Drive(gas: false);
+        bool jumped = false;
+        for (int i = 0; i < 6; i++)
+        {
+            Root.position += new Vector3(0, 0.8f, 0);
+            Car.instance.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -5); // 0.1 s in the air
+            for (int k = 0; k < 25; k++, GameBoot.Step(0.02f)) jumped |= CarInfo.playerJumped;
+        }
+        Assert.False(jumped);
+
+        Root.position += new Vector3(0, 60, 0);
+        GameBoot.Step(0.5f);
+        Events.OnPauseButtonClick();
+        Events.OnHomeButtonClick();
+        GameBoot.Step(3);
+        Events.PlayButtonClick();
+        GameBoot.Step(3);
+        Assert.Equal(0f, PlayerProgression.LongJumpRecord);
+        Assert.Equal(0f, CarInfo.metersJumped);
     }
 
     [Fact]
@@ -177,6 +202,26 @@ public class RunEventsTests
         Assert.True(GameManager.IsDead);
         Assert.True(CarHealth.instance.Health <= 0);
         Assert.Contains("event:/SFX/Explode", RuntimeManager.Played);
+    }
+
+    // A road object breaks once, whatever part of a car touches it again.
+    [Fact]
+    public void RoadObjectBreaksOnceWhateverTouchesItAgain()
+    {
+        Drive(gas: false);
+        GameObject castle = new GameObject("Sand Castle", typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(ParticleSystem), typeof(particleSpawner));
+        ParticleSystem particles = castle.GetComponent<ParticleSystem>();
+        castle.GetComponent<particleSpawner>().collisionParticle = particles;
+        castle.GetComponent<particleSpawner>().waitParticle = 0.5f;
+        Collision2D touch = new Collision2D(Root.Find("Rear Tire").GetComponent<Collider2D>(), castle.GetComponent<Collider2D>());
+        castle.SendMessage("OnCollisionEnter2D", touch);
+        GameBoot.Step(0.3f);
+        castle.SendMessage("OnCollisionEnter2D", touch);
+        GameBoot.Step(0.4f);
+        Assert.True(particles.isPlaying);
+        particles.Stop();
+        GameBoot.Step(0.5f);
+        Assert.False(particles.isPlaying);
     }
 
     [Fact]
