@@ -692,14 +692,6 @@ public class GameManager : MonoBehaviour
         // Stores the current local time, encoded with DateTime.ToBinary, on every launch.
         PlayerPrefs.SetString("sysString", System.DateTime.Now.ToBinary().ToString());
 
-        if (GameInfo.NotificationsEnabled)
-        {
-            // These are gated by GameInfo.NotificationsEnabled, not by this class's
-            // NotificationsEnabled. The latter is only set further down, from the device type.
-            SetComeBackNotification();
-            SetDeleteGameNotification();
-        }
-
         CalculateEventAmount();
         
 
@@ -740,6 +732,12 @@ public class GameManager : MonoBehaviour
             NotificationsEnabled = true;
         }
 
+        // Gated by both the player's setting (GameInfo) and the device type, so a TV schedules none.
+        if (GameInfo.NotificationsEnabled && NotificationsEnabled)
+        {
+            SetComeBackNotification();
+            SetDeleteGameNotification();
+        }
     }
 
     private void OnLevelWasLoaded(int level)
@@ -769,7 +767,7 @@ public class GameManager : MonoBehaviour
         }
 
         BellariaUtils.SaveBOBPlayerData();
-        if (GameInfo.NotificationsEnabled) SetEventAvailableNotification();
+        if (GameInfo.NotificationsEnabled && NotificationsEnabled) SetEventAvailableNotification();
     }
 
     public void SetComeBackNotification()
