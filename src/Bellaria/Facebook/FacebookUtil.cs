@@ -502,11 +502,10 @@ namespace Bellaria.Facebook
                 user.Birthday = _s;
             }
 
-            // picture
-            Dictionary<string, object> _pictureData = data["picture"] as Dictionary<string, object>;
-            Dictionary<string, object> _pData = _pictureData["data"] as Dictionary<string, object>;
+            // picture; an entry without one keeps no picture, and the rest of the list is still read
+            Dictionary<string, object> _pictureData, _pData;
             string _pictureUrl;
-            if (global::Facebook.Unity.Utilities.TryGetValue(_pData, "url", out _pictureUrl))
+            if (global::Facebook.Unity.Utilities.TryGetValue(data, "picture", out _pictureData) && global::Facebook.Unity.Utilities.TryGetValue(_pictureData, "data", out _pData) && global::Facebook.Unity.Utilities.TryGetValue(_pData, "url", out _pictureUrl))
             {
                 StartCoroutine(FetchPicture(user, _pictureUrl, 80));
             }
