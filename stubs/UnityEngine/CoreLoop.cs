@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    // The host's and tests' entry into the engine (see /tmp/ENGINE-API.md).
+    // The host's and tests' entry into the engine.
     public static class Engine
     {
         public const float FrameTime = 0.02f;
