@@ -38,52 +38,52 @@ public class Tutorials : MonoBehaviour {
 	
 	public void showTutorial()
     {
-        int num1 = 0;
-        int num2 = 2;
+        int minIndex = 0;
+        int maxIndex = 2;
 
-        GameObject __tut;
+        GameObject tutorial;
 
         if (GameInfo.EventGoingOn)
         {
             // During an event only event tutorials are shown, never bonus screens.
-            __tut = (GameObject)Instantiate(eventTutorials[UnityEngine.Random.Range(0, eventTutorials.Length)], new Vector2(0f, 0f), Quaternion.identity);
+            tutorial = Instantiate(eventTutorials[UnityEngine.Random.Range(0, eventTutorials.Length)], new Vector2(0f, 0f), Quaternion.identity);
         }
         else
         {
             if (UIManagerGame.playerLevel <= 10)
             {
-                num2 = 2;
+                maxIndex = 2;
             }
             else if (UIManagerGame.playerLevel <= 30 && UIManagerGame.playerLevel > 10)
             {
-                num2 = 8;
+                maxIndex = 8;
             }
             else if (UIManagerGame.playerLevel >= 100)
             {
-                num1 = 8;
-                num2 = tutorials.Length + 1;
+                minIndex = 8;
+                maxIndex = tutorials.Length + 1;
             }
             else
             {
-                num2 = tutorials.Length + 1;
+                maxIndex = tutorials.Length + 1;
             }
 
-            // The max is exclusive, so num2 = tutorials.Length + 1 lets ran hit Length and pick a
+            // The max is exclusive, so maxIndex = tutorials.Length + 1 lets randomIndex hit Length and pick a
             // bonus screen. With 12 tutorials, level 50 gives a 1 in 13 chance and level 100+
             // (range 8..12) gives 1 in 5.
-            int ran = UnityEngine.Random.Range(num1, num2);
+            int randomIndex = UnityEngine.Random.Range(minIndex, maxIndex);
 
-            if (ran >= tutorials.Length)
+            if (randomIndex >= tutorials.Length)
             {
-                __tut = (GameObject)Instantiate(easterEggs[UnityEngine.Random.Range(0, easterEggs.Length)], new Vector2(0f, 0f), Quaternion.identity);
+                tutorial = Instantiate(easterEggs[UnityEngine.Random.Range(0, easterEggs.Length)], new Vector2(0f, 0f), Quaternion.identity);
             }
             else
             {
-                __tut = (GameObject)Instantiate(tutorials[ran], new Vector2(0f, 0f), Quaternion.identity);
+                tutorial = Instantiate(tutorials[randomIndex], new Vector2(0f, 0f), Quaternion.identity);
             }
         }
 
-        __tut.transform.SetParent(spot, false);
+        tutorial.transform.SetParent(spot, false);
 
         anim.SetTrigger("ShowTutorial");
     }
@@ -100,10 +100,10 @@ public class Tutorials : MonoBehaviour {
     {
         BobSoundManager.instance.TogglePause(true);
 
-        GameObject __tut = (GameObject)Instantiate(tutorials[_tutorialNumber], new Vector2(0f, 0f), Quaternion.identity);
+        GameObject tutorial = Instantiate(tutorials[_tutorialNumber], new Vector2(0f, 0f), Quaternion.identity);
         // Unscaled animators keep playing once timeScale reaches 0.
-        __tut.GetComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
-        __tut.transform.SetParent(spot, false);
+        tutorial.GetComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
+        tutorial.transform.SetParent(spot, false);
 
         if (anim == null)
         {
