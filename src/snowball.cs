@@ -46,22 +46,21 @@ public class snowball : MonoBehaviour {
                 // Above 50, scale divides by 1.7, so 1.0 becomes about 0.59. Mass and drag reset
                 // to their start values.
                 gameObject.transform.localScale = new Vector3(transform.localScale.x / 1.7f, transform.localScale.y / 1.7f, 0);
-                GameObject tmp = (GameObject)Instantiate(snowFlakes);
-                tmp.transform.position = transform.position;
-                tmp.transform.parent = transform;
+                GameObject flakes = Instantiate(snowFlakes);
+                flakes.transform.position = transform.position;
+                flakes.transform.parent = transform;
 
-                tmp.GetComponent<ParticleSystem>().Play();
+                flakes.GetComponent<ParticleSystem>().Play();
                 rb.drag = initialDrag;
                 rb.mass = initialMass;
                 // Only original balls split, because the copy is flagged spawnedSnow. The copy
                 // gets a further 1/1.5, so 0.59 becomes about 0.39.
                 if (gameObject.transform.localScale.x > 0.3f && !spawnedSnow) {
-                    GameObject tmp2;
-                    tmp2 = (GameObject)Instantiate(gameObject, transform.position, transform.rotation);
-                    tmp2.GetComponent<snowball>().spawnedSnow = true;
-                    tmp2.transform.parent = gameObject.transform.parent;
-                    tmp2.GetComponent<Rigidbody2D>().velocity = rb.velocity;
-                    tmp2.transform.localScale = new Vector3(transform.localScale.x / 1.5f, transform.localScale.y / 1.5f, 0);
+                    GameObject splitBall = Instantiate(gameObject, transform.position, transform.rotation);
+                    splitBall.GetComponent<snowball>().spawnedSnow = true;
+                    splitBall.transform.parent = gameObject.transform.parent;
+                    splitBall.GetComponent<Rigidbody2D>().velocity = rb.velocity;
+                    splitBall.transform.localScale = new Vector3(transform.localScale.x / 1.5f, transform.localScale.y / 1.5f, 0);
                 }
             }
         } else if (string.Compare("New Terrain2D", collision.transform.root.gameObject.name) == 0) {
@@ -80,11 +79,11 @@ public class snowball : MonoBehaviour {
         else if (string.Compare("Front Tire", collision.transform.name) == 0 || string.Compare("Rear Tire", collision.transform.name) == 0)
         {
             // Slow tire contact puffs snow and shrinks the ball by 1.5 without splitting.
-            GameObject tmp = (GameObject)Instantiate(snowFlakes);
-            tmp.transform.position = transform.position;
-            tmp.transform.parent = transform;
+            GameObject flakes = Instantiate(snowFlakes);
+            flakes.transform.position = transform.position;
+            flakes.transform.parent = transform;
 
-            tmp.GetComponent<ParticleSystem>().Play();
+            flakes.GetComponent<ParticleSystem>().Play();
 
 
             gameObject.transform.localScale = new Vector3(transform.localScale.x / 1.5f, transform.localScale.y / 1.5f, 0);
