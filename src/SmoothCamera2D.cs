@@ -19,7 +19,7 @@ public class SmoothCamera2D : MonoBehaviour {
 
 	private static SmoothCamera2D _instance;
 	Vector3 retVal;
-	Vector3 foo;
+	Vector3 decayingOffset;
 
 	public Vector3 oldCameraPosition;
 	public Vector3 oldTargetPosition;
@@ -120,8 +120,8 @@ public class SmoothCamera2D : MonoBehaviour {
 	/// </summary>
 	Vector3 SuperSmoothLerp(Vector3 pastPosition, Vector3 pastTargetPosition, Vector3 targetPosition, float time, float speed)
 	{
-		foo = pastPosition - pastTargetPosition + (targetPosition - pastTargetPosition) / (speed * time);
-		retVal = targetPosition - (targetPosition - pastTargetPosition) / (speed * time) + foo * Mathf.Exp(-speed * time);
+		decayingOffset = pastPosition - pastTargetPosition + (targetPosition - pastTargetPosition) / (speed * time);
+		retVal = targetPosition - (targetPosition - pastTargetPosition) / (speed * time) + decayingOffset * Mathf.Exp(-speed * time);
 		return retVal;
 	}
 
