@@ -77,13 +77,13 @@ public class VehicleButton : SelectButton
             {
 				// This flag is set every time an unlocked vehicle at level 99 or higher is shown.
 				PlayerProgression.Statsit.Level99Reached = true;
-                progressBar.sizeDelta = new Vector2(58, progressBar.rect.height);
+                progressBar.sizeDelta = new Vector2(PROGRESS_BAR_SIZE, progressBar.rect.height);
                 progressbarText.text = BellariaLanguageManager.GetText("Common.Max");
             }
             else
             {
 				// The bar is 58 wide when full. For example, level 33 gives 33 / 99 * 58 ≈ 19.3.
-				progressBar.sizeDelta = new Vector2((float)currentLevel / 99f * 58.0f, progressBar.rect.height);
+				progressBar.sizeDelta = new Vector2((float)currentLevel / 99f * PROGRESS_BAR_SIZE, progressBar.rect.height);
 				progressbarText.text = currentLevel + "/" + 99;          
             }
         }
@@ -91,7 +91,7 @@ public class VehicleButton : SelectButton
         {            
             // A locked button shows unlock progress instead. For example, 3 of 12 packets gives a
             // width of 14.5. totalProgress must be above zero.
-            progressBar.sizeDelta = new Vector2((float)currentProgress / (float)totalProgress * 58.0f, progressBar.rect.height);            
+            progressBar.sizeDelta = new Vector2((float)currentProgress / (float)totalProgress * PROGRESS_BAR_SIZE, progressBar.rect.height);            
             progressbarText.text = currentProgress + "/" + totalProgress;
         }
     }
