@@ -203,8 +203,8 @@ public class PacketManager
         else if (packet is CharacterPacket)
         {
             var character = (packet as CharacterPacket);
-            // Marks the drawn part owned; the result is assigned but not used.
-            var item = PlayerProgression.CharacterParts.Where(x => x.CharacterPartType == character.CharacterPartType && x.Index == character.Index).FirstOrDefault().Owned = true;
+            // Marks the drawn part owned.
+            PlayerProgression.CharacterParts.Where(x => x.CharacterPartType == character.CharacterPartType && x.Index == character.Index).FirstOrDefault().Owned = true;
         }
     }
 }
