@@ -46,34 +46,34 @@ public class ParticleManager : MonoBehaviour {
     /// </summary>
     void Awake () {
         //Smoke, gravel, brakegravel, boost, boost start size
-        SmokeParticles = Instantiate(Smoke, base.transform.FindChild("Smoke").transform.position, base.transform.FindChild("Smoke").transform.rotation) as GameObject;
-        SmokeParticles.transform.parent = base.transform.FindChild("Smoke").transform;
+        SmokeParticles = Instantiate(Smoke, transform.FindChild("Smoke").transform.position, transform.FindChild("Smoke").transform.rotation);
+        SmokeParticles.transform.parent = transform.FindChild("Smoke").transform;
         
-        GravelParticles = Instantiate(Gravel, base.transform.FindChild("Gravel").transform.position, base.transform.FindChild("Gravel").transform.rotation) as GameObject;
-        GravelParticles.transform.parent = base.transform.FindChild("Gravel").transform;
+        GravelParticles = Instantiate(Gravel, transform.FindChild("Gravel").transform.position, transform.FindChild("Gravel").transform.rotation);
+        GravelParticles.transform.parent = transform.FindChild("Gravel").transform;
 
-        BrakeGravelParticles = Instantiate(BrakeGravel, base.transform.FindChild("Brake Gravel").transform.position, base.transform.FindChild("Brake Gravel").transform.rotation) as GameObject;
-        BrakeGravelParticles.transform.parent = base.transform.FindChild("Brake Gravel").transform;
+        BrakeGravelParticles = Instantiate(BrakeGravel, transform.FindChild("Brake Gravel").transform.position, transform.FindChild("Brake Gravel").transform.rotation);
+        BrakeGravelParticles.transform.parent = transform.FindChild("Brake Gravel").transform;
 
-        BoostParticles = Instantiate(Boost, base.transform.FindChild("Boost").transform.position, base.transform.FindChild("Boost").transform.rotation) as GameObject;
-        BoostParticles.transform.parent = base.transform.FindChild("Boost").transform;
+        BoostParticles = Instantiate(Boost, transform.FindChild("Boost").transform.position, transform.FindChild("Boost").transform.rotation);
+        BoostParticles.transform.parent = transform.FindChild("Boost").transform;
         // Boost size is set once at spawn. Changing BoostStartSize later has no effect on this
         // car.
         BoostParticles.GetComponent<ParticleSystem>().startSize = BoostStartSize;
 
-        HitSparklesParticles = Instantiate(HitSparkles, base.transform.FindChild("Hit-Sparkles").transform.position, base.transform.FindChild("Hit-Sparkles").transform.rotation) as GameObject;
-        HitSparklesParticles.transform.parent = base.transform.FindChild("Hit-Sparkles").transform;
+        HitSparklesParticles = Instantiate(HitSparkles, transform.FindChild("Hit-Sparkles").transform.position, transform.FindChild("Hit-Sparkles").transform.rotation);
+        HitSparklesParticles.transform.parent = transform.FindChild("Hit-Sparkles").transform;
 
-        BoomParticles = Instantiate(Boom, base.transform.FindChild("Boom").transform.position, base.transform.FindChild("Boom").transform.rotation) as GameObject;
-        BoomParticles.transform.parent = base.transform.FindChild("Boom").transform;
+        BoomParticles = Instantiate(Boom, transform.FindChild("Boom").transform.position, transform.FindChild("Boom").transform.rotation);
+        BoomParticles.transform.parent = transform.FindChild("Boom").transform;
 
         // Oil smoke and fire are created only when the grandparent is not tagged AiCarContainer.
         // For traffic cars PlayOilSmoke and PlayOilFire find no objects.
-        if (!base.gameObject.transform.parent.parent.gameObject.tag.Equals("AiCarContainer")) {
-            OilSmokeParticles = Instantiate(Smoke, OilSmokeSpot.transform.position, OilSmokeSpot.transform.rotation) as GameObject;
+        if (!gameObject.transform.parent.parent.gameObject.tag.Equals("AiCarContainer")) {
+            OilSmokeParticles = Instantiate(Smoke, OilSmokeSpot.transform.position, OilSmokeSpot.transform.rotation);
             OilSmokeParticles.transform.parent = OilSmokeSpot.transform;
 
-            OilFireParticles = Instantiate(Fire, OilFireSpot.transform.position, OilFireSpot.transform.rotation) as GameObject;
+            OilFireParticles = Instantiate(Fire, OilFireSpot.transform.position, OilFireSpot.transform.rotation);
             OilFireParticles.transform.parent = OilFireSpot.transform;
         }
 
