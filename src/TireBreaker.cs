@@ -145,7 +145,7 @@ public class TireBreaker : MonoBehaviour {
         // through several stages.
         if (tireSprites.WheelVariations[currentPartIndex].releaseHubcap && Random.value>0.5){
 
-            GameObject hubcap = Instantiate(hubcapPrefab, tire.transform.position, Quaternion.identity) as GameObject;
+            GameObject hubcap = Instantiate(hubcapPrefab, tire.transform.position, Quaternion.identity);
             hubcap.GetComponent<SpriteRenderer>().sprite = tire.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite;
             tire.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 

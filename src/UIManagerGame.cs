@@ -553,7 +553,7 @@ public class UIManagerGame : MonoBehaviour
 
     public void addNewBooster(Sprite boosterIcon, Enums.BoosterItems boosterName)
     {
-        RectTransform tempRect = Instantiate(boosterPrefab) as RectTransform;
+        RectTransform tempRect = Instantiate(boosterPrefab);
         tempRect.GetComponentInChildren<Image>().sprite = boosterIcon;
         tempRect.transform.SetParent(boostersPanel, false);
 

@@ -44,7 +44,7 @@ public class WreckagePart : MonoBehaviour
 		{
 			// Cloning happens in Start rather than Awake, so the original's fullScale and
 			// halfScale are already set when they are copied across.
-			wreckageSpatterGO = (GameObject)Instantiate(transform.gameObject);
+			wreckageSpatterGO = Instantiate(transform.gameObject);
 			wreckageSpatterGO.transform.parent = transform.parent;
 			wreckageSpatterGO.GetComponent<WreckagePart>().wreckageSpatter = true;
 			wreckageSpatterGO.GetComponent<WreckagePart>().halfScale = halfScale;
