@@ -1,3 +1,5 @@
+using System.Linq;
+
 /// <summary>
 /// Name "Africa". It needs 20 packets to unlock, where the base needs 10.
 /// </summary>
@@ -32,10 +34,10 @@ public class AfricaOne : Episode
 
             // Reads PacketCount from the progression entry with this code, not from this instance.
             // With no such entry it gets 0, so the episode stays locked unless bought.
-            int packageCount = System.Linq.Enumerable.FirstOrDefault( System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(PlayerProgression.Episodes, x => x.Code == Enums.Episode.AfricaOne), x => x.PacketCount));
+            int packetCount = PlayerProgression.Episodes.Where(x => x.Code == Enums.Episode.AfricaOne).Select(x => x.PacketCount).FirstOrDefault();
             
 
-            if (packageCount >= PacketsNeeded)
+            if (packetCount >= PacketsNeeded)
                 return true;
             return false;
         }

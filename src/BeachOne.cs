@@ -1,3 +1,5 @@
+using System.Linq;
+
 /// <summary>
 /// Name "Beach". It uses the base 10-packet threshold.
 /// </summary>
@@ -29,9 +31,9 @@ public class BeachOne : Episode
 
             // Reads PacketCount from the progression entry with this code. With no such entry it
             // gets 0, so the episode stays locked unless bought.
-            int packageCount =  System.Linq.Enumerable.FirstOrDefault( System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(PlayerProgression.Episodes, x => x.Code == Enums.Episode.BeachOne), x => x.PacketCount));
+            int packetCount = PlayerProgression.Episodes.Where(x => x.Code == Enums.Episode.BeachOne).Select(x => x.PacketCount).FirstOrDefault();
             
-            if (packageCount >= PacketsNeeded)
+            if (packetCount >= PacketsNeeded)
                 return true;
             return false;
         }

@@ -1,3 +1,5 @@
+using System.Linq;
+
 /// <summary>
 /// Name "Candy". It uses the base 10-packet threshold.
 /// </summary>
@@ -31,9 +33,9 @@ public class CandyOne : Episode
 
             // Reads PacketCount from the progression entry matching Code. With no such entry it
             // gets 0, so the episode stays locked unless bought.
-            int packageCount =  System.Linq.Enumerable.FirstOrDefault( System.Linq.Enumerable.Select( System.Linq.Enumerable.Where(PlayerProgression.Episodes, x => x.Code == Enums.Episode.CandyOne), x => x.PacketCount));
+            int packetCount = PlayerProgression.Episodes.Where(x => x.Code == Enums.Episode.CandyOne).Select(x => x.PacketCount).FirstOrDefault();
             
-            if (packageCount >= PacketsNeeded)
+            if (packetCount >= PacketsNeeded)
                 return true;
             return false;
         }
