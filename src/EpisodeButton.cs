@@ -96,21 +96,21 @@ public class EpisodeButton : SelectButton
             if (currentLevel >= 99)
             {
                 PlayerProgression.Statsit.Level99Reached = true;
-                progressBar.sizeDelta = new Vector2(58, progressBar.rect.height);
+                progressBar.sizeDelta = new Vector2(PROGRESS_BAR_SIZE, progressBar.rect.height);
                 progressbarText.text = Bellaria.Localization.BellariaLanguageManager.GetText("Common.Max");
             }
             else
             {
                 // Bar width scales to 58 units, e.g. 30 of 120 progress gives 14.5; a zero
                 // totalProgress yields a non-finite width.
-                progressBar.sizeDelta = new Vector2((float)currentProgress / (float)totalProgress * 58, progressBar.rect.height);
+                progressBar.sizeDelta = new Vector2((float)currentProgress / totalProgress * PROGRESS_BAR_SIZE, progressBar.rect.height);
                 progressbarText.text = currentProgress + "/" + totalProgress;
             }
         }
         else
         {
             // Locked episodes show packets collected against packets needed.
-            progressBar.sizeDelta = new Vector2((float)episodeData.PacketCount / (float)episodeData.PacketsNeeded * 58, progressBar.rect.height);
+            progressBar.sizeDelta = new Vector2((float)episodeData.PacketCount / episodeData.PacketsNeeded * PROGRESS_BAR_SIZE, progressBar.rect.height);
             progressbarText.text = episodeData.PacketCount + "/" + episodeData.PacketsNeeded;
 
         }
