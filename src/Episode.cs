@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public abstract class Episode
 {
-    public delegate void StatsUpdatedEventHandler(Episode vehicle);
+    public delegate void StatsUpdatedEventHandler(Episode episode);
     public event StatsUpdatedEventHandler OnStatsUpdated;
 
     public abstract bool Available { get; }

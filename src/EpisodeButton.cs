@@ -71,7 +71,7 @@ public class EpisodeButton : SelectButton
             episodeData.OnStatsUpdated -= new Episode.StatsUpdatedEventHandler(OnStatsUpdatedEventHandler);
     }
 
-    private void OnStatsUpdatedEventHandler(Episode newVehicle)
+    private void OnStatsUpdatedEventHandler(Episode episode)
     {
         Refresh();
     }
