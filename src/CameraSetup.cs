@@ -13,7 +13,7 @@ public class CameraSetup : MonoBehaviour
         // 1.78.
         var orthographicSize = (float)(screenWidth) / (screenHeight);
 
-        var currentRatio = (float)Screen.width / (float)Screen.height;
+        var currentRatio = (float)Screen.width / Screen.height;
 
         // When the real ratio is at least the reference ratio, the size is a quarter of the screen
         // height in units; otherwise it grows by the ratio difference.

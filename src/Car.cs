@@ -216,7 +216,7 @@ public class Car : MonoBehaviour {
         GameObject.FindGameObjectWithTag("front_tire").GetComponent<Collider2D>().enabled = false;
         GameObject.FindGameObjectWithTag("front_tire").GetComponent<Collider2D>().enabled = true;
 
-        GameObject spawnedPropeller = Instantiate(propellerPrefab, transform.FindChild("Propeller").position, Quaternion.identity) as GameObject;
+        GameObject spawnedPropeller = Instantiate(propellerPrefab, transform.FindChild("Propeller").position, Quaternion.identity);
         spawnedPropeller.transform.SetParent(transform);
         propellerAnim = spawnedPropeller.GetComponent<Animator>();
 

@@ -22,7 +22,7 @@ public class DownForce : MonoBehaviour {
 			var forwardSpeed = TargetRigidbody.velocity.x;
 			// Scales with horizontal speed, e.g. x speed 20 and downForce 10 give 20*10*0.05 = 10,
 			// times the boost.
-			TargetRigidbody.AddForce((Vector2)(-transform.up * forwardSpeed *downForce* 0.05f*BoosterHandler.downforceBoost),ForceMode2D.Force);
+			TargetRigidbody.AddForce(-transform.up * forwardSpeed *downForce* 0.05f*BoosterHandler.downforceBoost,ForceMode2D.Force);
 		}
 	}
 }

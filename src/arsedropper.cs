@@ -99,11 +99,11 @@ public class arsedropper : MonoBehaviour {
         if (DropSomeArses && Input.GetMouseButtonDown(0)) {
 
             // z is forced to 0 so the prop sits on the 2D plane whatever the camera depth.
-            GameObject tmp = (GameObject)Instantiate(arseprefab, new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x, Camera.main.ScreenToWorldPoint(Input.mousePosition).y, 0), Quaternion.identity);
+            GameObject tmp = Instantiate(arseprefab, new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x, Camera.main.ScreenToWorldPoint(Input.mousePosition).y, 0), Quaternion.identity);
             tmp.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 550, ForceMode2D.Impulse);
         } else if (DropSomeArses && Input.GetMouseButtonDown(1)) {
 
-            GameObject tmp = (GameObject)Instantiate(arseprefab, new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x, Camera.main.ScreenToWorldPoint(Input.mousePosition).y, 0), Quaternion.identity);
+            GameObject tmp = Instantiate(arseprefab, new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x, Camera.main.ScreenToWorldPoint(Input.mousePosition).y, 0), Quaternion.identity);
             // A right click spawns the prop at triple scale with the same 550 impulse.
             tmp.transform.localScale = tmp.transform.localScale * 3;
             tmp.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 550, ForceMode2D.Impulse);
@@ -115,7 +115,7 @@ public class arsedropper : MonoBehaviour {
 
         } else if (DropToolBox && Input.GetMouseButtonDown(0)) {
 
-            GameObject tmp = (GameObject)Instantiate(toolboxprefab, new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x, Camera.main.ScreenToWorldPoint(Input.mousePosition).y, 0), Quaternion.identity);
+            GameObject tmp = Instantiate(toolboxprefab, new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x, Camera.main.ScreenToWorldPoint(Input.mousePosition).y, 0), Quaternion.identity);
 
         }
     }
