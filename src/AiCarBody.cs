@@ -89,10 +89,10 @@ public class AiCarBody : MonoBehaviour
             {
                 if (hits[i].collider.tag == "terrain" || hits[i].collider.tag == "terrainObject")
                 {
-                    float blah = Vector2.Distance(hits[i].point, myTransform.position);
+                    float distanceBetween = Vector2.Distance(hits[i].point, myTransform.position);
                     // Airborne needs terrain more than 1.5 units below and over 0.05 seconds since
                     // the last terrain touch, so a fresh landing is not undone.
-                    if (blah > 1.5f && bodyAirTime > 0.05f) { myAiCarInfo.isBodyAir = true; }
+                    if (distanceBetween > 1.5f && bodyAirTime > 0.05f) { myAiCarInfo.isBodyAir = true; }
                 }
             }
         }

@@ -15,9 +15,9 @@ public class BeachBoothPerson : MonoBehaviour
 
     private void Start()
     {
-        this.sprite = this.GetComponentInChildren<SpriteRenderer>();
+        sprite = GetComponentInChildren<SpriteRenderer>();
         // Integer Range excludes the maximum, so index is 0..Length-1; needs one entry.
-        int num = UnityEngine.Random.Range(0, this.PersonVariations.Length);
-        this.sprite.sprite = this.PersonVariations[num].sprite;
+        int index = UnityEngine.Random.Range(0, PersonVariations.Length);
+        sprite.sprite = PersonVariations[index].sprite;
     }
 }
