@@ -6,10 +6,10 @@ public class arsedestroyer : MonoBehaviour
 	void OnCollisionEnter2D(Collision2D collision)
 	{
 		// Each collision starts its own timer, so the object is destroyed 3 s after its first hit.
-		StartCoroutine(resetBreaking(3f));
+		StartCoroutine(destroyAfter(3f));
 	}
 
-	IEnumerator resetBreaking(float seconds)
+	IEnumerator destroyAfter(float seconds)
 	{
 		yield return new WaitForSeconds(seconds);
 
