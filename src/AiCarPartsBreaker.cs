@@ -97,8 +97,7 @@ public class AiCarPartsBreaker : MonoBehaviour
 
     void DamageDealer(float damage, Vector2 collisionPosition)
     {
-        float newDamage = damage;
-        Health -= newDamage;
+        Health -= damage;
 
         // Particles play only while Health stays non-negative. An overkill hit clamps Health to 0
         // and still updates the graphics.
@@ -118,13 +117,13 @@ public class AiCarPartsBreaker : MonoBehaviour
         }
         if (partDispenser)
         {
-            partDispenser.SpawnBrokenPart(newDamage, collisionPosition, true);
+            partDispenser.SpawnBrokenPart(damage, collisionPosition, true);
 
             // With the default DestructionLimit of 15, every hit that reaches this point passes
             // this check.
             if (damage > 10)
             {
-                SpawnWreckageParts(newDamage);
+                SpawnWreckageParts(damage);
 
             }
 
