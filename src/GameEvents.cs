@@ -30,8 +30,8 @@ public class GameEvents : MonoBehaviour
 	public delegate void UpdateProgressionEventHandler ();
 	public static event UpdateProgressionEventHandler OnUpdateProgression;
 
-	public delegate void LOLHandler (Enums.UIState uiState);
-	public static event LOLHandler OnMusicChange;
+	public delegate void MusicChangeEventHandler (Enums.UIState uiState);
+	public static event MusicChangeEventHandler OnMusicChange;
 
 	public static bool LevelStartDirectlyFromMenu { get; set; }
 	public static bool IsDragging { get; set; }

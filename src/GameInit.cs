@@ -10,8 +10,8 @@ using System.Linq;
 /// </summary>
 public class GameInit : MonoBehaviour
 {
-    public static event LOLHandler OnMusicChange;
-    public delegate void LOLHandler(Enums.UIState uiState);
+    public static event MusicChangeEventHandler OnMusicChange;
+    public delegate void MusicChangeEventHandler(Enums.UIState uiState);
     static GameInit _instance = null;
     private static bool GameStarted;
     public GameObject GameManagerGO;

@@ -595,8 +595,8 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public static event LOLHandleri OnPlayFX;
-    public delegate void LOLHandleri(bool play);
+    public static event PlayFXEventHandler OnPlayFX;
+    public delegate void PlayFXEventHandler(bool play);
     
 
     /// <summary>
