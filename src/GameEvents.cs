@@ -239,8 +239,8 @@ public class GameEvents : MonoBehaviour
 	public void OnRestartButtonClick ()
 	{
 		GameManager.FailCounter++;
-		var gameObjectss = FindObjectsOfType<Hilight> ();
-		foreach (Hilight item in gameObjectss) {
+		var hilights = FindObjectsOfType<Hilight> ();
+		foreach (Hilight item in hilights) {
 			item.GetComponentInChildren<TextMesh> ().GetComponent<Renderer> ().sortingOrder = 0;
 		}
 		FindObjectOfType<Car> ().GetComponent<Rigidbody2D> ().isKinematic = true;
@@ -372,7 +372,7 @@ public class GameEvents : MonoBehaviour
 		}
 		PacketManager packetManager = new PacketManager ();
 		Packet tempPacket = packetManager.WeightedRandomizePacket (prevPacket);
-		RectTransform tempContent = (RectTransform)Instantiate (UIManagerGame.instance.packetContentPrefab, new Vector2 (0, 0), Quaternion.identity);
+		RectTransform tempContent = Instantiate (UIManagerGame.instance.packetContentPrefab, new Vector2 (0, 0), Quaternion.identity);
 		tempContent.transform.SetParent (UIManagerGame.instance.packetsSpot, false);
 		tempPacketContents.Add (tempContent);
 		if (tempPacket != null) {
@@ -411,7 +411,7 @@ public class GameEvents : MonoBehaviour
 		}
 		CustomizationPacketManager customizationPacketManager = new CustomizationPacketManager ();
 		CustomizationPacket tempPacket = customizationPacketManager.WeightedRandomizePacket (prevPacket);
-		RectTransform tempContent = (RectTransform)Instantiate (UIManagerGame.instance.packetContentPrefab, new Vector2 (0, 0), Quaternion.identity);
+		RectTransform tempContent = Instantiate (UIManagerGame.instance.packetContentPrefab, new Vector2 (0, 0), Quaternion.identity);
 		tempContent.transform.SetParent (UIManagerGame.instance.packetsSpot, false);
 		tempCustomizationPacketContents.Add (tempContent);
 		if (tempPacket != null) {
@@ -464,11 +464,11 @@ public class GameEvents : MonoBehaviour
 	public void OnSelfdestructButtonClick ()
 	{
 		SelfDestructButtonClickCounter++;
-		GameObject cars = GameObject.FindGameObjectWithTag ("Player");
+		GameObject car = GameObject.FindGameObjectWithTag ("Player");
 		// The first press only arms the button and gathers the car's breakable parts; a second
 		// press resumes play and starts the countdown.
 		if (SelfDestructButtonClickCounter == 1) {
-			CarPartsBreaker[] carParts = cars.GetComponentsInChildren<CarPartsBreaker> ();
+			CarPartsBreaker[] carParts = car.GetComponentsInChildren<CarPartsBreaker> ();
 			// Each arming gathers the current car's parts afresh, so DoSelfdestruct damages each once.
 			CarPartsBreakers.Clear ();
 			foreach (CarPartsBreaker item in carParts) {
