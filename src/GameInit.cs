@@ -90,8 +90,7 @@ public class GameInit : MonoBehaviour
             // Is tutorial played
             if (PlayerProgression.NewPlayerTutorialPlayed)
             {
-                var path = "1";
-                var go = Instantiate(Resources.Load(GameInfo.SelectedEpisode.LevelFolder + "/" + path)) as GameObject;
+                Instantiate(Resources.Load(GameInfo.SelectedEpisode.LevelFolder + "/1"));
             }
             else
             {
@@ -101,15 +100,13 @@ public class GameInit : MonoBehaviour
                 GameObject generator = null;
                 try
                 {
-                    var path = "1";
-                    generator = Instantiate(Resources.Load(GameInfo.SelectedEpisode.LevelFolder + "/" + path)) as GameObject;
+                    generator = Instantiate(Resources.Load(GameInfo.SelectedEpisode.LevelFolder + "/1")) as GameObject;
                     GetComponent<TutorialManager>().enabled = true;
                 }
                 catch (System.Exception)
                 {
-                    var path = "1";
                     if (generator == null)
-                        generator = Instantiate(Resources.Load(GameInfo.SelectedEpisode.LevelFolder + "/" + path)) as GameObject;
+                        generator = Instantiate(Resources.Load(GameInfo.SelectedEpisode.LevelFolder + "/1")) as GameObject;
                 }
             }
 
