@@ -235,7 +235,7 @@ namespace Bellaria.Backend
                         requests.Remove(sender);
                         // This stops every coroutine on this manager, including other pending
                         // posts.
-                        base.StopAllCoroutines();
+                        StopAllCoroutines();
                     }
                 }
             }
@@ -247,7 +247,7 @@ namespace Bellaria.Backend
                     (action as Action<Result<T>>)(new Result<T> { Error = error });
                 requests.Remove(sender);
                 // A timeout likewise stops every coroutine on this manager.
-                base.StopAllCoroutines();
+                StopAllCoroutines();
             }
             else if (sender.State == HTTPRequestStates.Error)
             {
@@ -270,13 +270,11 @@ namespace Bellaria.Backend
         /// <returns></returns>
         public static string SerializeObject<X>(X requestData)
         {
-            object obj = requestData;
             // Null members are left out of the JSON instead of being sent as null.
-            string data = JsonConvert.SerializeObject(obj, Formatting.None, new JsonSerializerSettings
+            return JsonConvert.SerializeObject(requestData, Formatting.None, new JsonSerializerSettings
             {
                 NullValueHandling = NullValueHandling.Ignore
             });
-            return data;
         }
         /// <summary>
         /// Parses HTTPResponse from sever into Result Object type T
@@ -286,23 +284,23 @@ namespace Bellaria.Backend
         /// <returns></returns>
         public static Result<T> DeserializeHttpResponse<T>(HTTPResponse httpResponse)
         {
-            Result<T> obj;
+            Result<T> result;
             // Success yields the parsed value. A failed response wraps its body text in an
             // exception, and a missing response gets a fixed message.
             if (httpResponse != null && httpResponse.IsSuccess)
             {
                 T responseObj = JsonConvert.DeserializeObject<T>(httpResponse.DataAsText);
-                obj = new Result<T>(responseObj);
+                result = new Result<T>(responseObj);
             }
             else if (httpResponse != null)
             {
-                obj = new Result<T>(new Exception(httpResponse.DataAsText));
+                result = new Result<T>(new Exception(httpResponse.DataAsText));
             }
             else
             {
-                obj = new Result<T>(new Exception("FATAL: HTTPResponse was null!"));
+                result = new Result<T>(new Exception("FATAL: HTTPResponse was null!"));
             }
-            return obj;
+            return result;
         }
 
     }
