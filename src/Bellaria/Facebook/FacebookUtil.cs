@@ -84,14 +84,14 @@ namespace Bellaria.Facebook
         {
             get
             {
-                bool _var = false;
+                bool disconnected = false;
 
                 if (PlayerPrefs.GetString(FacebookUtil.DISCONNECTED, FacebookUtil.FALSE) == FacebookUtil.TRUE)
-                    _var = true;
+                    disconnected = true;
                 else
-                    _var = false;
+                    disconnected = false;
 
-                return _var;
+                return disconnected;
             }
             private set
             {
@@ -201,9 +201,9 @@ namespace Bellaria.Facebook
         public static string GetFriendsCommaSeparated(bool includeSelf = false)
         {
             string _output = string.Empty;
-            string[] _friends = GetFriendsList(includeSelf);
+            string[] friendIds = GetFriendsList(includeSelf);
 
-            _output = GetCommaSeparatedFromList(_friends != null ? _friends.ToArray() : null);
+            _output = GetCommaSeparatedFromList(friendIds != null ? friendIds.ToArray() : null);
 
             return _output;
         }
@@ -432,9 +432,8 @@ namespace Bellaria.Facebook
 
         private GlobalUser PopulateGlobalUser(string facebookId, int size = 80)
         {
-            string fbId = facebookId;
             // The newest entry with this id: the one AddGlobalUser has just added.
-            GlobalUser _global = Randoms.Where(x => x.FBId == fbId).LastOrDefault();
+            GlobalUser _global = Randoms.Where(x => x.FBId == facebookId).LastOrDefault();
 
             string _pictureUrl = string.Format("http://graph.facebook.com/{0}/picture?width={1}&height={2}", facebookId, size, size);
 
