@@ -20,8 +20,7 @@ namespace PHP
                 }
                 catch (Exception ex)
                 {
-                    string content = ex.Message;
-                    Debug.Log(content);
+                    Debug.Log(ex.Message);
                 }
             }
 
