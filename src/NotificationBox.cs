@@ -5,7 +5,7 @@ public class NotificationBox : MonoBehaviour
     public TextMesh Header;
     public TextMesh Description;
     private Transform myTransform;
-    private float value = -13f;
+    private float depth = -13f;
 
     // Use this for initialization
     void Start()
@@ -34,7 +34,6 @@ public class NotificationBox : MonoBehaviour
     void LateUpdate()
     {
         // Runs after Update, so this fixed depth wins over any z set this frame; x and y are kept.
-        Vector3 tmpPos = new Vector3(myTransform.position.x, myTransform.position.y, value);
-        myTransform.position = tmpPos;
+        myTransform.position = new Vector3(myTransform.position.x, myTransform.position.y, depth);
     }
 }
