@@ -80,8 +80,7 @@ public class MenuEvents : MonoBehaviour
     /// </summary>
     public void UpdateValintaPlayButtonNavigation()
     {
-        Navigation nav;
-        nav = new Navigation();
+        Navigation nav = new Navigation();
         nav.mode = Navigation.Mode.Explicit;
         nav.selectOnLeft = ContinueButton.GetComponent<Button>();
         nav.selectOnRight = ValintaPlayButton.GetComponent<Button>().navigation.selectOnRight;

@@ -107,7 +107,7 @@ public class OilFire : MonoBehaviour {
             // Limits the sound to once per 0.15 seconds.
             if (!soundPlaying) {
                 soundPlaying = true;
-                this.StartCoroutine("SoundWait", 0.15f);
+                StartCoroutine("SoundWait", 0.15f);
             }
 
             // finish for flames
