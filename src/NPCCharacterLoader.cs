@@ -12,7 +12,7 @@ public class NPCCharacterLoader : MonoBehaviour
         // rotation.
         GameObject NPCCharacter = Instantiate(NPCCharacterPrefab);
         NPCCharacter.transform.parent = transform;
-        NPCCharacter.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        NPCCharacter.transform.position = transform.position;
         NPCCharacter.transform.rotation = transform.rotation;
     }
 
