@@ -36,8 +36,7 @@ public class HUDFPS : MonoBehaviour
         if (timeleft <= 0.0)
         {
             float fps = accum / frames;
-            string format = string.Format("FPS {0:F0}", fps);
-            GetComponent<GUIText>().text = format;
+            GetComponent<GUIText>().text = string.Format("FPS {0:F0}", fps);
 
             timeleft = updateInterval;
             accum = 0.0f;
