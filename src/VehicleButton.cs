@@ -91,7 +91,7 @@ public class VehicleButton : SelectButton
         {            
             // A locked button shows unlock progress instead. For example, 3 of 12 packets gives a
             // width of 14.5. totalProgress must be above zero.
-            progressBar.sizeDelta = new Vector2((float)currentProgress / (float)totalProgress * PROGRESS_BAR_SIZE, progressBar.rect.height);            
+            progressBar.sizeDelta = new Vector2((float)currentProgress / totalProgress * PROGRESS_BAR_SIZE, progressBar.rect.height);            
             progressbarText.text = currentProgress + "/" + totalProgress;
         }
     }
